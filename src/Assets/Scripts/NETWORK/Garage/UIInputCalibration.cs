@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class UIInputCalibration : MonoBehaviour 
+{
+	//--------------------------------------------------
+	void Start () 
+	{
+	
+	}
+	
+	//--------------------------------------------------
+	void Update () 
+	{
+	
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class PlayerVehicleInterface : MonoBehaviour
+{
+  
+
+    void Start() {
+
+    }
+
+    void Update() {
+
+    }
+}
