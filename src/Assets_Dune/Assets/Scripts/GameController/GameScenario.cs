@@ -55,7 +55,7 @@ public class GameScenario : DRAVATROSingletone<GameScenario>
             firstRunOnDevice = true;
         }
 
-        TodayDate = Common.GetDate();
+        TodayDate = DRAVATROUtils.Instance.GetDate();
         if (PlayerData.Instance.FirstPlayedDate == 2015010100)
         {
             PlayerData.Instance.FirstPlayedDate = TodayDate;

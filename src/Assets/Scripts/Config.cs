@@ -1,0 +1,26 @@
+using UnityEngine;
+
+namespace Config
+{
+	public static class Menu
+	{
+		public static readonly Color RedColor = new Color(1f, 0.2f, 0.2f, 1f);
+		public static readonly Color GreenColor = new Color(0.3f, 1f, 0.3f, 1f);
+		public static readonly Color WhitColor = Color.white;
+		public static readonly Color YellowColor = new Color(1f, 0.9f, 0.2f, 1f);
+		public static readonly Color DarkYellowColor = new Color(0.75f, 0.6f, 0.1f, 1f);
+		public static readonly Color DarkGreenColor = new Color(0.1f, 0.6f, 0.1f, 1f);
+
+		public const string GreenColoredTextTag = "[4CFF4C]";
+		public const string RedColoredTextTag = "[FF3333]";
+		public const string YellowColoredTextTag = "[FFE633]";
+
+		public static bool LoadCarrierMenu = false;
+	}
+
+	public static class Game
+	{
+		public const int SoftwareVersion = 105;
+		public const long SoftwareVersionBuild = 1050;
+	}
+}

@@ -1,0 +1,417 @@
+// Stand-in for the Unity player loop: object registry, messages, frames, coroutines, Invoke and Time (simulated).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	public class YieldInstruction { }
+	public sealed class WaitForSeconds : YieldInstruction { internal readonly float mSeconds; public WaitForSeconds(float seconds) { mSeconds = seconds; } }
+	public sealed class WaitForEndOfFrame : YieldInstruction { }
+	public sealed class WaitForFixedUpdate : YieldInstruction { }
+	public class WaitForSecondsRealtime : CustomYieldInstruction
+	{
+		readonly float mUntil;
+		public WaitForSecondsRealtime(float time) { mUntil = Time.realtimeSinceStartup + time; }
+		public override bool keepWaiting { get { return Time.realtimeSinceStartup < mUntil; } }
+	}
+	public abstract class CustomYieldInstruction : IEnumerator
+	{
+		public abstract bool keepWaiting { get; }
+		public object Current { get { return null; } }
+		public bool MoveNext() { return keepWaiting; }
+		public void Reset() { }
+	}
+
+	public sealed class Coroutine : YieldInstruction
+	{
+		internal MonoBehaviour mOwner;
+		internal IEnumerator mRoutine;
+		internal readonly Stack<IEnumerator> mStack = new Stack<IEnumerator>();
+		internal object mWait;
+		internal float mResumeTime;
+		internal int mFrame;
+		internal bool mDone;
+	}
+
+	public static class Time
+	{
+		public static float time, deltaTime, unscaledTime, unscaledDeltaTime, realtimeSinceStartup, timeSinceLevelLoad;
+		public static float smoothDeltaTime { get { return deltaTime; } }
+		public static float fixedDeltaTime = 0.02f;
+		public static float timeScale = 1f;
+		public static int frameCount;
+	}
+
+	/// <summary>The player loop. The start registers scenes and prefabs here and runs frames.</summary>
+	public static class Engine
+	{
+		/// <summary>Simulated length of one frame in seconds (unscaled).</summary>
+		public const float FrameTime = 0.02f;
+		public static bool QuitRequested;
+		public static event Action EndOfFrame;
+
+		internal static readonly List<GameObject> Objects = new List<GameObject>();
+		static readonly List<MonoBehaviour> sBehaviours = new List<MonoBehaviour>();
+		static readonly List<Coroutine> sCoroutines = new List<Coroutine>();
+		static readonly List<(Object obj, float time)> sDestroyQueue = new List<(Object, float)>();
+		static readonly List<Invocation> sInvokes = new List<Invocation>();
+		static readonly Dictionary<string, Action> sScenes = new Dictionary<string, Action>();
+		static readonly Dictionary<string, Func<GameObject>> sPrefabs = new Dictionary<string, Func<GameObject>>();
+		static readonly Dictionary<string, GameObject> sPrefabCache = new Dictionary<string, GameObject>();
+		static readonly Dictionary<(Type, string), MethodInfo> sMethods = new Dictionary<(Type, string), MethodInfo>();
+		static (string name, AsyncOperation op)? sPendingLoad;
+		static int sSuspend;
+		static float sFixedAccumulator;
+
+		internal static bool BuildingAsset;
+		internal static string ActiveScene = string.Empty;
+
+		class Invocation { public MonoBehaviour owner; public string method; public float time, repeat; }
+
+		public static void RegisterScene(string name, Action build) { sScenes[name] = build; }
+		public static void RegisterPrefab(string name, Func<GameObject> build) { sPrefabs[name] = build; }
+		public static IEnumerable<GameObject> Roots { get { return Objects.Where(g => g.transform.parent == null).ToArray(); } }
+
+		internal static GameObject LoadPrefab(string name)
+		{
+			GameObject go;
+			if (sPrefabCache.TryGetValue(name, out go) && go) return go;
+			Func<GameObject> build;
+			if (!sPrefabs.TryGetValue(name, out build)) return null;
+			bool was = BuildingAsset;
+			BuildingAsset = true;
+			try { go = build(); } finally { BuildingAsset = was; }
+			go.name = name;
+			sPrefabCache[name] = go;
+			return go;
+		}
+
+		internal static void Register(GameObject go) { if (!go.mAsset) Objects.Add(go); }
+		internal static void Register(Component c)
+		{
+			var mb = c as MonoBehaviour;
+			if (mb != null && !c.gameObject.mAsset) sBehaviours.Add(mb);
+		}
+
+		// ---- messages ----
+		internal static MethodInfo FindMethod(Type type, string name)
+		{
+			MethodInfo m;
+			if (sMethods.TryGetValue((type, name), out m)) return m;
+			for (var t = type; m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+				m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+					.FirstOrDefault(x => x.Name == name && x.GetParameters().Length <= 1 && !x.IsGenericMethod);
+			sMethods[(type, name)] = m;
+			return m;
+		}
+
+		public static void Send(Object target, string message, object arg = null)
+		{
+			var m = FindMethod(target.GetType(), message);
+			if (m == null) return;
+			try
+			{
+				var result = m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { arg });
+				var routine = result as IEnumerator;
+				if (routine != null && target is MonoBehaviour) StartCoroutine((MonoBehaviour)target, routine);
+			}
+			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+		}
+
+		/// <summary>Brings each behaviour under go in line with its active and enabled state: Awake, OnEnable, OnDisable.</summary>
+		internal static void Refresh(GameObject go)
+		{
+			if (sSuspend > 0 || go.mAsset) return;
+			foreach (var c in go.mComponents.ToArray())
+			{
+				var mb = c as MonoBehaviour;
+				if (mb == null || mb.mDestroyed) continue;
+				bool active = go.activeInHierarchy;
+				if (active && !mb.mAwoken) { mb.mAwoken = true; Send(mb, "Awake"); }
+				bool on = active && mb.enabled && !mb.mDestroyed;
+				if (on && !mb.mOn) { mb.mOn = true; Send(mb, "OnEnable"); }
+				else if (!on && mb.mOn) { mb.mOn = false; Send(mb, "OnDisable"); }
+				if (!active) StopCoroutines(mb, x => true);
+			}
+			foreach (var child in go.transform.mChildren.ToArray()) Refresh(child.gameObject);
+		}
+
+		// ---- creation and destruction ----
+		internal static Object Instantiate(Object original, Vector3? position, Quaternion? rotation, Transform parent)
+		{
+			var srcGo = original as GameObject ?? ((Component)original).gameObject;
+			var map = new Dictionary<object, object>();
+			bool was = BuildingAsset;
+			BuildingAsset = false;
+			sSuspend++;
+			GameObject clone;
+			try
+			{
+				clone = CloneTree(srcGo, map);
+				foreach (var pair in map.ToArray()) if (pair.Value is Component) Remap(pair.Value, map);
+				clone.name = srcGo.name + "(Clone)";
+				if (parent != null) clone.transform.SetParent(parent, false);
+				if (position.HasValue) clone.transform.position = position.Value;
+				if (rotation.HasValue) clone.transform.rotation = rotation.Value;
+			}
+			finally { sSuspend--; BuildingAsset = was; }
+			Refresh(clone);
+			return original is GameObject ? clone : (Object)map[original];
+		}
+
+		static GameObject CloneTree(GameObject src, Dictionary<object, object> map)
+		{
+			var dst = new GameObject(src.name);
+			map[src] = dst;
+			map[src.transform] = dst.transform;
+			dst.layer = src.layer;
+			dst.tag = src.tag;
+			dst.mActiveSelf = src.mActiveSelf;
+			dst.transform.localPosition = src.transform.localPosition;
+			dst.transform.localRotation = src.transform.localRotation;
+			dst.transform.localScale = src.transform.localScale;
+			foreach (var c in src.mComponents)
+			{
+				if (c is Transform || c.mDestroyed) continue;
+				var copy = (Component)c.ShallowCopy();
+				var mb = copy as MonoBehaviour;
+				if (mb != null) { mb.mAwoken = mb.mStarted = mb.mOn = false; }
+				dst.Attach(copy);
+				Register(copy);
+				map[c] = copy;
+			}
+			foreach (var child in src.transform.mChildren)
+				CloneTree(child.gameObject, map).transform.SetParent(dst.transform, false);
+			return dst;
+		}
+
+		static void Remap(object target, Dictionary<object, object> map)
+		{
+			for (var t = target.GetType(); t != null && t != typeof(Component); t = t.BaseType)
+				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					var v = f.GetValue(target);
+					if (v == null || f.IsInitOnly) continue;
+					object mapped;
+					if (v is Object && map.TryGetValue(v, out mapped)) f.SetValue(target, mapped);
+					else if (v is Array && typeof(Object).IsAssignableFrom(v.GetType().GetElementType()))
+					{
+						var a = (Array)((Array)v).Clone();
+						for (int i = 0; i < a.Length; i++)
+							if (a.GetValue(i) != null && map.TryGetValue(a.GetValue(i), out mapped)) a.SetValue(mapped, i);
+						f.SetValue(target, a);
+					}
+					else if (v is IList && v.GetType().IsGenericType && typeof(Object).IsAssignableFrom(v.GetType().GetGenericArguments()[0]))
+					{
+						var l = (IList)Activator.CreateInstance(v.GetType());
+						foreach (var e in (IList)v) l.Add(e != null && map.TryGetValue(e, out mapped) ? mapped : e);
+						f.SetValue(target, l);
+					}
+				}
+		}
+
+		internal static void Destroy(Object obj, float t)
+		{
+			if (obj) sDestroyQueue.Add((obj, Time.time + t));
+		}
+
+		internal static void DestroyNow(Object obj)
+		{
+			if (!obj) return;
+			var go = obj as GameObject;
+			if (go == null)
+			{
+				var c = (Component)obj;
+				if (c is Transform) { DestroyNow(c.gameObject); return; }
+				Kill(c);
+				c.gameObject.mComponents.Remove(c);
+				return;
+			}
+			foreach (var child in go.transform.mChildren.ToArray()) DestroyNow(child.gameObject);
+			foreach (var c in go.mComponents.ToArray()) Kill(c);
+			go.mDestroyed = true;
+			if (go.transform.parent != null) go.transform.parent.mChildren.Remove(go.transform);
+			Objects.Remove(go);
+		}
+
+		static void Kill(Component c)
+		{
+			var mb = c as MonoBehaviour;
+			if (mb != null)
+			{
+				if (mb.mOn) { mb.mOn = false; Send(mb, "OnDisable"); }
+				if (mb.mAwoken) Send(mb, "OnDestroy");
+				StopCoroutines(mb, x => true);
+				CancelInvoke(mb, null);
+				sBehaviours.Remove(mb);
+			}
+			c.mDestroyed = true;
+		}
+
+		internal static IEnumerable<Object> FindObjects(Type type)
+		{
+			if (type == typeof(GameObject)) return Objects.Where(g => g.activeInHierarchy).Cast<Object>();
+			return Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.mComponents)
+				.Where(c => !c.mDestroyed && type.IsInstanceOfType(c)).Cast<Object>();
+		}
+
+		// ---- coroutines and Invoke ----
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
+		{
+			var co = new Coroutine { mOwner = owner, mRoutine = routine };
+			co.mStack.Push(routine);
+			sCoroutines.Add(co);
+			Step(co);
+			return co;
+		}
+
+		internal static void StopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> which)
+		{
+			foreach (var co in sCoroutines.Where(c => c.mOwner == (object)owner && which(c)).ToArray())
+			{
+				co.mDone = true;
+				sCoroutines.Remove(co);
+			}
+		}
+
+		static void Step(Coroutine co)
+		{
+			co.mFrame = Time.frameCount;
+			co.mWait = null;
+			while (!co.mDone)
+			{
+				var top = co.mStack.Peek();
+				bool more;
+				try { more = top.MoveNext(); }
+				catch (Exception e) { Debug.LogException(e); more = false; co.mStack.Clear(); }
+				if (!more)
+				{
+					if (co.mStack.Count > 0) co.mStack.Pop();
+					if (co.mStack.Count == 0) { co.mDone = true; sCoroutines.Remove(co); return; }
+					continue;
+				}
+				var y = top.Current;
+				if (y is IEnumerator) { co.mStack.Push((IEnumerator)y); continue; }
+				co.mWait = y;
+				var w = y as WaitForSeconds;
+				if (w != null) co.mResumeTime = Time.time + w.mSeconds;
+				return;
+			}
+		}
+
+		static bool Ready(Coroutine co)
+		{
+			if (co.mWait is Coroutine) return ((Coroutine)co.mWait).mDone;
+			if (co.mWait is AsyncOperation) return ((AsyncOperation)co.mWait).isDone;
+			if (co.mWait is WaitForSeconds) return Time.time >= co.mResumeTime;
+			return co.mFrame < Time.frameCount;
+		}
+
+		internal static void Invoke(MonoBehaviour owner, string method, float time, float repeat)
+		{
+			sInvokes.Add(new Invocation { owner = owner, method = method, time = Time.time + time, repeat = repeat });
+		}
+		internal static void CancelInvoke(MonoBehaviour owner, string method)
+		{
+			sInvokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
+		}
+		internal static bool IsInvoking(MonoBehaviour owner, string method)
+		{
+			return sInvokes.Any(i => i.owner == (object)owner && i.method == method);
+		}
+
+		// ---- scenes ----
+		internal static AsyncOperation LoadScene(string name)
+		{
+			if (!sScenes.ContainsKey(name))
+			{
+				Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
+				return null;
+			}
+			var op = new AsyncOperation { progress = 0.9f };
+			sPendingLoad = (name, op);
+			return op;
+		}
+
+		static void DoLoad(string name, AsyncOperation op)
+		{
+			foreach (var root in Roots) if (!root.mKeep) DestroyNow(root);
+			ActiveScene = name;
+			Time.timeSinceLevelLoad = 0f;
+			var before = new HashSet<GameObject>(Objects);
+			sSuspend++;
+			try { sScenes[name](); } finally { sSuspend--; }
+			foreach (var root in Roots) if (!before.Contains(root)) Refresh(root);
+			op.progress = 1f;
+			op.isDone = true;
+			SceneManagement.SceneManager.RaiseSceneLoaded();
+		}
+
+		// ---- frames ----
+		public static void Frame()
+		{
+			Time.frameCount++;
+			Time.unscaledDeltaTime = FrameTime;
+			Time.deltaTime = FrameTime * Time.timeScale;
+			Time.unscaledTime += FrameTime;
+			Time.realtimeSinceStartup += FrameTime;
+			Time.time += Time.deltaTime;
+			Time.timeSinceLevelLoad += Time.deltaTime;
+			Input.BeginFrame();
+
+			foreach (var mb in sBehaviours.ToArray())
+				if (mb.mOn && !mb.mStarted && !mb.mDestroyed) { mb.mStarted = true; Send(mb, "Start"); }
+
+			sFixedAccumulator += Time.deltaTime;
+			while (Time.fixedDeltaTime > 0f && sFixedAccumulator >= Time.fixedDeltaTime)
+			{
+				sFixedAccumulator -= Time.fixedDeltaTime;
+				Each("FixedUpdate");
+			}
+			Each("Update");
+
+			foreach (var inv in sInvokes.ToArray())
+			{
+				if (inv.time > Time.time || !sInvokes.Contains(inv)) continue;
+				if (inv.repeat >= 0f) inv.time += Mathf.Max(inv.repeat, 0.0001f); else sInvokes.Remove(inv);
+				if (inv.owner) Send(inv.owner, inv.method);
+			}
+			foreach (var co in sCoroutines.ToArray())
+				if (!co.mDone && Ready(co)) Step(co);
+
+			Each("LateUpdate");
+
+			foreach (var d in sDestroyQueue.ToArray())
+				if (d.time <= Time.time) { sDestroyQueue.Remove(d); DestroyNow(d.obj); }
+
+			if (sPendingLoad.HasValue)
+			{
+				var load = sPendingLoad.Value;
+				sPendingLoad = null;
+				DoLoad(load.name, load.op);
+			}
+			if (EndOfFrame != null) EndOfFrame();
+		}
+
+		static void Each(string message)
+		{
+			foreach (var mb in sBehaviours.ToArray())
+				if (mb.mOn && mb.mStarted && !mb.mDestroyed && FindMethod(mb.GetType(), message) != null) Send(mb, message);
+		}
+
+		/// <summary>Runs frames for the given simulated (unscaled) seconds.</summary>
+		public static void Run(float seconds)
+		{
+			for (float t = 0f; t < seconds - 1e-4f && !QuitRequested; t += FrameTime) Frame();
+		}
+
+		/// <summary>Sends OnApplicationPause(paused) to every active behaviour.</summary>
+		public static void Pause(bool paused)
+		{
+			foreach (var mb in sBehaviours.ToArray()) if (mb.mOn) Send(mb, "OnApplicationPause", paused);
+		}
+	}
+}

@@ -1,0 +1,44 @@
+// Stand-in for UnityEngine.SceneManagement and AsyncOperation (Unity scene loading; scenes are built by the start).
+using System;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public class AsyncOperation : YieldInstruction
+	{
+		public bool isDone { get; internal set; }
+		public float progress { get; internal set; }
+		public bool allowSceneActivation { get; set; }
+	}
+}
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+}
+
+namespace UnityEngine.SceneManagement
+{
+	public enum LoadSceneMode { Single, Additive }
+
+	public struct Scene
+	{
+		public string name { get; internal set; }
+		public bool isLoaded { get { return name == Engine.ActiveScene; } }
+		public GameObject[] GetRootGameObjects() { return Engine.Roots.ToArray(); }
+	}
+
+	public static class SceneManager
+	{
+		public static event Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
+
+		public static Scene GetActiveScene() { return new Scene { name = Engine.ActiveScene }; }
+		public static AsyncOperation LoadSceneAsync(string sceneName) { return Engine.LoadScene(sceneName); }
+
+		internal static void RaiseSceneLoaded()
+		{
+			if (sceneLoaded != null) sceneLoaded(GetActiveScene(), LoadSceneMode.Single);
+		}
+	}
+}
