@@ -1,5 +1,9 @@
 using System;
+using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 /// <summary>
@@ -55,6 +59,14 @@ public static class Game
 				Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg));
 				Engine.Run(CommandSeconds);
 				break;
+			case "tap":
+				Tap(arg, output);
+				Engine.Run(CommandSeconds);
+				break;
+			case "set":
+				Set(arg.Split(new[] { ' ' }, 2));
+				Engine.Run(CommandSeconds);
+				break;
 			case "show":
 				ScreenText.Print(output);
 				break;
@@ -65,5 +77,51 @@ public static class Game
 				output.WriteLine("unknown command: " + parts[0]);
 				break;
 		}
+	}
+
+	/// <summary>
+	/// "Type.Method args": calls the method on the active component of that type (what a button's onClick targets),
+	/// arguments not given left at their defaults (callbacks null), and prints what it returns;
+	/// "ObjectName" (or a path): clicks the UIButton of that object.
+	/// </summary>
+	static void Tap(string arg, TextWriter output)
+	{
+		var words = Regex.Matches(arg, "\"([^\"]*)\"|(\\S+)").Cast<Match>()
+			.Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Groups[2].Value).ToArray();
+		int dot = words[0].IndexOf('.');
+		if (dot < 0)
+		{
+			Engine.Send(GameObject.Find(words[0]).GetComponent<UIButton>(), "OnClick");
+			return;
+		}
+		string typeName = words[0].Substring(0, dot), methodName = words[0].Substring(dot + 1);
+		var type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName)).First(t => t != null);
+		var method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+			.Where(m => m.Name == methodName && m.GetParameters().Length >= words.Length - 1)
+			.OrderBy(m => m.GetParameters().Length).First();
+		var args = method.GetParameters().Select((p, i) => i + 1 < words.Length ? Parse(words[i + 1], p.ParameterType)
+			: p.IsOptional ? p.DefaultValue : null).ToArray();
+		object result;
+		try { result = method.Invoke(UnityEngine.Object.FindObjectOfType(type), args); }
+		catch (TargetInvocationException e) { throw e.InnerException; }
+		if (method.ReturnType != typeof(void)) output.WriteLine("= " + Convert.ToString(result, CultureInfo.InvariantCulture));
+	}
+
+	/// <summary>"ObjectName value": sets the slider, popup list, toggle or input of that object; its onChange fires with it as current.</summary>
+	static void Set(string[] words)
+	{
+		var go = GameObject.Find(words[0]);
+		var bar = go.GetComponent<UIProgressBar>();
+		var popup = go.GetComponent<UIPopupList>();
+		var toggle = go.GetComponent<UIToggle>();
+		if (bar != null) bar.value = (float)Parse(words[1], typeof(float));
+		else if (popup != null) popup.value = words[1];
+		else if (toggle != null) toggle.value = bool.Parse(words[1]);
+		else go.GetComponent<UIInput>().value = words[1];
+	}
+
+	static object Parse(string text, Type type)
+	{
+		return type.IsEnum ? Enum.Parse(type, text) : Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
 	}
 }

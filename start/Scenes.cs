@@ -8,9 +8,14 @@ public static class Scenes
 		Engine.RegisterScene("Menu", BuildMenu);
 	}
 
-	static T Add<T>(string name) where T : Component
+	/// <summary>A new object holding T, its unassigned NGUI widget fields filled with blank widgets.</summary>
+	static T Add<T>(string name, Transform parent = null) where T : Component
 	{
-		return new GameObject(name).AddComponent<T>();
+		var go = new GameObject(name);
+		go.transform.SetParent(parent, false);
+		var c = go.AddComponent<T>();
+		Widgets.Fill(c);
+		return c;
 	}
 
 	static void BuildMenu()
@@ -20,5 +25,30 @@ public static class Scenes
 		Add<LocalizedStringBuilder>("LocalizedStringBuilder");
 		Add<URLLoader>("URLLoader");
 		Add<MenuController>("MenuController");
+
+		var sound = Add<SoundController>("SoundController");
+		foreach (var f in typeof(SoundController).GetFields())
+			if (f.FieldType == typeof(AudioSource)) f.SetValue(sound, sound.gameObject.AddComponent<AudioSource>());
+		Add<PrivacyDialog>("PrivacyDialog").SoundController = sound.transform;
+		Add<UILoadingScene>("LoadingScene");
+		Add<UIKMtoMIL>("UnitsLabel");
+		Add<UISliderMinMax>("EngineLevel");
+
+		var tabs = Add<UITabControl>("Tabs");
+		tabs.SoundController = sound.transform;
+		tabs.Widgets = new UIWidget[] { Add<UILabel>("Tab1", tabs.transform), Add<UILabel>("Tab2", tabs.transform) };
+		tabs.ButtonTransforms = new[] { Add<UIButton>("Tab1Button", tabs.transform).transform, Add<UIButton>("Tab2Button", tabs.transform).transform };
+		((UILabel)tabs.Widgets[0]).text = "TAB 1";
+		((UILabel)tabs.Widgets[1]).text = "TAB 2";
+
+		Add<ToggleAnimation>("TimeOfDay").ToggleSprite.transform.localPosition = new Vector3(-50f, 0f, 0f);
+		Add<ToggleOnOff>("NitroOnOff").ToggleSprite.spriteName = "nitro_on";
+
+		// The race's popups, until the levels hold them (their widgets start hidden).
+		Add<UIBuyNitro>("BuyNitro").BuyNitroWidget.gameObject.SetActive(false);
+		Add<UIExtraLife>("ExtraLife").ExtraLifeWidget.gameObject.SetActive(false);
+		var gameOver = Add<UIGameOverContinue>("GameOverContinue");
+		gameOver.GameOverContinueWidget.gameObject.SetActive(false);
+		gameOver.GameOverContinueVideoWidget.gameObject.SetActive(false);
 	}
 }

@@ -1,10 +1,26 @@
 using System.IO;
+using UnityEngine;
 
-/// <summary>The show command: what the screen holds.</summary>
+/// <summary>The show command: what the screen holds - the scene's name, then every visible label text and sprite name in hierarchy order.</summary>
 public static class ScreenText
 {
 	public static void Print(TextWriter output)
 	{
 		output.WriteLine("[" + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + "]");
+		foreach (var root in Engine.Roots) Print(root.transform, output);
+	}
+
+	static void Print(Transform t, TextWriter output)
+	{
+		if (!t.gameObject.activeInHierarchy) return;
+		foreach (var w in t.GetComponents<UIWidget>())
+		{
+			if (!w.enabled || w.finalAlpha <= 0f) continue;
+			var label = w as UILabel;
+			var sprite = w as UISprite;
+			if (label != null && label.text.Length > 0) output.WriteLine("label: " + label.text);
+			if (sprite != null && sprite.spriteName.Length > 0) output.WriteLine("sprite: " + sprite.spriteName);
+		}
+		foreach (Transform child in t) Print(child, output);
 	}
 }
