@@ -18,6 +18,12 @@ public static class Scenes
 		return c;
 	}
 
+	/// <summary>Puts the widgets under root, as the editor scene nests them.</summary>
+	static void Under(Component root, params Component[] widgets)
+	{
+		foreach (var w in widgets) w.transform.SetParent(root.transform, false);
+	}
+
 	static void BuildMenu()
 	{
 		Add<GameLoader>("GameLoader");
@@ -44,11 +50,15 @@ public static class Scenes
 		Add<ToggleAnimation>("TimeOfDay").ToggleSprite.transform.localPosition = new Vector3(-50f, 0f, 0f);
 		Add<ToggleOnOff>("NitroOnOff").ToggleSprite.spriteName = "nitro_on";
 
-		// The race's popups, until the levels hold them (their widgets start hidden).
-		Add<UIBuyNitro>("BuyNitro").BuyNitroWidget.gameObject.SetActive(false);
-		Add<UIExtraLife>("ExtraLife").ExtraLifeWidget.gameObject.SetActive(false);
+		// The race's popups, until the levels hold them; their widgets start hidden.
+		var nitro = Add<UIBuyNitro>("BuyNitro");
+		Under(nitro.BuyNitroWidget, nitro.TimeOutAnimationSprite);
+		var extraLife = Add<UIExtraLife>("ExtraLife");
+		Under(extraLife.ExtraLifeWidget, extraLife.TimeOutAnimationSprite);
 		var gameOver = Add<UIGameOverContinue>("GameOverContinue");
-		gameOver.GameOverContinueWidget.gameObject.SetActive(false);
-		gameOver.GameOverContinueVideoWidget.gameObject.SetActive(false);
+		Under(gameOver.GameOverContinueWidget, gameOver.TimeOutAnimationSprite, gameOver.CoinPriceLabel);
+		Under(gameOver.GameOverContinueVideoWidget, gameOver.TimeOutAnimationSpriteWatchVideo);
+		foreach (var w in new UIWidget[] { nitro.BuyNitroWidget, extraLife.ExtraLifeWidget, gameOver.GameOverContinueWidget, gameOver.GameOverContinueVideoWidget })
+			w.gameObject.SetActive(false);
 	}
 }

@@ -1,0 +1,192 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The UI layer through the start's commands.</summary>
+public class UITests : IDisposable
+{
+	readonly GameData mData = new GameData();
+
+	public void Dispose() { mData.Dispose(); }
+
+	[Fact]
+	public void ShowTapAndSetWorkOnTheMenuComponents()
+	{
+		string output = mData.Start("show", "tap UITabControl.OnButton1Clicked", "show", "tap UITabControl.OnButton2Clicked", "show",
+			"set EngineLevel/Slider 0.25", "tap UISliderMinMax.get_Value");
+		var screens = output.Split("[Menu]");
+		Assert.Equal("label: KM", screens[1].Trim());
+		Assert.Contains("label: TAB 1", screens[2]);
+		Assert.DoesNotContain("TAB 2", screens[2]);
+		Assert.Contains("label: TAB 2", screens[3]);
+		Assert.DoesNotContain("TAB 1", screens[3]);
+		Assert.EndsWith("= 0.25", output.Trim());
+	}
+
+	[Fact]
+	public void TogglesChangeStateWhenTheirButtonIsClicked()
+	{
+		string output = mData.Start("tap ToggleAnimation.get_IsChecked", "tap TimeOfDay/Button", "tap ToggleAnimation.get_IsChecked",
+			"show", "tap ToggleOnOff.SetState true", "show", "tap ToggleOnOff.SetState false", "show");
+		Assert.StartsWith("= False\n= True\n", output);
+		var screens = output.Split("[Menu]");
+		Assert.DoesNotContain("nitro_on", screens[1]);
+		Assert.Contains("sprite: nitro_on", screens[2]);
+		Assert.DoesNotContain("nitro_on", screens[3]);
+	}
+
+	[Fact]
+	public void UnitsLabelShowsKilometresOrMiles()
+	{
+		Assert.Contains("label: KM", mData.Start("show"));
+		PlayerData.Instance.Units = 1;
+		PlayerPrefs.Save();
+		Assert.Contains("label: MIL", mData.Start("show"));
+	}
+
+	[Fact(Skip = "UIMessageBox comes into the build with MenuManager (Area 3), which it names; the Menu scene then holds it.")]
+	public void MessageBoxQueuesASecondBoxUntilTheFirstIsClosed()
+	{
+		var screens = mData.Start("tap UIMessageBox.ShowWithOneButton FIRST \"First text\" OK",
+			"tap UIMessageBox.ShowWithOneButton SECOND \"Second text\" OK", "show",
+			"tap UIMessageBox.OnDoneButtonClicked", "show").Split("[Menu]");
+		Assert.Contains("label: FIRST\nlabel: First text", screens[1]);
+		Assert.DoesNotContain("SECOND", screens[1]);
+		Assert.Contains("label: SECOND\nlabel: Second text", screens[2]);
+		Assert.DoesNotContain("FIRST", screens[2]);
+	}
+}
+
+/// <summary>The UI components whose callers give callbacks, called in this process on the start's Menu scene.</summary>
+public class UIInProcessTests : IDisposable
+{
+	readonly GameData mData = new GameData();
+
+	public UIInProcessTests() { Game.Boot(); }
+
+	public void Dispose() { mData.Dispose(); }
+
+	static T Find<T>() { return UnityEngine.Object.FindObjectOfType<T>(); }
+
+	static string Tap(string command)
+	{
+		var output = new StringWriter();
+		Game.Execute("tap " + command, output);
+		return output.ToString();
+	}
+
+	[Fact]
+	public void PrivacyDialogFadesInAcceptsAndOpensThePolicy()
+	{
+		var dialog = Find<PrivacyDialog>();
+		int shown = 0, accepted = 0;
+		dialog.FadeInUI(0.1f, 0f, () => shown++, () => accepted++, () => Application.OpenURL("https://dravatro.example/privacy"));
+		Engine.Run(0.5f);
+		Assert.Equal(1, shown);
+		Assert.True(dialog.IsOpen() && dialog.MenuRoot.gameObject.activeInHierarchy && dialog.FilterSprite.alpha == 1f);
+
+		var console = Console.Out;
+		var printed = new StringWriter();
+		Console.SetOut(printed);
+		try { Tap("PrivacyDialog.OnPrivacyPolicyButtonClicked"); }
+		finally { Console.SetOut(console); }
+		Assert.Contains("OpenURL https://dravatro.example/privacy", printed.ToString());
+
+		Tap("PrivacyDialog.OnAcceptButtonClicked");
+		Assert.Equal(1, accepted);
+		Assert.False(dialog.IsOpen());
+	}
+
+	[Fact]
+	public void AHiddenWidgetEndsAtItsOffsetAlphaOrScaleAndItsCallbackFiresOnce()
+	{
+		var dialog = Find<PrivacyDialog>();
+		int hidden = 0;
+		dialog.FadeInUI(0.1f, 0f, null, null, null);
+		Engine.Run(0.5f);
+		dialog.FadeOutUI(0.2f, 0.1f, () => hidden++);
+		Engine.Run(0.2f);
+		Assert.Equal(0, hidden);
+		Engine.Run(2f);
+		Assert.Equal(1, hidden);
+		Assert.Equal(new Vector3(0f, Screen.height / 2 + 50 + 20, 0f), dialog.MenuRoot.transform.localPosition);
+		Assert.False(dialog.MenuRoot.gameObject.activeSelf);
+		Assert.Equal(0f, dialog.FilterSprite.alpha);
+
+		var tabs = Find<UITabControl>();
+		Tap("UITabControl.OnButton1Clicked");
+		Tap("UITabControl.OnButton2Clicked");
+		Assert.Equal(new Vector3(1f, 0f, 1f), tabs.Widgets[0].transform.localScale);
+		Assert.False(tabs.Widgets[0].gameObject.activeSelf);
+		Assert.Equal(Vector3.one, tabs.Widgets[1].transform.localScale);
+	}
+
+	[Fact]
+	public void LoadingShowsTheWidgetAndPassesTheProgressOn()
+	{
+		var loading = Find<UILoadingScene>();
+		Assert.False(loading.RootWidget.gameObject.activeSelf);
+		loading.LoadingAction(0.5f);
+		Engine.Run(0.2f);
+		Assert.True(loading.RootWidget.gameObject.activeInHierarchy);
+		Assert.Equal(1f, loading.RootWidget.alpha);
+		Assert.Equal(50f, OutputManager.Instance.GetData(OutputManager.EOutputChannel.TWENTY));
+	}
+
+	/// <summary>Accept calls accept and cancels the timeout; left alone, the timeout fires once after the time (1 s + the 0.18 s slide).</summary>
+	static void AcceptsOrTimesOut<T>(Action<T, Action, Action> show, Func<T, bool> isActive) where T : Component
+	{
+		int accepted = 0, timedOut = 0;
+		show(Find<T>(), () => accepted++, () => timedOut++);
+		Engine.Run(0.5f);
+		Assert.True(isActive(Find<T>()));
+		Tap(typeof(T).Name + ".OnAcceptButtonClicked");
+		Engine.Run(2f);
+		Assert.Equal((1, 0), (accepted, timedOut));
+		Assert.False(isActive(Find<T>()));
+
+		Game.Boot();
+		show(Find<T>(), () => accepted++, () => timedOut++);
+		Engine.Run(1.1f);
+		Assert.Equal(0, timedOut);
+		Engine.Run(0.4f);
+		Assert.Equal(1, timedOut);
+		Engine.Run(2f);
+		Assert.Equal((1, 1), (accepted, timedOut));
+		Assert.False(isActive(Find<T>()));
+	}
+
+	[Fact]
+	public void BuyNitroAcceptsOrTimesOut()
+	{
+		AcceptsOrTimesOut<UIBuyNitro>((c, accept, timeOut) => c.ShowBuyNitroMenu(1f, accept, timeOut), c => c.IsActive());
+	}
+
+	[Fact]
+	public void ExtraLifeAcceptsOrTimesOut()
+	{
+		AcceptsOrTimesOut<UIExtraLife>((c, accept, timeOut) => c.ShowExtraLifeMenu(1f, accept, null, timeOut), c => c.IsActive());
+	}
+
+	[Fact]
+	public void GameOverContinueAcceptsOrTimesOut()
+	{
+		AcceptsOrTimesOut<UIGameOverContinue>((c, accept, timeOut) => c.ShowGameOverContinueMenu(1f, 2, false, false, accept, null, null, timeOut), c => c.IsActive());
+	}
+
+	[Fact]
+	public void ATimerExpiresOnce()
+	{
+		var timer = new DRAVATROTimer(0.5f, "test", false);
+		int callbacks = 0, ticks = 0;
+		timer.SetTickCallback(() => callbacks++);
+		timer.OnTick += () => ticks++;
+		timer.Start(Find<PrivacyDialog>());
+		Engine.Run(0.3f);
+		Assert.True(timer.IsRunning && timer.Value > 0f && timer.Value < 0.5f);
+		Engine.Run(2f);
+		Assert.Equal((1, 1), (callbacks, ticks));
+		Assert.False(timer.IsRunning);
+	}
+}
