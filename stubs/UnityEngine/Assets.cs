@@ -32,6 +32,7 @@ namespace UnityEngine
 			return true;
 		}
 		public byte[] EncodeToPNG() { return mData; }
+		public void ReadPixels(Rect source, int destX, int destY) { }
 		public void Apply() { }
 	}
 

@@ -22,5 +22,31 @@ namespace Config
 	{
 		public const int SoftwareVersion = 105;
 		public const long SoftwareVersionBuild = 1050;
+		public static bool IsIosSimulation = false;
+
+		public static class Multiplayer
+		{
+			public static bool MultiplayerEnabled = true;
+			public static bool SimulationEnabled = false;
+			public static bool IsFriendRace = false;
+			public static int RaceDistance = 2000;
+			public static uint GameVariant { get; private set; }
+
+			/// <summary>Only players asking for the same variant are matched: the map in the high bits.</summary>
+			public static void SetGameVariant(EMapType aMapType, uint aVariant)
+			{
+				GameVariant = ((uint)aMapType << 8) | aVariant;
+			}
+
+			public static void SetGameVariatRaw(uint aVariant)
+			{
+				GameVariant = aVariant;
+			}
+		}
+	}
+
+	public enum EMapType
+	{
+		eONE
 	}
 }

@@ -1,0 +1,147 @@
+// Stand-in for the Google Play Games plugin's real-time multiplayer: a room pairs two game processes over TCP on loopback (RTM_ADDRESS, RTM_PORT; default 127.0.0.1:47000).
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+
+namespace GooglePlayGames.BasicApi.Multiplayer
+{
+	public interface RealTimeMultiplayerListener
+	{
+		void OnRoomSetupProgress(float percent);
+		void OnRoomConnected(bool success);
+		void OnLeftRoom();
+		void OnParticipantLeft(Participant participant);
+		void OnPeersConnected(string[] participantIds);
+		void OnPeersDisconnected(string[] participantIds);
+		void OnRealTimeMessageReceived(bool isReliable, string senderId, byte[] data);
+	}
+
+	public class Player { public string AvatarURL; }
+
+	public class Participant
+	{
+		public string ParticipantId, DisplayName;
+		public Player Player;
+	}
+
+	public class Invitation
+	{
+		public string InvitationId;
+		public int Variant;
+		public Participant Inviter;
+	}
+
+	/// <summary>
+	/// Joining a room connects to the port, or listens on it when nobody does; the room is connected when
+	/// the peer is there. Messages go both ways as length-prefixed frames; the listener hears of them on
+	/// the main thread, at the end of a frame.
+	/// </summary>
+	public class RealTimeClient
+	{
+		static readonly ConcurrentQueue<Action> sInbox = new ConcurrentQueue<Action>();
+		TcpListener mServer;
+		TcpClient mPeer;
+		BinaryWriter mWriter;
+		Participant mSelf, mOther;
+		RealTimeMultiplayerListener mListener;
+
+		static RealTimeClient()
+		{
+			Engine.EndOfFrame += () => { Action a; while (sInbox.TryDequeue(out a)) a(); };
+		}
+
+		public void CreateQuickGame(uint minOpponents, uint maxOpponents, uint variant, RealTimeMultiplayerListener listener) { Join(listener); }
+		public void CreateWithInvitationScreen(uint minOpponents, uint maxOpponents, uint variant, RealTimeMultiplayerListener listener) { Join(listener); }
+		public void AcceptFromInbox(RealTimeMultiplayerListener listener) { Join(listener); }
+		public void AcceptInvitation(string invitationId, RealTimeMultiplayerListener listener) { Join(listener); }
+
+		void Join(RealTimeMultiplayerListener listener)
+		{
+			Close();
+			mListener = listener;
+			var address = IPAddress.Parse(Environment.GetEnvironmentVariable("RTM_ADDRESS") ?? "127.0.0.1");
+			int port = int.Parse(Environment.GetEnvironmentVariable("RTM_PORT") ?? "47000");
+			var client = new TcpClient();
+			try
+			{
+				client.Connect(address, port);
+				Start(() => client, "p_2", "p_1", listener);
+			}
+			catch (SocketException)
+			{
+				client.Dispose();
+				var server = mServer = new TcpListener(address, port);
+				server.Start();
+				Start(server.AcceptTcpClient, "p_1", "p_2", listener);
+			}
+		}
+
+		void Start(Func<TcpClient> connect, string selfId, string otherId, RealTimeMultiplayerListener listener)
+		{
+			new Thread(() =>
+			{
+				TcpClient peer = null;
+				try
+				{
+					peer = mPeer = connect();
+					var writer = mWriter = new BinaryWriter(peer.GetStream());
+					var reader = new BinaryReader(peer.GetStream());
+					lock (writer) writer.Write(Social.localUser.userName);
+					mSelf = new Participant { ParticipantId = selfId, DisplayName = Social.localUser.userName };
+					mOther = new Participant { ParticipantId = otherId, DisplayName = reader.ReadString() };
+					sInbox.Enqueue(() => listener.OnRoomConnected(true));
+					while (true)
+					{
+						int length = reader.ReadInt32();
+						byte[] data = reader.ReadBytes(length);
+						if (data.Length < length) break;
+						sInbox.Enqueue(() => listener.OnRealTimeMessageReceived(true, otherId, data));
+					}
+				}
+				catch (Exception) { }
+				if (peer != null && peer == mPeer) sInbox.Enqueue(() => listener.OnPeersDisconnected(new[] { otherId }));
+			}) { IsBackground = true }.Start();
+		}
+
+		void Close()
+		{
+			if (mServer != null) mServer.Stop();
+			if (mPeer != null) mPeer.Close();
+			mServer = null;
+			mPeer = null;
+		}
+
+		public void LeaveRoom()
+		{
+			Close();
+			if (mListener != null) sInbox.Enqueue(mListener.OnLeftRoom);
+			mListener = null;
+		}
+
+		public void SendMessageToAll(bool reliable, byte[] data)
+		{
+			if (mWriter == null || mPeer == null) return;
+			try { lock (mWriter) { mWriter.Write(data.Length); mWriter.Write(data); } }
+			catch (IOException) { }
+		}
+
+		public void SendMessage(bool reliable, string participantId, byte[] data)
+		{
+			if (mOther != null && participantId == mOther.ParticipantId) SendMessageToAll(reliable, data);
+		}
+
+		public List<Participant> GetConnectedParticipants()
+		{
+			var list = new List<Participant> { mSelf, mOther };
+			list.Sort((a, b) => string.CompareOrdinal(a.ParticipantId, b.ParticipantId));
+			return list;
+		}
+
+		public Participant GetSelf() { return mSelf; }
+	}
+}
