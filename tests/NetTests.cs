@@ -38,7 +38,8 @@ public class NetTests : IDisposable
 			viewId = 0;
 			Assert.Equal(message, RtmDataManipulator.DeserializeMessage(data, ref viewId));
 			Assert.Equal(2, viewId);
-			Assert.Null(RtmDataManipulator.DeserializeMessage(data.Take(data.Length - 1).Concat(message.MessageId == 4 || message.MessageId == 6 ? new byte[] { 0, 0 } : new byte[0]).ToArray(), ref viewId));
+			Assert.Null(RtmDataManipulator.DeserializeMessage(data.Take(data.Length - 1).ToArray(), ref viewId));
+			Assert.Null(RtmDataManipulator.DeserializeMessage(data.Concat(new byte[1]).ToArray(), ref viewId));
 		}
 		Assert.Null(RtmDataManipulator.DeserializeMessage(new byte[0], ref viewId));
 		Assert.Null(RtmDataManipulator.DeserializeMessage(new byte[] { 255, 99 }, ref viewId));
