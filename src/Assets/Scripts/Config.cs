@@ -22,5 +22,46 @@ namespace Config
 	{
 		public const int SoftwareVersion = 105;
 		public const long SoftwareVersionBuild = 1050;
+
+		public static class Prices
+		{
+			public const int DesertTrackPrice = 15000;
+			public const int CityTrackPrice = 30000;
+			public const int HighwayEveningPrice = 5000;
+			public const int HighwayNightPrice = 10000;
+			public const int DesertEveningPrice = 7500;
+			public const int DesertNightPrice = 15000;
+			public const int CityEveningPrice = 7500;
+			public const int CityNightPrice = 15000;
+		}
+	}
+
+	public static class GameUtils
+	{
+		public static class DrivePoint
+		{
+			public struct DriverPointComponents
+			{
+				public int TotalDistance, TotalOvertake, MaxCombo, ReverseDirTime, CarrierLevel, MultiplayerRaceWins, MoneyEarned, GoldEarned, Total;
+			}
+
+			/// <summary>The driver's points: each statistic weighted, and their sum.</summary>
+			public static DriverPointComponents CalculateDriverPoint(float aTotalDistanceMeters, int aTotalOvertakes, int aMaxCombo, float aReverseDirTime,
+				int aMultiplayerRaceWins, int aMoneyEarned, int aGoldEarned, int aCarrierLevel)
+			{
+				var points = new DriverPointComponents();
+				points.TotalDistance = (int)(aTotalDistanceMeters / 100.0f);
+				points.TotalOvertake = aTotalOvertakes;
+				points.MaxCombo = aMaxCombo * 10;
+				points.ReverseDirTime = (int)aReverseDirTime;
+				points.CarrierLevel = aCarrierLevel * 100;
+				points.MultiplayerRaceWins = aMultiplayerRaceWins * 50;
+				points.MoneyEarned = aMoneyEarned / 100;
+				points.GoldEarned = aGoldEarned * 10;
+				points.Total = points.TotalDistance + points.TotalOvertake + points.MaxCombo + points.ReverseDirTime + points.CarrierLevel +
+					points.MultiplayerRaceWins + points.MoneyEarned + points.GoldEarned;
+				return points;
+			}
+		}
 	}
 }
