@@ -1,0 +1,6 @@
+/// <summary>
+/// The daily bonus popup.
+/// </summary>
+public class DailyBonusController : MenuPopup
+{
+}
