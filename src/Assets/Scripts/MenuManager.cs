@@ -2336,7 +2336,7 @@ public class MenuManager : MonoBehaviour, IMenuManager
     public void OnRateUsButtonClicked()
     {
         PlayButtonSound();
-        mRateUsMenu.FadeInUI(MenuManager.Config.MenuTranstitionTime, 0.0f);
+        mRateUsMenu.FadeInUI(MenuManager.Config.MenuTranstitionTime, 0.0f, null);
     }
 
     /// <summary>

@@ -1,12 +1,120 @@
+using System;
 using UnityEngine;
 
 /// <summary>
-/// Drives the Menu scene as GameManager drives a level: prepares the game's data for the menus.
+/// Drives the Menu scene as GameManager drives a level: fills the menus from PlayerData and GameScenario,
+/// keeps what they report, and loads the chosen level.
 /// </summary>
 public class MenuController : MonoBehaviour
 {
+	public MenuManager Menu;
+	public SettingsMenuManager Settings;
+	public StatsMenuManager Stats;
+	public GameObject MainCamera;
+
+	// sprite names of MenuManager's mode and level toggles, in GameScenario's order
+	private static readonly string[] msModeSprites = { "CarrierMode", "Enless Mode", "Against Time", "Free Ride", "Multiplayer Mode" };
+	private static readonly string[] msLevelSprites = { "HighWay", "Desert", "City" };
+	private static readonly string[] msLevels = { "Highway", "Desert", "City" };
+
+	// traffic density of the free ride: sparse at the slider's start, dense at its end
+	private const float SparseTraffic = 15.0f;
+	private const float DenseTraffic = 9.0f;
+
+	private PlayerData Player { get { return DRAVATROSingletone<PlayerData>.Instance; } }
+	private GameScenario Scenario { get { return DRAVATROSingletone<GameScenario>.Instance; } }
+
 	void Awake()
 	{
-		DRAVATROSingletone<GameScenario>.Instance.Init();
+		Scenario.Init();
+
+		if (Config.Menu.LoadCarrierMenu)
+		{
+			Menu.SetInitialState(MenuManager.EMenuState.eCarrierLevelSelection);
+		}
+	}
+
+	void Start()
+	{
+		DRAVATROPurchaseManager.Instance.Initialize(Player);
+		DRAVATROPurchaseManager.Instance.OnCashChangedEvent += OnCashChanged;
+		DRAVATROPurchaseManager.Instance.OnGoldChangedEvent += OnGoldChanged;
+
+		Menu.SetCash(Player.Cash, false, false);
+		Menu.SetGold(Player.Gold, false, false);
+		if (NetworkUtils.Rtm != null)
+		{
+			Menu.SetPlayerInfo(NetworkUtils.Rtm.PlayerAvatarTexture, NetworkUtils.Rtm.PlayerName);
+		}
+		Menu.SetHighScores(Player.MaxInfiniteScoreOneWay, Player.MaxInfiniteScoreTwoWay, Player.MultiplayerRaceWins, Player.FriendMultiplayerRaceWins);
+		Menu.SetNitroUsage(Scenario.UseNitro);
+		Menu.SetTrackEnabled(Player.DesertTrackEnabled, Player.CityTrackEnabled, Player.HighwayEveningEnabled, Player.HighwayNightEnabled,
+			Player.DesertEveningEnabled, Player.DesertNightEnabled, Player.CityEveningEnabled, Player.CityNightEnabled);
+		Menu.SetTrackPrices(Config.Game.Prices.DesertTrackPrice, Config.Game.Prices.CityTrackPrice, Config.Game.Prices.HighwayEveningPrice,
+			Config.Game.Prices.HighwayNightPrice, Config.Game.Prices.DesertEveningPrice, Config.Game.Prices.DesertNightPrice,
+			Config.Game.Prices.CityEveningPrice, Config.Game.Prices.CityNightPrice);
+		Menu.InitializeToggles(Player.SelectedVehicleName, (int)Scenario.TimeOfDayType - 1, (int)Scenario.WayType - 1, (int)Scenario.ModeType - 1,
+			(int)Scenario.MultiRaceType - 1, Mathf.Max(0, Array.IndexOf(msLevels, Scenario.Level)), Mathf.InverseLerp(SparseTraffic, DenseTraffic, Player.TrafficDensity));
+
+		Menu.OnLoadGameEvent += OnLoadGame;
+		Menu.OnCarrierModeSelected += () => Scenario.ModeType = GameScenario.EModeType.eCARRIER;
+		Menu.OnModeSelected += () => Scenario.ModeType = (GameScenario.EModeType)(Array.IndexOf(msModeSprites, Menu.SeletedModeSprite.spriteName) + 1);
+		Menu.OnTrackSelected += () => Scenario.Level = msLevels[Array.IndexOf(msLevelSprites, Menu.SeletedLevelSprite.spriteName)];
+		Menu.OnTimeOfDayChanged += (timeOfDay) => Scenario.TimeOfDayType = (GameScenario.ETimeOfDayType)(timeOfDay + 1);
+		Menu.OnStatsOpened += Stats.Initialize;
+		Menu.OnDisableMainCamera += () => MainCamera.SetActive(false);
+		Menu.OnEnableMainCamera += () => MainCamera.SetActive(true);
+
+		Settings.Initialize(Player.MusicLevel, Player.SoundLevel, Player.ControllerSensitivity, Player.Language, Player.AutomaticTransmission,
+			Player.AutomaticThrottle, Player.ControllerMode, Player.Units, Player.ShowBlood, Player.ShowFPS, false,
+			Player.MirrorsEnabled, Player.FloatingDashboardEnabled);
+		Settings.OnMusicLevelChangedEvent += (level) => Player.MusicLevel = level;
+		Settings.OnSoundEffectLevelChangedEvent += (level) => Player.SoundLevel = level;
+		Settings.OnSetsitivityChangedEvent += (sensitivity) => Player.ControllerSensitivity = sensitivity;
+		Settings.OnLanguageChangedEvent += (language) => Player.Language = language;
+		Settings.OnControllerChangedEvent += (mode) => Player.ControllerMode = mode;
+		Settings.OnUnitsChangedEvent += (units) => Player.Units = units;
+		Settings.OnAutomaticGearEnabledEvent += () => Player.AutomaticTransmission = Settings.AutomaticTransmission.value;
+		Settings.OnAutomaticThrottleEnabledEvent += () => Player.AutomaticThrottle = Settings.AutomaticThrottle.value;
+		Settings.OnShowBloodEvent += () => Player.ShowBlood = Settings.ShowBlood.value;
+		Settings.OnShowFPSCounterEvent += () => Player.ShowFPS = Settings.ShowFPS.value;
+		Settings.OnMirrorsEnabledEvent += () => Player.MirrorsEnabled = Settings.MirrorsEnabled.value;
+		Settings.OnFloatingDahsboardEnabledEvent += () => Player.FloatingDashboardEnabled = Settings.FloatingDashboardEnabled.value;
+	}
+
+	void OnDestroy()
+	{
+		DRAVATROPurchaseManager.Instance.OnCashChangedEvent -= OnCashChanged;
+		DRAVATROPurchaseManager.Instance.OnGoldChangedEvent -= OnGoldChanged;
+	}
+
+	/// <summary>
+	/// Function to call when the nitro on/off button of the options is clicked
+	/// </summary>
+	public void OnNitroButtonClicked()
+	{
+		Scenario.UseNitro = !Scenario.UseNitro;
+		Menu.SetNitroUsage(Scenario.UseNitro);
+	}
+
+	void OnCashChanged()
+	{
+		Menu.SetCash(Player.Cash, true, true);
+	}
+
+	void OnGoldChanged()
+	{
+		Menu.SetGold(Player.Gold, true, true);
+	}
+
+	void OnLoadGame(Action<float> aOnProgress)
+	{
+		if (Scenario.ModeType != GameScenario.EModeType.eCARRIER)
+		{
+			Scenario.WayType = (GameScenario.EWayType)(Array.FindIndex(Menu.WayTypes, toggle => toggle.IsChecked) + 1);
+			Scenario.MultiRaceType = (GameScenario.EMultiRaceType)(Array.FindIndex(Menu.MultiplayerRaceTypes, toggle => toggle.IsChecked) + 1);
+			Scenario.TrafficDensity = Mathf.Lerp(SparseTraffic, DenseTraffic, Menu.TrafficDensitySlider.value);
+		}
+		DRAVATROSingleManager<GameLoader>.Instance.LoadGame(aOnProgress);
 	}
 }

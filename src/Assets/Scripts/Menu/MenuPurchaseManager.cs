@@ -67,7 +67,7 @@ public class MenuPurchaseManager : MonoBehaviour
         }
         else
         {
-            MenuManagerInterface.OnNotEnoughCashDialog(string.Empty);
+            MenuManagerInterface.OnNotEnoughCashDialog(string.Empty, false);
         }
     }
     public void OnPurchaseDesertClicked()

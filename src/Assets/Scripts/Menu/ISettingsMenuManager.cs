@@ -1,0 +1,6 @@
+/// <summary>
+/// The settings menu.
+/// </summary>
+public interface ISettingsMenuManager
+{
+}
