@@ -1,11 +1,16 @@
+using System;
 using UnityEngine;
 
 /// <summary>The game's scenes, built in their plainest form: the components the code uses, wired where it uses them.</summary>
 public static class Scenes
 {
+	/// <summary>The levels GameLoader loads; their contents come with the race.</summary>
+	static readonly string[] Levels = { "Highway", "City", "Desert", "HighwayNight", "CityNight", "DesertNight" };
+
 	public static void Register()
 	{
 		Engine.RegisterScene("Menu", BuildMenu);
+		foreach (var level in Levels) Engine.RegisterScene(level, () => { });
 	}
 
 	/// <summary>A new object holding T, its unassigned NGUI widget fields filled with blank widgets.</summary>
@@ -13,7 +18,13 @@ public static class Scenes
 	{
 		var go = new GameObject(name);
 		go.transform.SetParent(parent, false);
-		var c = go.AddComponent<T>();
+		return Also<T>(go.transform);
+	}
+
+	/// <summary>T added to the object of on, its unassigned NGUI widget fields filled with blank widgets.</summary>
+	static T Also<T>(Component on) where T : Component
+	{
+		var c = on.gameObject.AddComponent<T>();
 		Widgets.Fill(c);
 		return c;
 	}
@@ -24,41 +35,197 @@ public static class Scenes
 		foreach (var w in widgets) w.transform.SetParent(root.transform, false);
 	}
 
+	/// <summary>A label with the scene's fixed text (a title) under parent.</summary>
+	static UILabel Text(Component parent, string text)
+	{
+		var label = Add<UILabel>(text, parent.transform);
+		label.text = text;
+		return label;
+	}
+
+	/// <summary>Objects with nothing on them, as the scene holds them for a script to switch on and off.</summary>
+	static GameObject[] Objects(Component parent, string name, int count)
+	{
+		var objects = new GameObject[count];
+		for (int i = 0; i < count; i++)
+		{
+			objects[i] = new GameObject(name + i);
+			objects[i].transform.SetParent(parent.transform, false);
+		}
+		return objects;
+	}
+
+	/// <summary>
+	/// Toggles that share one highlight sprite: each is a button named after its icon sprite, placed apart, whose
+	/// click moves the highlight to it and calls its handler.
+	/// </summary>
+	static ToggleAnimation[] Toggles(Component parent, params (string sprite, EventDelegate.Callback onClick)[] items)
+	{
+		var highlight = Add<UISprite>("Highlight", parent.transform);
+		var toggles = new ToggleAnimation[items.Length];
+		for (int i = 0; i < items.Length; i++)
+		{
+			var button = Add<UIButton>(items[i].sprite, parent.transform);
+			button.transform.localPosition = new Vector3(i * 150f, 0f, 0f);
+			var icon = Add<UISprite>("Icon", button.transform);
+			icon.spriteName = items[i].sprite;
+			toggles[i] = button.gameObject.AddComponent<ToggleAnimation>();
+			toggles[i].ToggleSprite = highlight;
+			toggles[i].ReferenceWidgetTransform = icon;
+			button.onClick.Add(new EventDelegate(items[i].onClick));
+		}
+		return toggles;
+	}
+
+	static void OnChange(UIProgressBar control, EventDelegate.Callback handler) { control.onChange.Add(new EventDelegate(handler)); }
+	static void OnChange(UIToggle control, EventDelegate.Callback handler) { control.onChange.Add(new EventDelegate(handler)); }
+	static void OnChange(UIPopupList control, EventDelegate.Callback handler) { control.onChange.Add(new EventDelegate(handler)); }
+
 	static void BuildMenu()
 	{
 		Add<GameLoader>("GameLoader");
-		Add<DRAVATROStringKeys>("StringKeys");
+		var keys = Add<DRAVATROStringKeys>("StringKeys");
+		keys.RacingLimitsAndroidLink = "https://play.google.com/store/apps/details?id=com.example.racinggame";
+		keys.DRAVATROGamesPageLinkAndroid = "https://play.google.com/store/apps/developer?id=DRAVATRO";
 		Add<LocalizedStringBuilder>("LocalizedStringBuilder");
 		Add<URLLoader>("URLLoader");
-		Add<MenuController>("MenuController");
+		new GameObject("Main Camera");
 
 		var sound = Add<SoundController>("SoundController");
 		foreach (var f in typeof(SoundController).GetFields())
 			if (f.FieldType == typeof(AudioSource)) f.SetValue(sound, sound.gameObject.AddComponent<AudioSource>());
+
+		var menu = Add<MenuManager>("MenuManager");
+		menu.SoundController = sound.transform;
+		Also<MenuPurchaseManager>(menu).SoundController = sound.transform;
+		var services = Also<MenuGameServices>(menu);
+		services.SoundController = sound.transform;
+		Under(menu.GameServicesMenu, services.LogInLabel);
+		BuildMainMenu(menu);
+
+		var settings = Add<SettingsMenuManager>("Settings", menu.SettingsMenu.transform);
+		BuildSettings(settings, sound);
+		Text(menu.SettingsMenu, "SETTINGS");
+		var stats = Add<StatsMenuManager>("Stats", menu.StatsMenu.transform);
+		Text(menu.StatsMenu, "STATS");
+		Add<UIKMtoMIL>("DistanceUnits", menu.StatsMenu.transform).changeOnEnable = true;
+		Text(menu.GameServicesMenu, "GAME SERVICES");
+		Text(menu.InAppPurchasesMenu, "STORE");
+		Text(menu.GiftsMenu, "GIFTS");
+
+		menu.NotEnoughCash = Add<NotEnoughCashMenu>("NotEnoughCash", menu.NotEnoughCashMenu.transform);
+		menu.NotEnoughCash.NotEnoughCashParent = Objects(menu.NotEnoughCash, "NotEnoughCashParent", 1)[0].transform;
+		Under(menu.NotEnoughCash.NotEnoughCashParent, menu.NotEnoughCash.NotEnoughCashLabel);
+		menu.NotEnoughCash.NotEnoughCashRetreivingStoreItemsLabel.text = "RETRIEVING STORE ITEMS...";
+
+		menu.mRateUsMenu = Popup<RateUsMenuManager>("RateUs", "RATE US", sound);
+		menu.mDailyBonusController = Popup<DailyBonusController>("DailyBonus", "DAILY BONUS", sound);
+		menu.mInAppPurchaseComboMenu = Popup<InAppPurchaseComboMenu>("StarterKit", "STARTER KIT", sound);
+		menu.mExitGameMenu = Popup<ExitGameManager>("ExitGame", "EXIT GAME?", sound);
+
+		var box = Add<UIMessageBox>("MessageBox");
+		box.SoundController = sound.transform;
+		Under(box.RootWidget, box.HeadingLabel, box.MessageLabel, box.DoneButton, box.OkButton, box.CancelButton);
+		Under(box.DoneButton, box.DoneButtonLabel);
+		Under(box.OkButton, box.OkButtonLabel);
+		Under(box.CancelButton, box.CancelButtonLabel);
+		Add<UISaveLoad>("SaveLoad").SoundController = sound.transform;
 		Add<PrivacyDialog>("PrivacyDialog").SoundController = sound.transform;
-		Add<UILoadingScene>("LoadingScene");
-		Add<UIKMtoMIL>("UnitsLabel");
-		Add<UISliderMinMax>("EngineLevel");
 
-		var tabs = Add<UITabControl>("Tabs");
-		tabs.SoundController = sound.transform;
-		tabs.Widgets = new UIWidget[] { Add<UILabel>("Tab1", tabs.transform), Add<UILabel>("Tab2", tabs.transform) };
-		tabs.ButtonTransforms = new[] { Add<UIButton>("Tab1Button", tabs.transform).transform, Add<UIButton>("Tab2Button", tabs.transform).transform };
-		((UILabel)tabs.Widgets[0]).text = "TAB 1";
-		((UILabel)tabs.Widgets[1]).text = "TAB 2";
-
-		Add<ToggleAnimation>("TimeOfDay").ToggleSprite.transform.localPosition = new Vector3(-50f, 0f, 0f);
-		Add<ToggleOnOff>("NitroOnOff").ToggleSprite.spriteName = "nitro_on";
+		var driver = Add<MenuController>("MenuController");
+		driver.Menu = menu;
+		driver.Settings = settings;
+		driver.Stats = stats;
+		driver.MainCamera = GameObject.Find("Main Camera");
+		foreach (var nitro in new[] { menu.OptionsNitroOnOff, menu.CarrierNitroOnOff })
+			nitro.Button.onClick.Add(new EventDelegate(driver.OnNitroButtonClicked));
 
 		// The race's popups, until the levels hold them; their widgets start hidden.
-		var nitro = Add<UIBuyNitro>("BuyNitro");
-		Under(nitro.BuyNitroWidget, nitro.TimeOutAnimationSprite);
+		var buyNitro = Add<UIBuyNitro>("BuyNitro");
+		Under(buyNitro.BuyNitroWidget, buyNitro.TimeOutAnimationSprite);
 		var extraLife = Add<UIExtraLife>("ExtraLife");
 		Under(extraLife.ExtraLifeWidget, extraLife.TimeOutAnimationSprite);
 		var gameOver = Add<UIGameOverContinue>("GameOverContinue");
 		Under(gameOver.GameOverContinueWidget, gameOver.TimeOutAnimationSprite, gameOver.CoinPriceLabel);
 		Under(gameOver.GameOverContinueVideoWidget, gameOver.TimeOutAnimationSpriteWatchVideo);
-		foreach (var w in new UIWidget[] { nitro.BuyNitroWidget, extraLife.ExtraLifeWidget, gameOver.GameOverContinueWidget, gameOver.GameOverContinueVideoWidget })
+		foreach (var w in new UIWidget[] { buyNitro.BuyNitroWidget, extraLife.ExtraLifeWidget, gameOver.GameOverContinueWidget, gameOver.GameOverContinueVideoWidget })
 			w.gameObject.SetActive(false);
+	}
+
+	/// <summary>A popup of the main menu: its root widget holds its title.</summary>
+	static T Popup<T>(string name, string title, SoundController sound) where T : Component
+	{
+		var popup = Add<T>(name);
+		popup.GetType().GetField("SoundController").SetValue(popup, sound.transform);
+		Text((Component)popup.GetType().GetField("MenuRoot").GetValue(popup), title);
+		return popup;
+	}
+
+	static void BuildMainMenu(MenuManager menu)
+	{
+		Under(menu.MainDownMenu, menu.PlayerAvatarTexture, menu.PlayerNameLabel, menu.MainDownMenuButtons);
+		Under(menu.MainRightMenu, menu.OneWayHighScore, menu.TwoWayHighScore, menu.RandomMultiplayerHighScore, menu.InviteMultiplayerHighScore);
+		Also<UIButton>(menu.NextButton);
+		Text(menu.NextButton, "NEXT");
+		Text(menu.BackButton, "BACK");
+
+		menu.RaceModes = Toggles(menu.ModeSelectionMenu, ("CarrierMode", menu.OnCarrierModeClicked), ("Enless Mode", menu.OnInfiniteModeClicked),
+			("Against Time", menu.OnAgainstTimeModeClicked), ("Free Ride", menu.OnFreeDriveModeClicked), ("Multiplayer Mode", menu.OnMultiplayerModeClicked));
+		menu.Levels = Toggles(menu.TrackSelectionMenu, ("HighWay", menu.OnHighwayClicked), ("Desert", menu.OnDesertClicked), ("City", menu.OnCityClicked));
+		Under(menu.TrackSelectionMenu, menu.DesertPurchaseWidget, menu.CityPurchaseWidget);
+		Under(menu.DesertPurchaseWidget, menu.DesertPriceLabel);
+		Under(menu.CityPurchaseWidget, menu.CityPriceLabel);
+
+		Under(menu.ScenerioOptionsMenu, menu.TimeOfDayWidget, menu.WayTypeWidget, menu.UseNitroWidget, menu.MultiplayerRaceTypeWidget, menu.TrafficDensityWidget);
+		menu.TimeOfDays = Toggles(menu.TimeOfDayWidget, ("Morning", menu.OnMorningClicked), ("Evening", menu.OnEveningClicked), ("Midnight", menu.OnMidnightClicked));
+		Under(menu.TimeOfDayWidget, menu.EveningPurchaseWidget, menu.NightPurchaseWidget);
+		Under(menu.EveningPurchaseWidget, menu.EveningPriceLabel);
+		Under(menu.NightPurchaseWidget, menu.NightPriceLabel);
+		menu.WayTypes = Toggles(menu.WayTypeWidget, ("OneWay", menu.OnOneWayClicked), ("TwoWay", menu.OnTwoWayClicked));
+		menu.MultiplayerRaceTypes = Toggles(menu.MultiplayerRaceTypeWidget, ("RandomUser", menu.OnRandomMultiplayerRaceClicked), ("InviteUser", menu.OnInviteMultiplayerRaceClicked));
+		menu.OptionsNitroOnOff = NitroOnOff(menu.UseNitroWidget);
+		menu.CarrierNitroOnOff = NitroOnOff(menu.CarrierSelectionMenu);
+		Under(menu.TrafficDensityWidget, menu.TrafficDensitySlider);
+
+		Under(menu.ScenarioSelectionInfo, menu.SeletedVehicleSprite, menu.SeletedModeSprite, menu.SeletedLevelSprite, menu.SeletedOptions1Sprite, menu.SeletedOptions2Sprite,
+			menu.SeletedOptions3Sprite, menu.CarrierModeInfoMainWidget, menu.MultiplayerModeInfoMainWidget);
+		Under(menu.CarrierModeInfoMainWidget, menu.CarrierModeMainLabel, menu.CarrierModePriceTextLabel, menu.CarrierModePriceLabel,
+			menu.CarrierModeBonusTextLabel, menu.CarrierModeBonusLabel);
+		Under(menu.MultiplayerSearchingMenu, menu.MultiplayerSearchingLabel);
+
+		var loading = Add<UILoadingScene>("LoadingScene");
+		Text(loading.RootWidget, "LOADING");
+		menu.LoadingScene = loading;
+	}
+
+	/// <summary>The nitro on/off button: its sprite shows when nitro is on.</summary>
+	static ToggleOnOff NitroOnOff(Component parent)
+	{
+		var toggle = Add<UIButton>("Nitro", parent.transform).gameObject.AddComponent<ToggleOnOff>();
+		toggle.Button = toggle.GetComponent<UIButton>();
+		Widgets.Fill(toggle);
+		toggle.ToggleSprite.spriteName = "nitro_on";
+		return toggle;
+	}
+
+	static void BuildSettings(SettingsMenuManager settings, SoundController sound)
+	{
+		settings.SoundController = sound.transform;
+		settings.Units.items.AddRange(new[] { "KM", "MILE" });
+		settings.ControllerMode.items.AddRange(new[] { "BUTTONS", "TILT", "STEERING WHEEL" });
+		settings.Controllers = Objects(settings, "Controller", 6);
+		settings.ManualGearButtons = Objects(settings, "GearButton", 2);
+		OnChange(settings.MusicLevelSlider, settings.OnMusicLevelChanged);
+		OnChange(settings.SoundFxLevelSlider, settings.OnSoundFXLevelChanged);
+		OnChange(settings.ControllerSensitivity, settings.OnSensitivityChanged);
+		OnChange(settings.AutomaticTransmission, settings.OnAutomaticGearClicked);
+		OnChange(settings.AutomaticThrottle, settings.OnAutomaticThrottleClicked);
+		OnChange(settings.ShowBlood, settings.OnShowBloodClicked);
+		OnChange(settings.ShowFPS, settings.OnShowFPSCounterClicked);
+		OnChange(settings.LeftSideTraffic, settings.OnLeftSideTrafficClicked);
+		OnChange(settings.MirrorsEnabled, settings.OnMirrorsEnabledClicked);
+		OnChange(settings.FloatingDashboardEnabled, settings.OnFloatingDahsboardClicked);
+		OnChange(settings.Units, settings.OnUnitTypeChanged);
+		OnChange(settings.ControllerMode, settings.OnControllerTypeChanged);
 	}
 }

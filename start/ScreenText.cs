@@ -1,7 +1,7 @@
 using System.IO;
 using UnityEngine;
 
-/// <summary>The show command: what the screen holds - the scene's name, then every visible label text and sprite name in hierarchy order.</summary>
+/// <summary>The show command: what the screen holds - the scene's name, then every visible label text and sprite name and each control's value, in hierarchy order.</summary>
 public static class ScreenText
 {
 	public static void Print(TextWriter output)
@@ -20,6 +20,12 @@ public static class ScreenText
 			var sprite = w as UISprite;
 			if (label != null && label.text.Length > 0) output.WriteLine("label: " + label.text);
 			if (sprite != null && sprite.spriteName.Length > 0) output.WriteLine("sprite: " + sprite.spriteName);
+		}
+		foreach (var c in t.GetComponents<UIWidgetContainer>())
+		{
+			if (c is UIToggle) output.WriteLine("toggle " + t.name + ": " + ((UIToggle)c).value);
+			if (c is UIProgressBar) output.WriteLine("slider " + t.name + ": " + ((UIProgressBar)c).value.ToString(System.Globalization.CultureInfo.InvariantCulture));
+			if (c is UIPopupList) output.WriteLine("popup " + t.name + ": " + ((UIPopupList)c).value);
 		}
 		foreach (Transform child in t) Print(child, output);
 	}

@@ -13,23 +13,19 @@ public class UITests : IDisposable
 	[Fact]
 	public void ShowTapAndSetWorkOnTheMenuComponents()
 	{
-		string output = mData.Start("show", "tap UITabControl.OnButton1Clicked", "show", "tap UITabControl.OnButton2Clicked", "show",
-			"set EngineLevel/Slider 0.25", "tap UISliderMinMax.get_Value");
-		var screens = output.Split("[Menu]");
-		Assert.Equal("label: KM", screens[1].Trim());
-		Assert.Contains("label: TAB 1", screens[2]);
-		Assert.DoesNotContain("TAB 2", screens[2]);
-		Assert.Contains("label: TAB 2", screens[3]);
-		Assert.DoesNotContain("TAB 1", screens[3]);
-		Assert.EndsWith("= 0.25", output.Trim());
+		var screens = mData.Start("show", "tap MenuManager.OnSettingsButtonClicked", "set MusicLevelSlider 0.25", "show").Split("[Menu]");
+		Assert.Contains("label: 1000\nlabel: 50", screens[1]);
+		Assert.DoesNotContain("SETTINGS", screens[1]);
+		Assert.Contains("label: SETTINGS", screens[2]);
+		Assert.Contains("slider MusicLevelSlider: 0.25", screens[2]);
 	}
 
 	[Fact]
 	public void TogglesChangeStateWhenTheirButtonIsClicked()
 	{
-		string output = mData.Start("tap ToggleAnimation.get_IsChecked", "tap TimeOfDay/Button", "tap ToggleAnimation.get_IsChecked",
-			"show", "tap ToggleOnOff.SetState true", "show", "tap ToggleOnOff.SetState false", "show");
-		Assert.StartsWith("= False\n= True\n", output);
+		string output = mData.Start("tap MenuManager.OnNextButtonClicked", "tap \"Enless Mode\"", "tap HighWay",
+			"tap ToggleAnimation.get_IsChecked", "tap Evening", "tap ToggleAnimation.get_IsChecked", "show", "tap Nitro", "show", "tap Nitro", "show");
+		Assert.StartsWith("= True\n= False\n", output);
 		var screens = output.Split("[Menu]");
 		Assert.DoesNotContain("nitro_on", screens[1]);
 		Assert.Contains("sprite: nitro_on", screens[2]);
@@ -39,13 +35,14 @@ public class UITests : IDisposable
 	[Fact]
 	public void UnitsLabelShowsKilometresOrMiles()
 	{
-		Assert.Contains("label: KM", mData.Start("show"));
-		PlayerData.Instance.Units = 1;
-		PlayerPrefs.Save();
-		Assert.Contains("label: MIL", mData.Start("show"));
+		var screens = mData.Start("tap MenuManager.OnStatsButtonClicked", "show", "tap MenuManager.OnCloseStatsButtonClicked",
+			"tap MenuManager.OnSettingsButtonClicked", "set Units MILE", "tap MenuManager.OnCloseSettingsButtonClicked",
+			"tap MenuManager.OnStatsButtonClicked", "show").Split("[Menu]");
+		Assert.Contains("label: KM", screens[1]);
+		Assert.Contains("label: MIL", screens[2]);
 	}
 
-	[Fact(Skip = "UIMessageBox comes into the build with MenuManager (Area 3), which it names; the Menu scene then holds it.")]
+	[Fact]
 	public void MessageBoxQueuesASecondBoxUntilTheFirstIsClosed()
 	{
 		var screens = mData.Start("tap UIMessageBox.ShowWithOneButton FIRST \"First text\" OK",
@@ -114,12 +111,6 @@ public class UIInProcessTests : IDisposable
 		Assert.False(dialog.MenuRoot.gameObject.activeSelf);
 		Assert.Equal(0f, dialog.FilterSprite.alpha);
 
-		var tabs = Find<UITabControl>();
-		Tap("UITabControl.OnButton1Clicked");
-		Tap("UITabControl.OnButton2Clicked");
-		Assert.Equal(new Vector3(1f, 0f, 1f), tabs.Widgets[0].transform.localScale);
-		Assert.False(tabs.Widgets[0].gameObject.activeSelf);
-		Assert.Equal(Vector3.one, tabs.Widgets[1].transform.localScale);
 	}
 
 	[Fact]
