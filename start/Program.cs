@@ -67,6 +67,10 @@ public static class Game
 				Set(arg.Split(new[] { ' ' }, 2));
 				Engine.Run(CommandSeconds);
 				break;
+			case "tilt":
+				var v = arg.Split(' ').Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray();
+				Input.acceleration = new Vector3(v[0], v[1], v[2]);
+				break;
 			case "show":
 				ScreenText.Print(output);
 				break;

@@ -95,8 +95,18 @@ public static class Scenes
 		foreach (var f in typeof(SoundController).GetFields())
 			if (f.FieldType == typeof(AudioSource)) f.SetValue(sound, sound.gameObject.AddComponent<AudioSource>());
 
+		// the popups start before the menu that opens them
+		var rateUs = Popup<RateUsMenuManager>("RateUs", "RATE US", sound);
+		var dailyBonus = Popup<DailyBonusController>("DailyBonus", "DAILY BONUS", sound);
+		var starterKit = Popup<InAppPurchaseComboMenu>("StarterKit", "STARTER KIT", sound);
+		var exitGame = Popup<ExitGameManager>("ExitGame", "EXIT GAME?", sound);
+
 		var menu = Add<MenuManager>("MenuManager");
 		menu.SoundController = sound.transform;
+		menu.mRateUsMenu = rateUs;
+		menu.mDailyBonusController = dailyBonus;
+		menu.mInAppPurchaseComboMenu = starterKit;
+		menu.mExitGameMenu = exitGame;
 		Also<MenuPurchaseManager>(menu).SoundController = sound.transform;
 		var services = Also<MenuGameServices>(menu);
 		services.SoundController = sound.transform;
@@ -118,10 +128,6 @@ public static class Scenes
 		Under(menu.NotEnoughCash.NotEnoughCashParent, menu.NotEnoughCash.NotEnoughCashLabel);
 		menu.NotEnoughCash.NotEnoughCashRetreivingStoreItemsLabel.text = "RETRIEVING STORE ITEMS...";
 
-		menu.mRateUsMenu = Popup<RateUsMenuManager>("RateUs", "RATE US", sound);
-		menu.mDailyBonusController = Popup<DailyBonusController>("DailyBonus", "DAILY BONUS", sound);
-		menu.mInAppPurchaseComboMenu = Popup<InAppPurchaseComboMenu>("StarterKit", "STARTER KIT", sound);
-		menu.mExitGameMenu = Popup<ExitGameManager>("ExitGame", "EXIT GAME?", sound);
 
 		var box = Add<UIMessageBox>("MessageBox");
 		box.SoundController = sound.transform;

@@ -76,19 +76,20 @@ namespace UnityEngine
 		public static Object Load(string path) { return Engine.LoadPrefab(path); }
 	}
 
-	/// <summary>Values kept in PlayerPrefs.json under Application.persistentDataPath.</summary>
+	/// <summary>Values kept in PlayerPrefs.json under Application.persistentDataPath, read again when the file changes.</summary>
 	public static class PlayerPrefs
 	{
 		static string sFile;
 		static Dictionary<string, JsonElement> sValues;
 		static bool sDirty;
+		static DateTime sStamp;
 
 		static Dictionary<string, JsonElement> Values
 		{
 			get
 			{
 				var file = Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
-				if (file != sFile)
+				if (file != sFile || (!sDirty && File.Exists(file) && File.GetLastWriteTimeUtc(file) != sStamp))
 				{
 					if (sDirty) Save();
 					sFile = file;
@@ -96,6 +97,7 @@ namespace UnityEngine
 						? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(file))
 						: new Dictionary<string, JsonElement>();
 					sDirty = false;
+					sStamp = File.Exists(file) ? File.GetLastWriteTimeUtc(file) : default(DateTime);
 				}
 				return sValues;
 			}
@@ -121,6 +123,7 @@ namespace UnityEngine
 			if (!sDirty || sFile == null) return;
 			sDirty = false;
 			File.WriteAllText(sFile, JsonSerializer.Serialize(sValues));
+			sStamp = File.GetLastWriteTimeUtc(sFile);
 		}
 	}
 }

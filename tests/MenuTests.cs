@@ -1,0 +1,168 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The Menu scene's jobs, through the start as its own process.</summary>
+public class MenuTests : IDisposable
+{
+	readonly GameData mData = new GameData();
+
+	public void Dispose() { mData.Dispose(); }
+
+	static string PlayerName { get { return Environment.GetEnvironmentVariable("USER") is string user && user.Length > 0 ? user : "Player"; } }
+
+	[Fact]
+	public void TheMainMenuShowsCashGoldAndThePlayer()
+	{
+		PlayerData.Instance.Cash = 1234;
+		PlayerData.Instance.Gold = 56;
+		PlayerPrefs.Save();
+		string screen = mData.Start("show");
+		Assert.Contains("label: 1234\nlabel: 56", screen);
+		Assert.Contains("label: " + PlayerName, screen);
+	}
+
+	[Fact]
+	public void BuyingATrackTakesItsPriceOrOpensTheNotEnoughCashDialog()
+	{
+		PlayerData.Instance.Cash = Config.Game.Prices.DesertTrackPrice;
+		PlayerPrefs.Save();
+		var screens = mData.Start("tap MenuManager.OnNextButtonClicked", "tap \"Enless Mode\"", "tap MenuPurchaseManager.OnPurchaseDesertClicked", "show",
+			"tap MenuPurchaseManager.OnPurchaseCityClicked", "show").Split("[Menu]");
+		Assert.True(PlayerData.Instance.DesertTrackEnabled);
+		Assert.False(PlayerData.Instance.CityTrackEnabled);
+		Assert.Equal(0, PlayerData.Instance.Cash);
+		Assert.Contains("label: 0\nlabel: 50", screens[1]);
+		Assert.DoesNotContain("NOT ENOUGH CASH", screens[1]);
+		Assert.Contains("NOT ENOUGH CASH", screens[2]);
+		Assert.Contains("YOU NEED [4CFF4C]30000 CASH[-] FOR THIS PROPERTY !\n\n DO YOU WANT TO BUY [4CFF4C]75K CASH[-]", screens[2]);
+	}
+
+	[Fact]
+	public void SettingsAreStoredAndShownAgain()
+	{
+		mData.Start("tap MenuManager.OnSettingsButtonClicked", "set MusicLevelSlider 0.3", "set SoundFxLevelSlider 0.6", "set ControllerSensitivity 0.8",
+			"set Units MILE", "set AutomaticThrottle true", "set ControllerMode TILT", "set ShowBlood false", "set ShowFPS true", "set MirrorsEnabled false",
+			"tap SettingsMenuManager.OnLanguageChanged", "tilt 0.25 0 -1", "tap SettingsMenuManager.OnCalibrateButtonClicked", "tap UIMessageBox.OnOkButtonClicked");
+		var player = PlayerData.Instance;
+		Assert.Equal((0.3f, 0.6f, 0.8f), (player.MusicLevel, player.SoundLevel, player.ControllerSensitivity));
+		Assert.Equal((1, 1, 3), (player.Units, player.Language, player.ControllerMode));
+		Assert.Equal((false, true, false, true), (player.ShowBlood, player.ShowFPS, player.MirrorsEnabled, player.AutomaticThrottle));
+		Assert.Equal(-0.25f, player.InputCalibration);
+
+		string screen = mData.Start("tap MenuManager.OnSettingsButtonClicked", "show");
+		foreach (var shown in new[] { "slider MusicLevelSlider: 0.3", "sprite: turkish", "toggle ShowBlood: False", "toggle ShowFPS: True",
+			"toggle AutomaticThrottle: True", "popup Units: MILE", "popup ControllerMode: TILT" })
+			Assert.Contains(shown, screen);
+	}
+
+	[Fact]
+	public void StatsShowTheTotalsAndTheDriverPoints()
+	{
+		PlayerData.Instance.GameStat.TotalDistanceTravelled = 12345f;
+		PlayerData.Instance.GameStat.TotalOvertakesTaken = 42;
+		PlayerData.Instance.GameStat.MaxOvertakeCombo = 7;
+		PlayerPrefs.Save();
+		string screen = mData.Start("tap MenuManager.OnStatsButtonClicked", "show");
+		var points = Config.GameUtils.DrivePoint.CalculateDriverPoint(12345f, 42, 7, 0f, 0, 0, 0, 1);
+		foreach (var shown in new[] { "STATS", "12345.00", "label: 42", "label: 7", "label: " + points.Total })
+			Assert.Contains(shown, screen);
+	}
+
+	[Fact]
+	public void RateUsOpensAfterTenGamesAndKeepsTheAnswer()
+	{
+		Assert.DoesNotContain("RATE US", mData.Start("wait 2", "show"));
+		PlayerData.Instance.GameStat.NumberOfGamesPlayed = 11;
+		PlayerPrefs.Save();
+		string output = mData.Start("wait 2", "show", "tap RateUsMenuManager.OnLaterButtonClicked", "show");
+		var screens = output.Split("[Menu]");
+		Assert.Contains("RATE US", screens[1]);
+		Assert.DoesNotContain("RATE US", screens[2]);
+		Assert.Equal(1, PlayerData.Instance.RateUsStatus);
+
+		PlayerData.Instance.GameStat.NumberOfGamesPlayed = 22;
+		PlayerPrefs.Save();
+		Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=com.example.racinggame",
+			mData.Start("wait 2", "tap RateUsMenuManager.OnRateButtonClicked"));
+		Assert.Equal(-1, PlayerData.Instance.RateUsStatus);
+	}
+
+	[Fact]
+	public void TheExitDialogAndThePopupsOpenAndClose()
+	{
+		var screens = mData.Start("key Escape", "show", "tap ExitGameManager.OnCancelButtonClicked", "show",
+			"tap MenuManager.OnDailyBonusButtonCliced", "show", "tap DailyBonusController.OnCloseButtonClicked",
+			"tap MenuManager.OnStarterKitButtonCliced", "show", "tap InAppPurchaseComboMenu.OnCloseButtonClicked",
+			"tap MenuManager.OnStoreButtonClicked", "show", "tap MenuManager.OnCloseStoreButtonClicked",
+			"tap MenuManager.OnGiftsButtonClicked", "show", "tap MenuManager.OnCloseGiftsButtonClicked", "show",
+			"tap MenuManager.OnMoreGamesButtonClicked", "tap MenuManager.OnShareButtonClicked").Split("[Menu]");
+		Assert.Contains("EXIT GAME?", screens[1]);
+		Assert.Contains("DAILY BONUS", screens[3]);
+		Assert.Contains("STARTER KIT", screens[4]);
+		Assert.Contains("STORE", screens[5]);
+		Assert.Contains("GIFTS", screens[6]);
+		foreach (var title in new[] { "EXIT GAME?", "DAILY BONUS", "STARTER KIT", "STORE", "GIFTS" })
+		{
+			Assert.DoesNotContain(title, screens[2]);
+			Assert.DoesNotContain(title, screens[7]);
+		}
+		Assert.Contains("OpenURL https://play.google.com/store/apps/developer?id=DRAVATRO", screens[7]);
+		Assert.Contains("OpenURL mailto:?subject=SHARE&body=TAKE%20LOOK%20AT%20THIS", screens[7]);
+	}
+}
+
+/// <summary>The Menu scene's jobs whose results stay in this process (GameScenario, the store), on the start's own scene.</summary>
+public class MenuInProcessTests : IDisposable
+{
+	readonly GameData mData = new GameData();
+
+	public MenuInProcessTests() { Game.Boot(); }
+
+	public void Dispose() { mData.Dispose(); }
+
+	static string Run(params string[] commands)
+	{
+		var output = new StringWriter();
+		foreach (var command in commands) Game.Execute(command, output);
+		return output.ToString();
+	}
+
+	[Fact]
+	public void ModeTrackAndOptionsStartTheRaceAndBackStepsBack()
+	{
+		Assert.Contains("Against Time", Run("tap MenuManager.OnNextButtonClicked", "show"));
+		Assert.DoesNotContain("Against Time", Run("tap MenuManager.OnBackButtonClicked", "show"));
+
+		Run("tap MenuManager.OnNextButtonClicked", "tap \"Enless Mode\"", "tap HighWay", "tap Midnight", "tap TwoWay", "tap Nitro",
+			"tap MenuManager.OnNextButtonClicked", "wait 1");
+		var scenario = GameScenario.Instance;
+		Assert.Equal((GameScenario.EModeType.eINFINITE, "Highway"), (scenario.ModeType, scenario.Level));
+		Assert.Equal((GameScenario.ETimeOfDayType.eMIDNIGHT, GameScenario.EWayType.eTWO_WAY, true), (scenario.TimeOfDayType, scenario.WayType, scenario.UseNitro));
+		Assert.Equal((2, "Highway", 3, 2), (PlayerData.Instance.LastModeType, PlayerData.Instance.LastLevel, PlayerData.Instance.LastTimeOfDay, PlayerData.Instance.LastWayType));
+		Assert.Equal("HighwayNight", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+	}
+
+	[Fact]
+	public void PurchasesAnswerUnpaidAndCreditOnlyWhenTheStoreTakesThePayment()
+	{
+		Assert.True(DRAVATROPurchaseManager.Instance.InventoryLoaded);
+		int cash = PlayerData.Instance.Cash, gold = PlayerData.Instance.Gold, failed = 0;
+		DRAVATROPurchaseManager.Instance.OnProductPurchaseFailedEvent += () => failed++;
+		DRAVATROPurchaseManager.Instance.BuyItem(DRAVATROPurchaseManager._25kItemProductId);
+		Run("tap InAppPurchaseComboMenu.OnBuyButtonClicked");
+		Assert.Equal(2, failed);
+		Assert.Equal((cash, gold), (PlayerData.Instance.Cash, PlayerData.Instance.Gold));
+
+		Prime31.GoogleIAB.SetPurchasesPaidForTest(true);
+		try
+		{
+			DRAVATROPurchaseManager.Instance.BuyItem(DRAVATROPurchaseManager._25kItemProductId);
+			Run("wait 1.5");
+			Assert.Equal(cash + 25000, PlayerData.Instance.Cash);
+			Assert.Contains("label: " + (cash + 25000), Run("show"));
+		}
+		finally { Prime31.GoogleIAB.SetPurchasesPaidForTest(false); }
+	}
+}
