@@ -23,6 +23,8 @@ public static class Game
 
 	public static void Boot()
 	{
+		ProjectSettings.Apply();
+		Prefabs.Register();
 		Scenes.Register();
 		UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("Menu");
 		Engine.Run(CommandSeconds);

@@ -20,5 +20,6 @@ public static class Scenes
 		Add<LocalizedStringBuilder>("LocalizedStringBuilder");
 		Add<URLLoader>("URLLoader");
 		Add<MenuController>("MenuController");
+		Add<Camera>("Main Camera").tag = "MainCamera";
 	}
 }

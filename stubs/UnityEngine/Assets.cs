@@ -37,7 +37,24 @@ namespace UnityEngine
 
 	public class Mesh : Object { }
 	public class MeshFilter : Component { public Mesh mesh, sharedMesh; }
-	public class Renderer : Component { public bool enabled = true; }
+	public class Renderer : Component
+	{
+		bool mOwnMaterial;
+
+		public bool enabled = true;
+		public Material sharedMaterial;
+		/// <summary>The renderer's own copy of its material, made on first use (Unity's instanced material).</summary>
+		public Material material
+		{
+			get
+			{
+				if (!mOwnMaterial && sharedMaterial != null) sharedMaterial = new Material(sharedMaterial);
+				mOwnMaterial = true;
+				return sharedMaterial;
+			}
+			set { sharedMaterial = value; mOwnMaterial = true; }
+		}
+	}
 	public class MeshRenderer : Renderer
 	{
 		public int lightmapIndex = -1;

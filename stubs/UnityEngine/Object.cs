@@ -188,6 +188,7 @@ namespace UnityEngine
 		}
 		public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, c => c == routine); }
 		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => c.mRoutine == routine); }
+		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, c => c.mRoutine.GetType().Name.StartsWith("<" + methodName + ">")); }
 		public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
 
 		public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time, -1f); }

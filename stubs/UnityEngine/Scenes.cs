@@ -26,12 +26,15 @@ namespace UnityEngine.SceneManagement
 	{
 		public string name { get; internal set; }
 		public bool isLoaded { get { return name == Engine.ActiveScene; } }
+		public int buildIndex { get { return System.Array.IndexOf(SceneManager.BuildScenes, name); } }
 		public GameObject[] GetRootGameObjects() { return Engine.Roots.ToArray(); }
 	}
 
 	public static class SceneManager
 	{
 		public static event Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
+		/// <summary>The project's build settings: scene names by build index; the start fills it.</summary>
+		public static string[] BuildScenes = new string[0];
 
 		public static Scene GetActiveScene() { return new Scene { name = Engine.ActiveScene }; }
 		public static AsyncOperation LoadSceneAsync(string sceneName) { return Engine.LoadScene(sceneName); }

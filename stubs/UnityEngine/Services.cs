@@ -38,6 +38,7 @@ namespace UnityEngine
 		public static void LogWarning(object message) { Log(message); }
 		public static void LogError(object message) { Log("Error: " + message); }
 		public static void LogException(Exception e) { Log("Exception: " + e); }
+		public static void DrawRay(Vector3 start, Vector3 dir) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 	}
 

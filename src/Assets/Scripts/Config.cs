@@ -22,5 +22,59 @@ namespace Config
 	{
 		public const int SoftwareVersion = 105;
 		public const long SoftwareVersionBuild = 1050;
+
+		public static float TimeScale = 1f;
+		public static float HighSpeedThrehsold = 100f;
+		public static VehiclePerformanceData PlayerVehiclePerformancedata = new VehiclePerformanceData();
+
+		public static class Graphics
+		{
+			public static bool MirrorsEnabled { get { return DRAVATROSingletone<PlayerData>.Instance.MirrorsEnabled; } }
+		}
+	}
+
+	public static class Layers
+	{
+		public static int AIVehicleLayer { get { return LayerMask.NameToLayer("AIVehicle"); } }
+		public static int OpponentVehicleLayer { get { return LayerMask.NameToLayer("OpponentVehicle"); } }
+		public static int OvertakeColliderLayer { get { return LayerMask.NameToLayer("OvertakeCollider"); } }
+		public static int AIVehicleLayerMask { get { return 1 << AIVehicleLayer; } }
+		public static int OpponentVehicleLayerMask { get { return 1 << OpponentVehicleLayer; } }
+		public static int OvertakeColliderLayerMask { get { return 1 << OvertakeColliderLayer; } }
+		public static int RoadLayerMask { get { return 1 << LayerMask.NameToLayer("Road"); } }
+		public static int RoadBarrierLayerMask { get { return 1 << LayerMask.NameToLayer("RoadBarrier"); } }
+		public static int TunnelLayerMask { get { return 1 << LayerMask.NameToLayer("Tunnel"); } }
+	}
+
+	/// <summary>What the player vehicle's sensors found: Type 0 ahead, -1 left, 1 right; Type2 how much of the side is in touch.</summary>
+	public class CollisionInfo
+	{
+		public Vector3 Impact;
+		public float Speed;
+		public float Mass;
+		public int Type;
+		public int Type2;
+		public Collider Collider;
+		public float Distance;
+
+		public CollisionInfo(Vector3 impact, float speed, float mass, int type, int type2, Collider collider, float distance)
+		{
+			Impact = impact;
+			Speed = speed;
+			Mass = mass;
+			Type = type;
+			Type2 = type2;
+			Collider = collider;
+			Distance = distance;
+		}
+	}
+
+	public static class GameUtils
+	{
+		/// <summary>The garage is part of the Menu scene.</summary>
+		public static bool IsGarageScene()
+		{
+			return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Menu";
+		}
 	}
 }

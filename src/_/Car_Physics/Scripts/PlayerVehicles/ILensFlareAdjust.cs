@@ -1,0 +1,8 @@
+/// <summary>
+/// A light whose flares EnvManager brightens or dims each frame by the camera's distance.
+/// </summary>
+public interface ILensFlareAdjust
+{
+	bool AdjustmentEnabled { get; set; }
+	void AdjustBrightness();
+}

@@ -1,0 +1,15 @@
+// Stand-in for Unity audio (AudioSource): it holds its settings and play state; no sound is made.
+namespace UnityEngine
+{
+	public class AudioSource : Behaviour
+	{
+		public float volume = 1f;
+		public float pitch = 1f;
+		public float time;
+		public bool isPlaying { get; private set; }
+
+		public void Play() { isPlaying = true; time = 0f; }
+		public void PlayDelayed(float delay) { Play(); }
+		public void Stop() { isPlaying = false; }
+	}
+}
