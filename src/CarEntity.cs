@@ -22,6 +22,11 @@ public class CarEntity : MonoBehaviour
 
 	public float SignedSpeed { get { return LocalVelocity.z < 0f ? -Speed : Speed; } }
 
+	/// <summary>The car's controller: the player's own car, or the opponent's as this device shows it.</summary>
+	public PlayerVehicleController PlayerVehicle { get { return GetComponent<PlayerVehicleController>(); } }
+
+	public OpponentVehicleController OpponentVehicle { get { return GetComponent<OpponentVehicleController>(); } }
+
 	void Start()
 	{
 		mLastPosition = MainTransform.position;

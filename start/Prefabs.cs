@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The game's prefabs (Resources), built in their plainest form. The player's cars, under the names of
-/// GameScenario's vehicle list: one shared build with each car's inspector values (engine, gearbox, wheels, mass).
+/// GameScenario's vehicle list: one shared build with each car's inspector values (engine, gearbox, wheels, mass);
+/// the traffic's vehicles.
 /// </summary>
 public static class Prefabs
 {
@@ -32,6 +33,49 @@ public static class Prefabs
 		Car("Giulia", 1580f, 7000f, new float[] { 300, 420, 540, 600, 600, 600, 600, 447 }, G6, 3.76f, 0.34f, 0.809f, 250f, 1.2f, "2.9 L", 6, 1, true, "2500", "6500", "RWD", 10000);
 		// GameManager's fallback when no car was loaded: the first car.
 		Car("PlayerVehicle", 880f, 6200f, new float[] { 68, 94, 122, 135, 135, 128, 96, 55 }, G5, 4.75f, 0.28f, 0.818f, 180f, 0.8f, "0.9 L", 3, 0, true, "2500", "5500", "RWD", 50);
+
+		// The traffic, VehicleManager's models: body width, height and length.
+		Traffic("TrafficCar", new Vector3(1.9f, 1.5f, 4.5f), false);
+		Traffic("TrafficVan", new Vector3(2.1f, 2.4f, 5.4f), false);
+		Traffic("TrafficTruck", new Vector3(2.5f, 3.4f, 10f), true);
+	}
+
+	static void Traffic(string name, Vector3 size, bool truck)
+	{
+		Engine.RegisterPrefab(name, () =>
+		{
+			var go = new GameObject(name);
+			var vehicle = go.AddComponent<AIVehicle>();
+			var body = vehicle.RotationTransform = Child(go.transform, "Body");
+			vehicle.mMinSpeed = 18f;
+			vehicle.mMaxSpeed = 26f;
+			vehicle.TruckHorn = truck;
+			vehicle.ColliderTransform = Box(body, "Collider", size, "AIVehicle");
+			// wider than the lane: the player's side sensors find it as they pass (front one for vehicles going the player's way)
+			vehicle.FrontOvertakeColliderTransform = Box(body, "FrontOvertake", new Vector3(6f, 1f, 1f), "OvertakeCollider");
+			vehicle.BackOvertakeColliderTransform = Box(body, "BackOvertake", new Vector3(6f, 1f, 1f), "OvertakeCollider");
+			vehicle.ForwardWheels = Place(body, "ForwardWheels", new Vector3(0f, 0.35f, size.z * 0.3f));
+			vehicle.BackwardWheels = Place(body, "BackwardWheels", new Vector3(0f, 0.35f, -size.z * 0.3f));
+			vehicle.ShadowPlane = Child(go.transform, "Shadow").gameObject;
+			vehicle.HornaSound = body.gameObject.AddComponent<AudioSource>();
+
+			var lights = vehicle.mBackLightController = go.AddComponent<AIVehicleBackLights>();
+			lights.AIVehicle = vehicle;
+			lights.BackLights = new[] { Child(body, "BackLights").gameObject.AddComponent<LensFlare>() };
+			lights.LeftSignals = new[] { Child(body, "LeftSignal").gameObject.AddComponent<LensFlare>() };
+			lights.RightSignals = new[] { Child(body, "RightSignal").gameObject.AddComponent<LensFlare>() };
+			lights.HeadLamps = new[] { Child(body, "HeadLamps").gameObject.AddComponent<LensFlare>() };
+			return go;
+		});
+	}
+
+	/// <summary>A box collider of that size on that layer, its bottom on the road.</summary>
+	static Transform Box(Transform parent, string name, Vector3 size, string layer)
+	{
+		var t = Place(parent, name, new Vector3(0f, size.y / 2f, 0f));
+		t.gameObject.AddComponent<BoxCollider>().size = size;
+		t.gameObject.layer = LayerMask.NameToLayer(layer);
+		return t;
 	}
 
 	static void Car(string name, float mass, float maxRpm, float[] torqueCurve, float[] gears, float finalRatio, float wheelRadius,

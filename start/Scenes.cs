@@ -60,6 +60,6 @@ public static class Scenes
 		Under(gameOver.GameOverContinueVideoWidget, gameOver.TimeOutAnimationSpriteWatchVideo);
 		foreach (var w in new UIWidget[] { nitro.BuyNitroWidget, extraLife.ExtraLifeWidget, gameOver.GameOverContinueWidget, gameOver.GameOverContinueVideoWidget })
 			w.gameObject.SetActive(false);
-		Add<Camera>("Main Camera").tag = "MainCamera";
+		new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
 	}
 }

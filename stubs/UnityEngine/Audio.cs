@@ -7,6 +7,7 @@ namespace UnityEngine
 		public float pitch = 1f;
 		public float time;
 		public bool loop;
+		public float minDistance = 1f, maxDistance = 500f, spread, spatialBlend, dopplerLevel = 1f;
 		public bool isPlaying { get; private set; }
 
 		public void Play() { isPlaying = true; time = 0f; }

@@ -54,6 +54,7 @@ namespace UnityEngine
 		public static event Action EndOfFrame;
 
 		internal static readonly List<GameObject> Objects = new List<GameObject>();
+		internal static readonly List<Collider> Colliders = new List<Collider>();
 		static readonly List<MonoBehaviour> sBehaviours = new List<MonoBehaviour>();
 		static readonly List<Coroutine> sCoroutines = new List<Coroutine>();
 		static readonly List<(Object obj, float time)> sDestroyQueue = new List<(Object, float)>();
@@ -94,6 +95,7 @@ namespace UnityEngine
 		{
 			var mb = c as MonoBehaviour;
 			if (mb != null && !c.gameObject.mAsset) sBehaviours.Add(mb);
+			if (c is Collider && !c.gameObject.mAsset) Colliders.Add((Collider)c);
 		}
 
 		// ---- messages ----
@@ -176,9 +178,10 @@ namespace UnityEngine
 			foreach (var c in src.mComponents)
 			{
 				if (c is Transform || c.mDestroyed) continue;
-				var copy = (Component)c.ShallowCopy();
-				var mb = copy as MonoBehaviour;
-				if (mb != null) { mb.mAwoken = mb.mStarted = mb.mOn = false; }
+				var copy = (Component)Activator.CreateInstance(c.GetType(), true);
+				for (var t = c.GetType(); t != typeof(Component); t = t.BaseType)
+					foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						if (Serialized(f, t)) f.SetValue(copy, CopyValue(f.GetValue(c)));
 				dst.Attach(copy);
 				Register(copy);
 				map[c] = copy;
@@ -187,6 +190,44 @@ namespace UnityEngine
 				CloneTree(child.gameObject, map).transform.SetParent(dst.transform, false);
 			return dst;
 		}
+
+		/// <summary>What Unity's serialization copies: all the state of an engine component (a stand-in not a script);
+		/// of a script, its public or [SerializeField] fields of serializable types.</summary>
+		static bool Serialized(FieldInfo f, Type declaring)
+		{
+			if (declaring.Assembly == typeof(Component).Assembly && !typeof(MonoBehaviour).IsAssignableFrom(declaring)) return true;
+			if (declaring == typeof(MonoBehaviour)) return false;
+			return (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized && !f.IsInitOnly && Serializable(f.FieldType);
+		}
+
+		static bool Serializable(Type t)
+		{
+			if (t.IsArray) return t.GetArrayRank() == 1 && Serializable(t.GetElementType());
+			if (t.IsGenericType) return t.GetGenericTypeDefinition() == typeof(List<>) && Serializable(t.GetGenericArguments()[0]);
+			return t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t)
+				|| (t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t));
+		}
+
+		/// <summary>Arrays and lists as new containers, [Serializable] class values as copies of their own; Object references as they are (remapped after).</summary>
+		static object CopyValue(object v)
+		{
+			if (v is Array a)
+			{
+				var copy = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
+				for (int i = 0; i < a.Length; i++) copy.SetValue(CopyValue(a.GetValue(i)), i);
+				return copy;
+			}
+			if (v is IList l && v.GetType().IsGenericType)
+			{
+				var copy = (IList)Activator.CreateInstance(v.GetType());
+				foreach (var e in l) copy.Add(CopyValue(e));
+				return copy;
+			}
+			if (v == null || v is Object || v is string || v is Delegate || v.GetType().IsValueType || !v.GetType().IsDefined(typeof(SerializableAttribute), false)) return v;
+			return sMemberwiseClone.Invoke(v, null);
+		}
+
+		static readonly MethodInfo sMemberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
 		static void Remap(object target, Dictionary<object, object> map)
 		{
@@ -248,14 +289,15 @@ namespace UnityEngine
 				CancelInvoke(mb, null);
 				sBehaviours.Remove(mb);
 			}
+			if (c is Collider) Colliders.Remove((Collider)c);
 			c.mDestroyed = true;
 		}
 
 		internal static IEnumerable<Object> FindObjects(Type type)
 		{
 			if (type == typeof(GameObject)) return Objects.Where(g => g.activeInHierarchy).Cast<Object>();
-			return Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.mComponents)
-				.Where(c => !c.mDestroyed && type.IsInstanceOfType(c)).Cast<Object>();
+			return Objects.SelectMany(g => g.mComponents)
+				.Where(c => !c.mDestroyed && type.IsInstanceOfType(c) && c.gameObject.activeInHierarchy).Cast<Object>();
 		}
 
 		// ---- coroutines and Invoke ----

@@ -30,8 +30,6 @@ namespace UnityEngine
 		public override int GetHashCode() { return mId; }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
-		internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
-
 		public static void Destroy(Object obj, float t = 0f) { Engine.Destroy(obj, t); }
 		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object obj)

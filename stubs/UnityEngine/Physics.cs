@@ -25,6 +25,18 @@ namespace UnityEngine
 		public Vector3 center;
 		public Vector3 size = Vector3.one;
 
+		/// <summary>The world-space box around the collider.</summary>
+		public Bounds bounds
+		{
+			get
+			{
+				var m = transform.localToWorldMatrix;
+				Vector3 h = size * 0.5f, x = m.MultiplyVector(new Vector3(h.x, 0f, 0f)), y = m.MultiplyVector(new Vector3(0f, h.y, 0f)), z = m.MultiplyVector(new Vector3(0f, 0f, h.z));
+				var extents = new Vector3(Math.Abs(x.x) + Math.Abs(y.x) + Math.Abs(z.x), Math.Abs(x.y) + Math.Abs(y.y) + Math.Abs(z.y), Math.Abs(x.z) + Math.Abs(y.z) + Math.Abs(z.z));
+				return new Bounds(m.MultiplyPoint3x4(center), extents * 2f);
+			}
+		}
+
 		internal override bool Raycast(Ray ray, float maxDistance, out RaycastHit hit)
 		{
 			hit = default(RaycastHit);
@@ -46,8 +58,8 @@ namespace UnityEngine
 				tMax = Math.Min(tMax, t2);
 				if (tMin > tMax) return false;
 			}
-			if (tMax < 0f) return false;
-			var localPoint = lo + ld * Math.Max(tMin, 0f) + center;
+			if (tMin < 0f) return false; // the box behind the ray, or round its origin: Unity hits neither
+			var localPoint = lo + ld * tMin + center;
 			hit.point = transform.localToWorldMatrix.MultiplyPoint3x4(localPoint);
 			hit.distance = (hit.point - ray.origin).magnitude;
 			float sign = d[axis] > 0f ? -1f : 1f;
@@ -65,10 +77,10 @@ namespace UnityEngine
 		{
 			hitInfo = default(RaycastHit);
 			bool found = false;
-			foreach (var c in Object.FindObjectsOfType<Collider>())
+			foreach (var c in Engine.Colliders)
 			{
 				RaycastHit h;
-				if (!c.enabled || c.isTrigger || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
+				if (!c.enabled || c.isTrigger || (layerMask & (1 << c.gameObject.layer)) == 0 || !c.gameObject.activeInHierarchy) continue;
 				if (c.Raycast(ray, maxDistance, out h) && (!found || h.distance < hitInfo.distance)) { hitInfo = h; found = true; }
 			}
 			return found;

@@ -26,6 +26,8 @@ namespace Config
 
 		public static float TimeScale = 1f;
 		public static float HighSpeedThrehsold = 100f;
+		/// <summary>The x of each lane's middle, left to right; on two-way roads lanes 0 and 1 carry the oncoming traffic.</summary>
+		public static readonly float[] Lines = { -5.4f, -1.8f, 1.8f, 5.4f };
 		public static VehiclePerformanceData PlayerVehiclePerformancedata = new VehiclePerformanceData();
 
 		public static class Graphics
@@ -66,6 +68,7 @@ namespace Config
 		public static int OvertakeColliderLayer { get { return LayerMask.NameToLayer("OvertakeCollider"); } }
 		public static int AIVehicleLayerMask { get { return 1 << AIVehicleLayer; } }
 		public static int OpponentVehicleLayerMask { get { return 1 << OpponentVehicleLayer; } }
+		public static int PlayerVehicleLayerMask { get { return 1 << LayerMask.NameToLayer("PlayerVehicle"); } }
 		public static int OvertakeColliderLayerMask { get { return 1 << OvertakeColliderLayer; } }
 		public static int RoadLayerMask { get { return 1 << LayerMask.NameToLayer("Road"); } }
 		public static int RoadBarrierLayerMask { get { return 1 << LayerMask.NameToLayer("RoadBarrier"); } }
