@@ -156,6 +156,7 @@ public static class Scenes
 		Under(gameOver.GameOverContinueVideoWidget, gameOver.TimeOutAnimationSpriteWatchVideo);
 		foreach (var w in new UIWidget[] { buyNitro.BuyNitroWidget, extraLife.ExtraLifeWidget, gameOver.GameOverContinueWidget, gameOver.GameOverContinueVideoWidget })
 			w.gameObject.SetActive(false);
+		new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
 	}
 
 	/// <summary>A popup of the main menu: its root widget holds its title.</summary>

@@ -30,8 +30,6 @@ namespace UnityEngine
 		public override int GetHashCode() { return mId; }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
-		internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
-
 		public static void Destroy(Object obj, float t = 0f) { Engine.Destroy(obj, t); }
 		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object obj)
@@ -188,6 +186,7 @@ namespace UnityEngine
 		}
 		public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, c => c == routine); }
 		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => c.mRoutine == routine); }
+		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, c => c.mRoutine.GetType().Name.StartsWith("<" + methodName + ">")); }
 		public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
 
 		public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time, -1f); }
