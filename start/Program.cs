@@ -88,7 +88,7 @@ public static class Game
 	/// <summary>
 	/// "Type.Method args": calls the method on the active component of that type (what a button's onClick targets),
 	/// arguments not given left at their defaults (callbacks null), and prints what it returns;
-	/// "ObjectName" (or a path): clicks the UIButton of that object.
+	/// "ObjectName [X Y]" (or a path): touches that object (at that screen position) as NGUI does: OnPress, then OnClick.
 	/// </summary>
 	static void Tap(string arg, TextWriter output)
 	{
@@ -97,7 +97,13 @@ public static class Game
 		int dot = words[0].IndexOf('.');
 		if (dot < 0)
 		{
-			Engine.Send(GameObject.Find(words[0]).GetComponent<UIButton>(), "OnClick");
+			if (words.Length == 3) UICamera.lastEventPosition = new Vector2((float)Parse(words[1], typeof(float)), (float)Parse(words[2], typeof(float)));
+			foreach (var c in GameObject.Find(words[0]).GetComponents<MonoBehaviour>())
+			{
+				Engine.Send(c, "OnPress", true);
+				Engine.Send(c, "OnPress", false);
+				Engine.Send(c, "OnClick");
+			}
 			return;
 		}
 		string typeName = words[0].Substring(0, dot), methodName = words[0].Substring(dot + 1);

@@ -89,7 +89,7 @@ public static class Scenes
 		keys.DRAVATROGamesPageLinkAndroid = "https://play.google.com/store/apps/developer?id=DRAVATRO";
 		Add<LocalizedStringBuilder>("LocalizedStringBuilder");
 		Add<URLLoader>("URLLoader");
-		new GameObject("Main Camera");
+		new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
 
 		var sound = Add<SoundController>("SoundController");
 		foreach (var f in typeof(SoundController).GetFields())
@@ -108,6 +108,9 @@ public static class Scenes
 		menu.mInAppPurchaseComboMenu = starterKit;
 		menu.mExitGameMenu = exitGame;
 		Also<MenuPurchaseManager>(menu).SoundController = sound.transform;
+		var garage = Also<UIGarage>(menu);
+		garage.SoundController = sound.transform;
+		BuildGarage(menu, garage);
 		var services = Also<MenuGameServices>(menu);
 		services.SoundController = sound.transform;
 		Under(menu.GameServicesMenu, services.LogInLabel);
@@ -145,6 +148,11 @@ public static class Scenes
 		driver.MainCamera = GameObject.Find("Main Camera");
 		foreach (var nitro in new[] { menu.OptionsNitroOnOff, menu.CarrierNitroOnOff })
 			nitro.Button.onClick.Add(new EventDelegate(driver.OnNitroButtonClicked));
+		driver.Garage = garage;
+		driver.VehicleSpot = new GameObject("GarageVehicleSpot").transform;
+		driver.Reflection = Add<ReflectionVehicleSetup>("Reflection");
+		menu.GarageChangePrevButton.onClick.Add(new EventDelegate(driver.OnPrevVehicleButtonClicked));
+		menu.GarageChangeNextButton.onClick.Add(new EventDelegate(driver.OnNextVehicleButtonClicked));
 
 		// The race's popups, until the levels hold them; their widgets start hidden.
 		var buyNitro = Add<UIBuyNitro>("BuyNitro");
@@ -156,7 +164,6 @@ public static class Scenes
 		Under(gameOver.GameOverContinueVideoWidget, gameOver.TimeOutAnimationSpriteWatchVideo);
 		foreach (var w in new UIWidget[] { buyNitro.BuyNitroWidget, extraLife.ExtraLifeWidget, gameOver.GameOverContinueWidget, gameOver.GameOverContinueVideoWidget })
 			w.gameObject.SetActive(false);
-		new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
 	}
 
 	/// <summary>A popup of the main menu: its root widget holds its title.</summary>
@@ -172,7 +179,7 @@ public static class Scenes
 	{
 		Under(menu.MainDownMenu, menu.PlayerAvatarTexture, menu.PlayerNameLabel, menu.MainDownMenuButtons);
 		Under(menu.MainRightMenu, menu.OneWayHighScore, menu.TwoWayHighScore, menu.RandomMultiplayerHighScore, menu.InviteMultiplayerHighScore);
-		Also<UIButton>(menu.NextButton);
+		Also<UIButton>(menu.NextButton).onClick.Add(new EventDelegate(menu.OnNextButtonClicked));
 		Text(menu.NextButton, "NEXT");
 		Text(menu.BackButton, "BACK");
 
@@ -194,7 +201,7 @@ public static class Scenes
 		menu.CarrierNitroOnOff = NitroOnOff(menu.CarrierSelectionMenu);
 		Under(menu.TrafficDensityWidget, menu.TrafficDensitySlider);
 
-		Under(menu.ScenarioSelectionInfo, menu.SeletedVehicleSprite, menu.SeletedModeSprite, menu.SeletedLevelSprite, menu.SeletedOptions1Sprite, menu.SeletedOptions2Sprite,
+		Under(menu.ScenarioSelectionInfo, menu.SeletedModeSprite, menu.SeletedLevelSprite, menu.SeletedOptions1Sprite, menu.SeletedOptions2Sprite,
 			menu.SeletedOptions3Sprite, menu.CarrierModeInfoMainWidget, menu.MultiplayerModeInfoMainWidget);
 		Under(menu.CarrierModeInfoMainWidget, menu.CarrierModeMainLabel, menu.CarrierModePriceTextLabel, menu.CarrierModePriceLabel,
 			menu.CarrierModeBonusTextLabel, menu.CarrierModeBonusLabel);
@@ -203,6 +210,41 @@ public static class Scenes
 		var loading = Add<UILoadingScene>("LoadingScene");
 		Text(loading.RootWidget, "LOADING");
 		menu.LoadingScene = loading;
+	}
+
+	static void BuildGarage(MenuManager menu, UIGarage garage)
+	{
+		var uiCamera = new GameObject("UI Camera", typeof(Camera)).GetComponent<Camera>();
+		uiCamera.orthographicSize = Screen.height / 2f;
+		UICamera.currentCamera = uiCamera;
+
+		Under(menu.GarageChangeCarButtons, menu.GarageChangePrevButton, menu.GarageChangeNextButton);
+		Under(menu.GarageUnlockMenu, garage.VehiclePriceLabel);
+		Under(menu.GarageLeftMenu, garage.EngineCylinderLabel, garage.EngineSizeLabel, garage.EngineTypelabel, garage.PowerLabel, garage.PowerRPM,
+			garage.TorqueLabel, garage.TorqueRPM, garage.DriveTerrainLabel, garage.MassLabel, garage.TransmissionLabel);
+		garage.EngineLevelSlider = Add<UISliderMinMax>("EngineLevelSlider", menu.GarageLeftMenu.transform);
+		garage.BrakeLevelSlider = Add<UISliderMinMax>("BrakeLevelSlider", menu.GarageLeftMenu.transform);
+		garage.HandlingLevelSlider = Add<UISliderMinMax>("HandlingLevelSlider", menu.GarageLeftMenu.transform);
+		Under(menu.GaragePerformanceRating, garage.PerformanceRatingValueLabel, garage.AccLabel, garage.PerfAccTimeLabel, garage.BrakingLabel,
+			garage.PerfBrakeTimeLabel, garage.PerfHandlingLabel, garage.TopSpeedLabelPF, garage.PerfTopSpeedLabel);
+		Under(menu.GarageTuningMainMenu, garage.EngineUpgradeButton, garage.BrakeUpgradeButton, garage.HandlingUpgradeButton,
+			garage.BodyPaintPrice, garage.RimPaintPrice, garage.PlateLabel, garage.GearRatioTuneSlider, garage.RideHeightTuneLabel,
+			garage.FrontCamberTuneLabel, garage.RearCamberTuneLabel, garage.BodyColorPicker, garage.RimColorPicker,
+			garage.BodyColorChangeButtons, garage.RimColorChangeButtons);
+		Under(garage.EngineUpgradeButton, garage.EngineUpgradeLevel, garage.EngineUpgradePrice, garage.EngineUpgratedSprite);
+		Under(garage.BrakeUpgradeButton, garage.BrakeUpgradeLevel, garage.BrakeUpgradePrice, garage.BrakeUpgratedSprite);
+		Under(garage.HandlingUpgradeButton, garage.HandlingUpgradeLevel, garage.HandlingUpgradePrice, garage.HandlingUpgratedSprite);
+		foreach (var upgraded in new[] { garage.EngineUpgratedSprite, garage.BrakeUpgratedSprite, garage.HandlingUpgratedSprite })
+			upgraded.spriteName = "Upgraded";
+		foreach (var picker in new[] { garage.BodyColorPicker, garage.RimColorPicker })
+		{
+			var area = picker.gameObject.AddComponent<UIWidget>();
+			area.width = area.height = 256;
+		}
+		Text(garage.BodyColorChangeButtons, "ACCEPT BODY PAINT");
+		Text(garage.RimColorChangeButtons, "ACCEPT RIM PAINT");
+		var plate = Add<UIInput>("PlateInput", menu.GarageTuningMainMenu.transform);
+		plate.onChange.Add(new EventDelegate(garage.OnPlateButtonClicked));
 	}
 
 	/// <summary>The nitro on/off button: its sprite shows when nitro is on.</summary>

@@ -7,7 +7,7 @@ public static class Widgets
 {
 	/// <summary>
 	/// Gives each serialized field of c whose type is an NGUI widget, control or tween and that holds nothing a blank
-	/// one on a child named after the field (tweens stay disabled until played); array fields get empty arrays.
+	/// one on a child named after the field (tweens stay disabled until played, textures are blank); array fields get empty arrays.
 	/// </summary>
 	public static void Fill(Component c)
 	{
@@ -25,6 +25,7 @@ public static class Widgets
 				go.transform.SetParent(c.transform, false);
 				var widget = (Behaviour)go.AddComponent(type);
 				if (widget is UITweener) widget.enabled = false;
+				if (widget is UITexture) ((UITexture)widget).mainTexture = new Texture2D(2, 2);
 				f.SetValue(c, widget);
 				Fill(widget);
 			}

@@ -102,6 +102,8 @@ public class UIInput : MonoBehaviour
 public static class UICamera
 {
 	public static Vector2 lastEventPosition;
+	/// <summary>The UI camera that saw the last touch.</summary>
+	public static Camera currentCamera;
 }
 
 public class UIScrollView : MonoBehaviour

@@ -32,6 +32,8 @@ namespace UnityEngine
 			return true;
 		}
 		public byte[] EncodeToPNG() { return mData; }
+		/// <summary>The pixels are not decoded: a texture reads as blank (white).</summary>
+		public Color GetPixelBilinear(float u, float v) { return Color.white; }
 		public void ReadPixels(Rect source, int destX, int destY) { }
 		public void Apply() { }
 	}

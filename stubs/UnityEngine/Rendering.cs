@@ -17,6 +17,15 @@ namespace UnityEngine
 	{
 		/// <summary>The first enabled camera tagged MainCamera, as Unity finds it.</summary>
 		public static Camera main { get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.isActiveAndEnabled && c.CompareTag("MainCamera")); } }
+
+		/// <summary>Half the view's height in world units (an orthographic camera).</summary>
+		public float orthographicSize = 5f;
+
+		public Vector3 ViewportToWorldPoint(Vector3 position)
+		{
+			float height = 2f * orthographicSize, width = height * Screen.width / Screen.height;
+			return transform.TransformPoint(new Vector3((position.x - 0.5f) * width, (position.y - 0.5f) * height, position.z));
+		}
 	}
 
 	public class Light : Behaviour

@@ -11,6 +11,9 @@ public class MenuController : MonoBehaviour
 	public SettingsMenuManager Settings;
 	public StatsMenuManager Stats;
 	public GameObject MainCamera;
+	public UIGarage Garage;
+	public Transform VehicleSpot;
+	public ReflectionVehicleSetup Reflection;
 
 	// sprite names of MenuManager's mode and level toggles, in GameScenario's order
 	private static readonly string[] msModeSprites = { "CarrierMode", "Enless Mode", "Against Time", "Free Ride", "Multiplayer Mode" };
@@ -20,6 +23,9 @@ public class MenuController : MonoBehaviour
 	// traffic density of the free ride: sparse at the slider's start, dense at its end
 	private const float SparseTraffic = 15.0f;
 	private const float DenseTraffic = 9.0f;
+
+	private GameObject mVehicle;
+	private string mVehicleName;
 
 	private PlayerData Player { get { return DRAVATROSingletone<PlayerData>.Instance; } }
 	private GameScenario Scenario { get { return DRAVATROSingletone<GameScenario>.Instance; } }
@@ -60,6 +66,9 @@ public class MenuController : MonoBehaviour
 		Menu.OnModeSelected += () => Scenario.ModeType = (GameScenario.EModeType)(Array.IndexOf(msModeSprites, Menu.SeletedModeSprite.spriteName) + 1);
 		Menu.OnTrackSelected += () => Scenario.Level = msLevels[Array.IndexOf(msLevelSprites, Menu.SeletedLevelSprite.spriteName)];
 		Menu.OnStatsOpened += Stats.Initialize;
+		Menu.OnGarageEnter += Garage.OnGarageEnter;
+		Menu.OnGarageExit += OnGarageExit;
+		LoadVehicle(Player.SelectedVehicleName, true);
 		Menu.OnDisableMainCamera += () => MainCamera.SetActive(false);
 		Menu.OnEnableMainCamera += () => MainCamera.SetActive(true);
 
@@ -94,6 +103,62 @@ public class MenuController : MonoBehaviour
 	{
 		Scenario.UseNitro = !Scenario.UseNitro;
 		Menu.SetNitroUsage(Scenario.UseNitro);
+	}
+
+	/// <summary>
+	/// Function to call when the garage's previous vehicle button is clicked
+	/// </summary>
+	public void OnPrevVehicleButtonClicked()
+	{
+		ChangeVehicle(-1);
+	}
+
+	/// <summary>
+	/// Function to call when the garage's next vehicle button is clicked
+	/// </summary>
+	public void OnNextVehicleButtonClicked()
+	{
+		ChangeVehicle(1);
+	}
+
+	void ChangeVehicle(int aStep)
+	{
+		var vehicles = Scenario.GetVehicleList();
+		LoadVehicle(vehicles[Mathf.Clamp(vehicles.IndexOf(mVehicleName) + aStep, 0, vehicles.Count - 1)], false);
+	}
+
+	/// <summary>
+	/// Shows the vehicle in the garage with its setup; only an owned vehicle can be taken to a race.
+	/// </summary>
+	void LoadVehicle(string aName, bool aFirstVehicleOnSceneLoad)
+	{
+		if (mVehicle != null)
+		{
+			Destroy(mVehicle);
+		}
+		mVehicle = DRAVATROSingletone<DRAVATROUtils>.Instance.LoadItem(aName, VehicleSpot.position, VehicleSpot.eulerAngles);
+		mVehicleName = aName;
+
+		var info = PlayerData.VehicleInfo.GetVehicleInfoByName(aName);
+		Garage.SetVehicle(mVehicle.GetComponent<IVehicleControlInterface>(), info, Reflection, aFirstVehicleOnSceneLoad);
+		Garage.RefreshVehicleTunningUIData();
+		Menu.SetLoadedVehicleInfo(aName, info.Owned);
+
+		var vehicles = Scenario.GetVehicleList();
+		Menu.SetNextPrevChangeVehicleButtonsState(vehicles.IndexOf(aName) > 0, vehicles.IndexOf(aName) < vehicles.Count - 1);
+	}
+
+	void OnGarageExit(Action aOnExit)
+	{
+		if (!PlayerData.VehicleInfo.GetVehicleInfoByName(mVehicleName).Owned)
+		{
+			LoadVehicle(Player.SelectedVehicleName, false);
+		}
+		Scenario.Vehicle = mVehicleName;
+		if (aOnExit != null)
+		{
+			aOnExit();
+		}
 	}
 
 	void OnAuthenticated(bool aAuthenticated)
