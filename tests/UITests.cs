@@ -111,6 +111,10 @@ public class UIInProcessTests : IDisposable
 		Assert.False(dialog.MenuRoot.gameObject.activeSelf);
 		Assert.Equal(0f, dialog.FilterSprite.alpha);
 
+		var paintButtons = Find<UIGarage>().BodyColorChangeButtons;
+		Assert.Equal(new Vector3(1f, 0f, 1f), paintButtons.transform.localScale);
+		Assert.False(paintButtons.gameObject.activeSelf);
+
 	}
 
 	[Fact]

@@ -89,9 +89,9 @@ namespace UnityEngine
 			get
 			{
 				var file = Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
+				// another folder (a test's) starts from its own file; a file another run wrote is read again
 				if (file != sFile || (!sDirty && File.Exists(file) && File.GetLastWriteTimeUtc(file) != sStamp))
 				{
-					if (sDirty) Save();
 					sFile = file;
 					sValues = File.Exists(file)
 						? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(file))
