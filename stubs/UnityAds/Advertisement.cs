@@ -17,7 +17,7 @@ namespace UnityEngine.Advertisements
 
 		public static void Show(string placementId, ShowOptions options)
 		{
-			Debug.Log("Unity Ads: " + placementId + " shown");
+			Console.WriteLine("Ad shown: Unity Ads " + placementId);
 			if (options != null && options.resultCallback != null) options.resultCallback(ShowResult.Finished);
 		}
 	}

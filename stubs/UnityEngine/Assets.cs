@@ -73,7 +73,9 @@ namespace UnityEngine
 		public WWW(string url)
 		{
 			this.url = url;
-			mTask = sClient.GetByteArrayAsync(url);
+			// a malformed address ends with an error, as Unity's does
+			try { mTask = sClient.GetByteArrayAsync(url); }
+			catch (Exception e) { mTask = Task.FromException<byte[]>(e); }
 		}
 		public string url { get; private set; }
 		public bool isDone { get { return mTask.IsCompleted; } }

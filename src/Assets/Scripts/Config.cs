@@ -47,6 +47,11 @@ namespace Config
 			public static bool MirrorsEnabled { get { return DRAVATROSingletone<PlayerData>.Instance.MirrorsEnabled; } }
 		}
 
+		public static class Ads
+		{
+			public static float LastInterstitialShownTime = -1f;
+		}
+
 		public static class Multiplayer
 		{
 			public static bool MultiplayerEnabled = true;
