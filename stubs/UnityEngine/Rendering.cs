@@ -20,6 +20,7 @@ namespace UnityEngine
 
 		/// <summary>Half the view's height in world units (an orthographic camera).</summary>
 		public float orthographicSize = 5f;
+		public float fieldOfView = 60f;
 
 		public Vector3 ViewportToWorldPoint(Vector3 position)
 		{

@@ -37,10 +37,43 @@ namespace Config
 		}
 
 		public static float TimeScale = 1f;
+		public static int TargetFrameRate = 60;
+		/// <summary>Seconds an overtake keeps the combo going.</summary>
+		public static float ComboOverakeInterval = 3f;
 		public static float HighSpeedThrehsold = 100f;
 		/// <summary>The x of each lane's middle, left to right; on two-way roads lanes 0 and 1 carry the oncoming traffic.</summary>
 		public static readonly float[] Lines = { -5.4f, -1.8f, 1.8f, 5.4f };
 		public static VehiclePerformanceData PlayerVehiclePerformancedata = new VehiclePerformanceData();
+
+		/// <summary>What the last race did and earned, as GameManager fills it for the game over screen.</summary>
+		public static class GameOverInfo
+		{
+			public static string GameOverType, MissionCompleted, Bonus1String, Bonus2String;
+			public static float DistanceTraveled, SpeedingSeconds, OppositeLineSeconds, RaceTime;
+			public static int CloseOvertakes, DistanceTravelledMoney, SpeedingMoney, CloseOvertakeMoney, OppositeLineMoney, MissionCompletedMoney;
+			public static int TotalMoney, TotalMoneyBonus1, TotalMoneyBonus2, TotalMoneyEarned, TotalGoldEarned, Score, DriverScore, DriverScoreForRace;
+			public static bool CashDoubler, isMultiplayerRace, MultiplayerWin, MultiplayerCancelled, QuitPenaltyMultiplayer;
+			public static string PlayerName, OpponentName, PlayerVehicleName, OpponentVehicleName;
+			public static Texture2D PlayerAvatar, OpponentAvatar;
+
+			/// <summary>Clears the race's figures; how a multiplayer race was left stays until ResetMultiplayer.</summary>
+			public static void Reset()
+			{
+				GameOverType = MissionCompleted = Bonus1String = Bonus2String = string.Empty;
+				DistanceTraveled = SpeedingSeconds = OppositeLineSeconds = RaceTime = 0f;
+				CloseOvertakes = DistanceTravelledMoney = SpeedingMoney = CloseOvertakeMoney = OppositeLineMoney = MissionCompletedMoney = 0;
+				TotalMoney = TotalMoneyBonus1 = TotalMoneyBonus2 = TotalMoneyEarned = TotalGoldEarned = Score = DriverScore = DriverScoreForRace = 0;
+				CashDoubler = isMultiplayerRace = MultiplayerWin = false;
+				PlayerName = OpponentName = PlayerVehicleName = OpponentVehicleName = string.Empty;
+				PlayerAvatar = OpponentAvatar = null;
+			}
+
+			public static void ResetMultiplayer()
+			{
+				Reset();
+				MultiplayerCancelled = QuitPenaltyMultiplayer = false;
+			}
+		}
 
 		public static class Graphics
 		{
@@ -121,6 +154,35 @@ namespace Config
 		public static bool IsGarageScene()
 		{
 			return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Menu";
+		}
+
+		/// <summary>A career level's texts: its mission (progress), what counts and the goal, in the player's units.</summary>
+		public static void GetCarrierModeStrings(PlayerData.CarrierInfo aInfo, out string progress, out string progressName, out string goal,
+			out string distanceUnit, out string goalName)
+		{
+			LocalizedStringBuilder text = DRAVATROSingleManager<LocalizedStringBuilder>.Instance;
+			bool miles = DRAVATROSingletone<PlayerData>.Instance.Units == 1;
+			string time = aInfo.Time.ToString();
+			distanceUnit = miles ? "MI" : "KM";
+			goal = aInfo.Count.ToString();
+			goalName = progressName = string.Empty;
+			if (aInfo.Type == PlayerData.CarrierInfo.ECarrierInfoType.eCheckPoint)
+			{
+				progress = text.ReachCheckpointsInTime();
+			}
+			else if (aInfo.Type == PlayerData.CarrierInfo.ECarrierInfoType.eTime)
+			{
+				goal = (aInfo.Distance / (miles ? 1600f : 1000f)).ToString("0.#");
+				progress = text.DriveDistanceInTime(goal, distanceUnit, time);
+			}
+			else if (aInfo.Type == PlayerData.CarrierInfo.ECarrierInfoType.eOvertake)
+			{
+				progress = text.OvertakeVehiclesInTime(goal, time);
+			}
+			else
+			{
+				progress = text.MakePointsInTime(goal, time);
+			}
 		}
 
 		public static class DrivePoint

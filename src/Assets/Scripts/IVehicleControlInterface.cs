@@ -116,4 +116,5 @@ public static class DRAVATROPartsEnableState
 	public const int eInteriorParts = 0;
 	public const int eExterriorParts = 1;
 	public const int ePlayerExterrior = 4;
+	public const int eAll = 3;
 }

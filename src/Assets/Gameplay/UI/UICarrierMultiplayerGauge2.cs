@@ -75,7 +75,7 @@ public class UICarrierMultiplayerGauge2 : MonoBehaviour
 
 		if (aMultiplayer == false)
 		{
-			if (aMode == PlayerData.CarrierInfo.ECarrierInfoType.eCheckpoint)
+			if (aMode == PlayerData.CarrierInfo.ECarrierInfoType.eCheckPoint)
 			{
 				CheckPointRace.gameObject.SetActive(true);
 				TimeRace.gameObject.SetActive(true);

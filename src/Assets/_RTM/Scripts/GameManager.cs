@@ -887,7 +887,7 @@ public class GameManager : DRAVATROSingleManager<GameManager>, IGameManagerInter
 		mUIManager.Reset();
 
 		if (DRAVATROSingletone<GameScenario>.Instance.ModeType == GameScenario.EModeType.eCARRIER) {
-			if (mSelectedCarrierInfo.Type == PlayerData.CarrierInfo.ECarrierInfoType.eDistanceBased) {
+			if (mSelectedCarrierInfo.Type == PlayerData.CarrierInfo.ECarrierInfoType.eCheckPoint) {
 				mRoadManager.SetCheckPointData (mSelectedCarrierInfo.Count, mSelectedCarrierInfo.Distance, PlayerVehicle.transform.position.z - 1.5f);
 			} else if (mSelectedCarrierInfo.Type == PlayerData.CarrierInfo.ECarrierInfoType.eTime) {
 				mRoadManager.SetCheckPointData (1, mSelectedCarrierInfo.Distance, PlayerVehicle.transform.position.z - 1.5f);

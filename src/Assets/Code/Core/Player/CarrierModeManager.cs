@@ -46,7 +46,7 @@ public class CarrierModeManager : MonoBehaviour {
         string distanceUnit = string.Empty;
         GameUtils.GetCarrierModeStrings(aSelectedCarrierInfo, out progress, out progressName, out goal, out distanceUnit, out goalName);
 
-        if (mSelectedCarrierInfo.Type == PlayerData.CarrierInfo.ECarrierInfoType.eCheckpoints)
+        if (mSelectedCarrierInfo.Type == PlayerData.CarrierInfo.ECarrierInfoType.eCheckPoint)
         {
             mRaceTimer.Interval = mSelectedCarrierInfo.Time + 30;
         }
@@ -104,7 +104,7 @@ public class CarrierModeManager : MonoBehaviour {
             return;
         }
 
-        if (mSelectedCarrierInfo.Type == PlayerData.CarrierInfo.ECarrierInfoType.eCheckpoints)
+        if (mSelectedCarrierInfo.Type == PlayerData.CarrierInfo.ECarrierInfoType.eCheckPoint)
         {
             int distanceM = mVehicle.GetDistanceMeters();
             float destDistanceM = mSelectedCarrierInfo.Distance * (mPassedCheckPoints + 1) - mVehicle.GetDistanceMeters();

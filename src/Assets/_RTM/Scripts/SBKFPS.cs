@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>Frames a second, averaged over the frames since the last call.</summary>
+public class SBKFPS : DRAVATROSingletone<SBKFPS>
+{
+	private int mLastFrame;
+	private float mLastTime;
+
+	public float GetAverageFPS()
+	{
+		float fps = (Time.frameCount - mLastFrame) / Mathf.Max(Time.realtimeSinceStartup - mLastTime, 0.0001f);
+		mLastFrame = Time.frameCount;
+		mLastTime = Time.realtimeSinceStartup;
+		return fps;
+	}
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+/// <summary>The race's figures on the gauges: the time left, the distance driven (metres) and the score.</summary>
+public class UIRaceInfo : MonoBehaviour
+{
+	public UILabel TimeLabel;
+	public UILabel DistanceLabel;
+	public UILabel ScoreLabel;
+
+	private void Update()
+	{
+		if (VehicleManager.PlayerVehicleInterface == null)
+		{
+			return;
+		}
+
+		GameManager game = DRAVATROSingleManager<GameManager>.Instance;
+		TimeLabel.text = Mathf.CeilToInt(game.RemainingRaceTime).ToString();
+		DistanceLabel.text = VehicleManager.PlayerVehicleInterface.GetDistanceMeters() + " M";
+		ScoreLabel.text = game.Score.ToString();
+	}
+}

@@ -1,0 +1,25 @@
+// Stand-in for the InputTouches plugin: Gesture, the hub its touch detectors report drags through, and DragInfo.
+using UnityEngine;
+
+public class DragInfo
+{
+	public Vector2 pos, delta;
+	public int fingerCount, index;
+	public bool isMouse;
+
+	public DragInfo(Vector2 p, Vector2 dir, int count, int ind, bool im)
+	{
+		pos = p; delta = dir; fingerCount = count; index = ind; isMouse = im;
+	}
+}
+
+public static class Gesture
+{
+	public delegate void DraggingHandler(DragInfo dragInfo);
+	public static event DraggingHandler onDraggingE;
+
+	public static void Dragging(DragInfo dragInfo)
+	{
+		if (onDraggingE != null) onDraggingE(dragInfo);
+	}
+}
