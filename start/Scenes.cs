@@ -2,15 +2,12 @@ using System;
 using UnityEngine;
 
 /// <summary>The game's scenes, built in their plainest form: the components the code uses, wired where it uses them.</summary>
-public static class Scenes
+public static partial class Scenes
 {
-	/// <summary>The levels GameLoader loads; their contents come with the race.</summary>
-	static readonly string[] Levels = { "Highway", "City", "Desert", "HighwayNight", "CityNight", "DesertNight" };
-
 	public static void Register()
 	{
 		Engine.RegisterScene("Menu", BuildMenu);
-		foreach (var level in Levels) Engine.RegisterScene(level, () => { });
+		RegisterLevels();
 	}
 
 	/// <summary>A new object holding T, its unassigned NGUI widget fields filled with blank widgets.</summary>
@@ -153,17 +150,6 @@ public static class Scenes
 		driver.Reflection = Add<ReflectionVehicleSetup>("Reflection");
 		menu.GarageChangePrevButton.onClick.Add(new EventDelegate(driver.OnPrevVehicleButtonClicked));
 		menu.GarageChangeNextButton.onClick.Add(new EventDelegate(driver.OnNextVehicleButtonClicked));
-
-		// The race's popups, until the levels hold them; their widgets start hidden.
-		var buyNitro = Add<UIBuyNitro>("BuyNitro");
-		Under(buyNitro.BuyNitroWidget, buyNitro.TimeOutAnimationSprite);
-		var extraLife = Add<UIExtraLife>("ExtraLife");
-		Under(extraLife.ExtraLifeWidget, extraLife.TimeOutAnimationSprite);
-		var gameOver = Add<UIGameOverContinue>("GameOverContinue");
-		Under(gameOver.GameOverContinueWidget, gameOver.TimeOutAnimationSprite, gameOver.CoinPriceLabel);
-		Under(gameOver.GameOverContinueVideoWidget, gameOver.TimeOutAnimationSpriteWatchVideo);
-		foreach (var w in new UIWidget[] { buyNitro.BuyNitroWidget, extraLife.ExtraLifeWidget, gameOver.GameOverContinueWidget, gameOver.GameOverContinueVideoWidget })
-			w.gameObject.SetActive(false);
 	}
 
 	/// <summary>A popup of the main menu: its root widget holds its title.</summary>

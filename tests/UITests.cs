@@ -129,9 +129,18 @@ public class UIInProcessTests : IDisposable
 		Assert.Equal(50f, OutputManager.Instance.GetData(OutputManager.EOutputChannel.TWENTY));
 	}
 
+	/// <summary>A race on the highway, past its countdown: the race's popups are in the levels.</summary>
+	static void Race()
+	{
+		Game.Boot();
+		UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("Highway");
+		Engine.Run(4f);
+	}
+
 	/// <summary>Accept calls accept and cancels the timeout; left alone, the timeout fires once after the time (1 s + the 0.18 s slide).</summary>
 	static void AcceptsOrTimesOut<T>(Action<T, Action, Action> show, Func<T, bool> isActive) where T : Component
 	{
+		Race();
 		int accepted = 0, timedOut = 0;
 		show(Find<T>(), () => accepted++, () => timedOut++);
 		Engine.Run(0.5f);
@@ -141,7 +150,7 @@ public class UIInProcessTests : IDisposable
 		Assert.Equal((1, 0), (accepted, timedOut));
 		Assert.False(isActive(Find<T>()));
 
-		Game.Boot();
+		Race();
 		show(Find<T>(), () => accepted++, () => timedOut++);
 		Engine.Run(1.1f);
 		Assert.Equal(0, timedOut);

@@ -50,15 +50,43 @@ namespace UnityEngine
 			return t;
 		}
 
-		public Matrix4x4 localToWorldMatrix
+		public Matrix4x4 localToWorldMatrix { get { Refresh(); return mWorld; } }
+		public Matrix4x4 worldToLocalMatrix
 		{
 			get
 			{
-				var m = Matrix4x4.TRS(localPosition, localRotation, localScale);
-				return mParent == null ? m : mParent.localToWorldMatrix * m;
+				Refresh();
+				if (!mHasInverse) { mInverse = mWorld.inverse; mHasInverse = true; }
+				return mInverse;
 			}
 		}
-		public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
+
+		// The world matrix and its inverse, kept until this transform's local values or an ancestor's change.
+		Matrix4x4 mWorld, mInverse;
+		bool mHasInverse;
+		Vector3 mKeptPosition, mKeptScale;
+		Quaternion mKeptRotation;
+		Transform mKeptParent;
+		int mStamp, mKeptParentStamp = -1;
+		static int sStamp;
+
+		int Refresh()
+		{
+			int parentStamp = mParent == null ? 0 : mParent.Refresh();
+			if (parentStamp != mKeptParentStamp || !ReferenceEquals(mKeptParent, mParent) || !Same(mKeptPosition, localPosition) || !Same(mKeptScale, localScale)
+				|| mKeptRotation.x != localRotation.x || mKeptRotation.y != localRotation.y || mKeptRotation.z != localRotation.z || mKeptRotation.w != localRotation.w)
+			{
+				var m = Matrix4x4.TRS(localPosition, localRotation, localScale);
+				mWorld = mParent == null ? m : mParent.mWorld * m;
+				mHasInverse = false;
+				mKeptPosition = localPosition; mKeptScale = localScale; mKeptRotation = localRotation;
+				mKeptParent = mParent; mKeptParentStamp = parentStamp;
+				mStamp = ++sStamp;
+			}
+			return mStamp;
+		}
+
+		static bool Same(Vector3 a, Vector3 b) { return a.x == b.x && a.y == b.y && a.z == b.z; }
 
 		public Vector3 position
 		{

@@ -3,7 +3,7 @@ namespace UnityEngine
 {
     public static class Random
     {
-        static readonly System.Random rng = new System.Random();
+        static readonly System.Random rng = new System.Random(1); // a fixed seed: runs repeat
 
         // Max is exclusive; equal bounds give min; reversed bounds give (max, min].
         public static int Range(int min, int max)
