@@ -61,8 +61,9 @@ public class IOManager : DRAVATROSingleManager<IOManager>
 		}
 		else
 		{
+			// a held button turns the wheel further the longer it is held; let go, the wheel is straight
 			float target = (mTurnRight ? 1f : 0f) - (mTurnLeft ? 1f : 0f);
-			mSteer = Mathf.MoveTowards(mSteer, target, Time.deltaTime * (1f + 4f * mSensitivity));
+			mSteer = target == 0f ? 0f : Mathf.MoveTowards(mSteer, target, Time.deltaTime * (0.5f + mSensitivity));
 		}
 
 		mVehicle.SetThrottle(mThrottle ? 1f : 0f);
