@@ -38,9 +38,9 @@ namespace UnityEngine
 		public void Apply() { }
 	}
 
-	public class Mesh : Object { }
+	public partial class Mesh : Object { }
 	public class MeshFilter : Component { public Mesh mesh, sharedMesh; }
-	public class Renderer : Component
+	public partial class Renderer : Component
 	{
 		bool mOwnMaterial;
 
@@ -58,7 +58,7 @@ namespace UnityEngine
 			set { sharedMaterial = value; mOwnMaterial = true; }
 		}
 	}
-	public class MeshRenderer : Renderer
+	public partial class MeshRenderer : Renderer
 	{
 		public int lightmapIndex = -1;
 		public Vector4 lightmapScaleOffset = new Vector4(1f, 1f, 0f, 0f);

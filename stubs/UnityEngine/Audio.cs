@@ -1,7 +1,7 @@
 // Stand-in for Unity audio (AudioSource): it holds its settings and play state; no sound is made.
 namespace UnityEngine
 {
-	public class AudioSource : Behaviour
+	public partial class AudioSource : Behaviour
 	{
 		public float volume = 1f;
 		public float pitch = 1f;

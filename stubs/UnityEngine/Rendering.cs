@@ -3,7 +3,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public class Material : Object
+	public partial class Material : Object
 	{
 		public Color color = Color.white;
 

@@ -71,7 +71,7 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode key) { return sDown.Contains(key); }
 	}
 
-	public static class Resources
+	public static partial class Resources
 	{
 		public static Object Load(string path) { return Engine.LoadPrefab(path); }
 	}

@@ -18,7 +18,7 @@ namespace Config
 		public static bool LoadCarrierMenu = false;
 	}
 
-	public static class Game
+	public static partial class Game
 	{
 		public const int SoftwareVersion = 105;
 		public const long SoftwareVersionBuild = 1050;

@@ -39,7 +39,7 @@ namespace Recording
 		
 		public String mObjectName;
 		public String mFileName;
-		public RecordRaceMode mRaceMode;
+		public RecordManager.RecordRaceMode mRaceMode;
 
 		public List<RecordElement> RecordList;
 		

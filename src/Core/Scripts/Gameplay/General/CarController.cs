@@ -840,15 +840,15 @@ public class CarController : MonoBehaviour
 
         if (Rwd && !Fwd)
         {
-            mCarWheelController.DiffType = CarWheelController.DifferentialType.RWD;
+            mCarWheelController.DiffType = 0; // RWD
         }
         else if (!Rwd && Fwd)
         {
-            mCarWheelController.DiffType = CarWheelController.DifferentialType.FWD;
+            mCarWheelController.DiffType = 1; // FWD
         }
         else if (Rwd && Fwd)
         {
-            mCarWheelController.DiffType = CarWheelController.DifferentialType.AWD;
+            mCarWheelController.DiffType = 2; // AWD
         }
         mVelocity = transform.InverseTransformDirection(GetComponent<Rigidbody>().velocity) * 1.2f;
         mSpeed = mVelocity.magnitude * 3.6f;

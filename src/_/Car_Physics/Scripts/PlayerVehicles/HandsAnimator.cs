@@ -11,6 +11,7 @@ public class HandsAnimator : MonoBehaviour
 	public float HandToGearTime = 0.15f;
 
 	private bool mHandOnGear;
+	private bool mHandOnHandbrake;
 
 	public bool IsHandOnGear()
 	{
@@ -26,7 +27,7 @@ public class HandsAnimator : MonoBehaviour
 	}
 
 	/// <summary>Moves a hand to the lever; onHandOnGear runs when it is there. A shift without a callback brings the hand back.</summary>
-	public void ShiftGear(int gear, Action onHandOnGear)
+	public void ShiftGear(int gear, Action onHandOnGear = null)
 	{
 		mHandOnGear = true;
 		new DelayedInvoke(this, HandToGearTime, () =>
@@ -35,6 +36,33 @@ public class HandsAnimator : MonoBehaviour
 			if (onHandOnGear != null)
 			{
 				onHandOnGear();
+			}
+		});
+	}
+
+	public bool IsHandOnHandbrake()
+	{
+		return mHandOnHandbrake;
+	}
+
+	/// <summary>Moves a hand to the handbrake to pull it (onHandOnHandbrake runs when it is there), or back to the wheel.</summary>
+	public void Handbrake(bool pull, Action onHandOnHandbrake = null)
+	{
+		if (!pull || mHandOnHandbrake)
+		{
+			mHandOnHandbrake = pull;
+			if (pull && onHandOnHandbrake != null)
+			{
+				onHandOnHandbrake();
+			}
+			return;
+		}
+		new DelayedInvoke(this, HandToGearTime, () =>
+		{
+			mHandOnHandbrake = true;
+			if (onHandOnHandbrake != null)
+			{
+				onHandOnHandbrake();
 			}
 		});
 	}
