@@ -129,11 +129,11 @@ public class UIInProcessTests : IDisposable
 		Assert.Equal(50f, OutputManager.Instance.GetData(OutputManager.EOutputChannel.TWENTY));
 	}
 
-	/// <summary>A race on the highway with nitro (no nitro offer), past its countdown: the race's popups are in the levels.</summary>
+	/// <summary>A race on the highway, past its countdown, for a player without gold (no nitro offer): the race's popups are in the levels.</summary>
 	static void Race()
 	{
 		Game.Boot();
-		DRAVATROSingletone<GameScenario>.Instance.UseNitro = true;
+		DRAVATROSingletone<PlayerData>.Instance.Gold = 0;
 		UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("Highway");
 		Engine.Run(4f);
 	}
