@@ -17,7 +17,7 @@ public class StartTimer : MonoBehaviour
 	public void Run()
 	{
 		Stop();
-		TimerWidget.gameObject.SetActive(true);
+		TimerWidgetAE.Show();
 		mCountdown = StartCoroutine(Countdown());
 	}
 
@@ -33,11 +33,19 @@ public class StartTimer : MonoBehaviour
 
 	public void Hide(float aDuration, float aDelay)
 	{
-		if (mTimerWidgetAE == null)
+		TimerWidgetAE.Hide(aDuration, aDelay);
+	}
+
+	private FadeAnimatedEnable TimerWidgetAE
+	{
+		get
 		{
-			mTimerWidgetAE = new FadeAnimatedEnable(TimerWidget);
+			if (mTimerWidgetAE == null)
+			{
+				mTimerWidgetAE = new FadeAnimatedEnable(TimerWidget);
+			}
+			return mTimerWidgetAE;
 		}
-		mTimerWidgetAE.Hide(aDuration, aDelay);
 	}
 
 	private IEnumerator Countdown()
