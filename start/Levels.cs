@@ -58,6 +58,8 @@ public static partial class Scenes
 		var gauge = Add<UICarrierMultiplayerGauge>("CarrierMultiGauge");
 		gauge.RightGauges = Add<UICarrierMultiplayerGauge2>("RightGauges", gauge.transform);
 		var startMenu = Add<UIMultiplayerStartMenu>("MultiplayerStartMenu");
+		foreach (var t in startMenu.transform.Cast<Transform>().Where(t => t != startMenu.MainWidget.transform).ToArray())
+			t.SetParent(startMenu.MainWidget.transform, false);
 		var controllers = Add<UIControllerManager>("Controllers");
 		controllers.Controllers = Objects(controllers, "Controller", 6);
 		controllers.ManualGearButtons = Objects(controllers, "GearButton", 2);

@@ -176,6 +176,13 @@ public static class Prefabs
 			controller.OvertakeSound = sounds.AddComponent<AudioSource>();
 			controller.HornaSound = sounds.AddComponent<AudioSource>();
 
+			// what the multiplayer race syncs: GameManager marks the player's car local, the opponent's not
+			var entity = car.AddComponent<CarEntity>();
+			entity.MainTransform = car.transform;
+			entity.SteeringRotationPoint = controller.SteeringRotationPoint;
+			entity.LongitudalRotationPoint = controller.LongitudalRotationPoint;
+			entity.LateralRotationPoint = lateral;
+
 			var dashboard = car.AddComponent<CarInteriorController>();
 			dashboard.CarControl = controller;
 			dashboard.SteeringWheel = Child(interior.transform, "SteeringWheel").gameObject;

@@ -29,6 +29,7 @@ public class MenuController : MonoBehaviour
 
 	private PlayerData Player { get { return DRAVATROSingletone<PlayerData>.Instance; } }
 	private GameScenario Scenario { get { return DRAVATROSingletone<GameScenario>.Instance; } }
+	private MultiplayerManager Multiplayer { get { return DRAVATROSingleManager<MultiplayerManager>.Instance; } }
 
 	void Awake()
 	{
@@ -66,6 +67,9 @@ public class MenuController : MonoBehaviour
 		Menu.OnModeSelected += () => Scenario.ModeType = (GameScenario.EModeType)(Array.IndexOf(msModeSprites, Menu.SeletedModeSprite.spriteName) + 1);
 		Menu.OnTrackSelected += () => Scenario.Level = msLevels[Array.IndexOf(msLevelSprites, Menu.SeletedLevelSprite.spriteName)];
 		Menu.OnStatsOpened += Stats.Initialize;
+		Menu.OnSearchMultiplayerGameEvent += OnSearchMultiplayerGame;
+		Menu.OnCancelMultiplayerSearchEvent += Multiplayer.LeaveRoom;
+		Multiplayer.OnLoadGameEvent += Menu.LoadGame;
 		Menu.OnGarageEnter += Garage.OnGarageEnter;
 		Menu.OnGarageExit += OnGarageExit;
 		LoadVehicle(Player.SelectedVehicleName, true);
@@ -94,6 +98,9 @@ public class MenuController : MonoBehaviour
 		DRAVATROPurchaseManager.Instance.OnCashChangedEvent -= OnCashChanged;
 		DRAVATROPurchaseManager.Instance.OnGoldChangedEvent -= OnGoldChanged;
 		NetworkUtils.Rtm.OnAuthenticatedEvent -= OnAuthenticated;
+		Multiplayer.OnLoadGameEvent -= Menu.LoadGame;
+		Multiplayer.OnLeftRoomEvent -= OnMultiplayerSearchFailed;
+		Multiplayer.OnPeerDisconntectedEvent -= OnMultiplayerSearchFailed;
 	}
 
 	/// <summary>
@@ -168,6 +175,28 @@ public class MenuController : MonoBehaviour
 		{
 			Menu.SetPlayerInfo(NetworkUtils.Rtm.PlayerAvatarTexture, NetworkUtils.Rtm.PlayerName);
 		}
+	}
+
+	/// <summary>
+	/// The search's Next (and its retry): a quick match or a friend's invitation, as the race type toggles say;
+	/// the room's setup loads the race (MultiplayerManager.OnLoadGameEvent).
+	/// </summary>
+	void OnSearchMultiplayerGame(int aType)
+	{
+		int type = Array.FindIndex(Menu.MultiplayerRaceTypes, toggle => toggle.IsChecked);
+		Menu.SetMultiplayerSearching(type == 0 ? DRAVATROSingleManager<LocalizedStringBuilder>.Instance.SearchingOpponent()
+			: DRAVATROSingleManager<LocalizedStringBuilder>.Instance.WaitingOpponent(), true);
+		Multiplayer.OnLeftRoomEvent -= OnMultiplayerSearchFailed;
+		Multiplayer.OnLeftRoomEvent += OnMultiplayerSearchFailed;
+		Multiplayer.OnPeerDisconntectedEvent -= OnMultiplayerSearchFailed;
+		Multiplayer.OnPeerDisconntectedEvent += OnMultiplayerSearchFailed;
+		Multiplayer.CreateRoom(type);
+	}
+
+	void OnMultiplayerSearchFailed()
+	{
+		Menu.SetMultiplayerSearching(DRAVATROSingleManager<LocalizedStringBuilder>.Instance.FailedTryAgain(), false);
+		Menu.SetNextButtonState(true);
 	}
 
 	void OnCashChanged()
