@@ -19,8 +19,8 @@ public sealed class GameData : IDisposable
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Dir);
 	}
 
-	/// <summary>Starts the game, types the commands and quit; returns what it printed.</summary>
-	public string Start(params string[] commands)
+	/// <summary>The game started on this folder, its input and output redirected.</summary>
+	public Process Launch()
 	{
 		var info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "start.dll"))
 		{
@@ -29,7 +29,13 @@ public sealed class GameData : IDisposable
 			RedirectStandardError = true,
 		};
 		info.Environment["UNITY_PERSISTENT_DATA_PATH"] = Dir;
-		using (var process = Process.Start(info))
+		return Process.Start(info);
+	}
+
+	/// <summary>Starts the game, types the commands and quit; returns what it printed.</summary>
+	public string Start(params string[] commands)
+	{
+		using (var process = Launch())
 		{
 			var error = process.StandardError.ReadToEndAsync();
 			foreach (var command in commands) process.StandardInput.WriteLine(command);

@@ -1,0 +1,128 @@
+using System;
+using System.Diagnostics;
+using System.Globalization;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Xunit;
+
+public class MultiplayerTests
+{
+	/// <summary>A game running beside the test, typed commands as the race goes on; what it prints is gathered.</summary>
+	sealed class Peer : IDisposable
+	{
+		readonly GameData mData = new GameData();
+		readonly Process mProcess;
+		readonly StringBuilder mOutput = new StringBuilder();
+		int mRead;
+		/// <summary>The other game: its frames run alongside, so that each hears the other.</summary>
+		public Peer Partner;
+
+		public Peer()
+		{
+			mProcess = mData.Launch();
+			mProcess.OutputDataReceived += (s, e) => { lock (mOutput) mOutput.AppendLine(e.Data); };
+			mProcess.ErrorDataReceived += (s, e) => { lock (mOutput) mOutput.AppendLine(e.Data); };
+			mProcess.BeginOutputReadLine();
+			mProcess.BeginErrorReadLine();
+		}
+
+		public void Type(params string[] commands)
+		{
+			foreach (var command in commands) mProcess.StandardInput.WriteLine(command);
+		}
+
+		/// <summary>
+		/// Runs frames a step at a time, and the partner's with them (their messages come in real time), until the screen shows the text;
+		/// returns what was printed since the last call.
+		/// </summary>
+		public string Await(string text, float step = 0.2f)
+		{
+			for (var deadline = DateTime.Now.AddSeconds(90); DateTime.Now < deadline; )
+			{
+				int screens = Screens();
+				string wait = "wait " + step.ToString(CultureInfo.InvariantCulture);
+				Partner.Type(wait);
+				Type(wait, "show");
+				while (Screens() == screens && DateTime.Now < deadline && !mProcess.HasExited) Thread.Sleep(20);
+				Thread.Sleep(20);
+				lock (mOutput)
+				{
+					string news = mOutput.ToString(mRead, mOutput.Length - mRead);
+					if (news.Contains(text))
+					{
+						mRead = mOutput.Length;
+						return news;
+					}
+				}
+			}
+			lock (mOutput) throw new Exception("no " + text + " in:\n" + mOutput.ToString(mRead, mOutput.Length - mRead));
+		}
+
+		/// <summary>What the tapped method returns.</summary>
+		public float Value(string method)
+		{
+			Type("tap " + method);
+			string news = Await("= ");
+			return float.Parse(Regex.Match(news, "= (\\S+)").Groups[1].Value, CultureInfo.InvariantCulture);
+		}
+
+		int Screens()
+		{
+			lock (mOutput) return Regex.Matches(mOutput.ToString(mRead, mOutput.Length - mRead), "^\\[", RegexOptions.Multiline).Count;
+		}
+
+		public void Dispose()
+		{
+			if (!mProcess.HasExited) mProcess.Kill(true);
+			mProcess.WaitForExit();
+			mProcess.Dispose();
+			mData.Dispose();
+		}
+	}
+
+	[Fact]
+	public void TwoGamesPairRaceInTheSameLevelAndBothSeeTheResult()
+	{
+		var free = new TcpListener(IPAddress.Loopback, 0);
+		free.Start();
+		Environment.SetEnvironmentVariable("RTM_PORT", ((IPEndPoint)free.LocalEndpoint).Port.ToString());
+		free.Stop();
+		using (var a = new Peer())
+		using (var b = new Peer())
+		{
+			a.Partner = b;
+			b.Partner = a;
+			string[] search = { "tap MenuManager.OnNextButtonClicked", "tap \"Multiplayer Mode\"", "tap HighWay", "tap MenuManager.OnNextButtonClicked" };
+			a.Type(search);
+			Assert.Contains("SEARCHING OPPONENTS", a.Await("SEARCHING OPPONENTS"));
+			b.Type(search);
+
+			// both load the level and wait in the lobby, each with the other's car (its plate) on the road
+			foreach (var lobby in new[] { a.Await("WAITING..."), b.Await("WAITING...") })
+			{
+				Assert.Contains("[Highway]", lobby);
+				Assert.Contains("WIN THE RACE !", lobby);
+			}
+
+			a.Type("tap UIMultiplayerStartMenu.OnReadyButtonClicked");
+			b.Type("tap UIMultiplayerStartMenu.OnReadyButtonClicked");
+			a.Await("DISTANCE");
+			b.Await("DISTANCE");
+
+			// the opponent's car moves on the other screen as it drives
+			a.Type("tap IOManager.OnThrottlePressed");
+			float before = b.Value("OpponentVehicleController.GetDistanceMeters");
+			a.Await("DISTANCE", 10f);
+			Thread.Sleep(200);
+			Assert.True(b.Value("OpponentVehicleController.GetDistanceMeters") > before + 50f);
+
+			// the first over the line wins; the other hears of it
+			Assert.Contains("YOU WIN", a.Await("YOU WIN", 2f));
+			Assert.Contains("YOU LOST", b.Await("YOU LOST", 1f));
+		}
+	}
+}
