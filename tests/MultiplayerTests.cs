@@ -1,16 +1,29 @@
 using System;
 using System.Diagnostics;
 using System.Globalization;
-using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
+using GooglePlayGames.BasicApi.Multiplayer;
+using UnityEngine;
 using Xunit;
 
-public class MultiplayerTests
+public class MultiplayerTests : IDisposable
 {
+	readonly GameData mData = new GameData();
+
+	public void Dispose() { mData.Dispose(); }
+
+	static void FreePort()
+	{
+		var free = new TcpListener(IPAddress.Loopback, 0);
+		free.Start();
+		Environment.SetEnvironmentVariable("RTM_PORT", ((IPEndPoint)free.LocalEndpoint).Port.ToString());
+		free.Stop();
+	}
+
 	/// <summary>A game running beside the test, typed commands as the race goes on; what it prints is gathered.</summary>
 	sealed class Peer : IDisposable
 	{
@@ -87,10 +100,7 @@ public class MultiplayerTests
 	[Fact]
 	public void TwoGamesPairRaceInTheSameLevelAndBothSeeTheResult()
 	{
-		var free = new TcpListener(IPAddress.Loopback, 0);
-		free.Start();
-		Environment.SetEnvironmentVariable("RTM_PORT", ((IPEndPoint)free.LocalEndpoint).Port.ToString());
-		free.Stop();
+		FreePort();
 		using (var a = new Peer())
 		using (var b = new Peer())
 		{
@@ -123,6 +133,52 @@ public class MultiplayerTests
 			// the first over the line wins; the other hears of it
 			Assert.Contains("YOU WIN", a.Await("YOU WIN", 2f));
 			Assert.Contains("YOU LOST", b.Await("YOU LOST", 1f));
+
+			// racing again brings both back to the lobby
+			a.Type("tap UIEventForwarder.OnGameOverRaceAgainButtonClicked");
+			b.Type("tap UIEventForwarder.OnGameOverRaceAgainButtonClicked");
+			a.Await("WAITING...");
+			b.Await("WAITING...");
 		}
+	}
+
+	[Fact]
+	public void TheLeadersRoomSetupGivesTheOpponentsCarAndTheSharedSeedThenLoadsTheRace()
+	{
+		FreePort();
+		var leader = new RealTimeClient();
+		var peer = new Listener();
+		leader.CreateQuickGame(1, 1, 1, peer);
+		DRAVATROSingletone<GameScenario>.Instance.Init();
+		var manager = DRAVATROSingleManager<MultiplayerManager>.Instance;
+		bool load = false;
+		manager.OnLoadGameEvent += () => load = true;
+		NetworkUtils.Rtm.SignIn(null, false);
+		manager.CreateRoom(0);
+		for (int i = 0; i < 500 && !load; i++)
+		{
+			Thread.Sleep(10);
+			Engine.Frame();
+			if (peer.Connected && i % 50 == 0)
+				leader.SendMessageToAll(true, RtmDataManipulator.SerializeMessage(new RtmMessages.RoomSetup { CarSelection = "bmw_1", RandomSeed = 17 }, 255));
+		}
+		Assert.True(load);
+		Assert.Equal("bmw_1", DRAVATROSingletone<GameScenario>.Instance.OpponentVehicle);
+		Assert.Equal(17, manager.ObviousRandomSeed);
+		manager.LeaveRoom();
+		leader.LeaveRoom();
+		Engine.Frame();
+	}
+
+	class Listener : RealTimeMultiplayerListener
+	{
+		public bool Connected;
+		public void OnRoomConnected(bool success) { Connected = success; }
+		public void OnRealTimeMessageReceived(bool isReliable, string senderId, byte[] data) { }
+		public void OnRoomSetupProgress(float percent) { }
+		public void OnLeftRoom() { }
+		public void OnParticipantLeft(Participant participant) { }
+		public void OnPeersConnected(string[] participantIds) { }
+		public void OnPeersDisconnected(string[] participantIds) { }
 	}
 }
