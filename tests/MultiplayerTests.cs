@@ -146,15 +146,15 @@ public class MultiplayerTests : IDisposable
 	public void TheLeadersRoomSetupGivesTheOpponentsCarAndTheSharedSeedThenLoadsTheRace()
 	{
 		FreePort();
-		var leader = new RealTimeClient();
-		var peer = new Listener();
-		leader.CreateQuickGame(1, 1, 1, peer);
 		DRAVATROSingletone<GameScenario>.Instance.Init();
 		var manager = DRAVATROSingleManager<MultiplayerManager>.Instance;
 		bool load = false;
 		manager.OnLoadGameEvent += () => load = true;
 		NetworkUtils.Rtm.SignIn(null, false);
 		manager.CreateRoom(0);
+		var leader = new RealTimeClient();
+		var peer = new Listener();
+		leader.CreateQuickGame(1, 1, 1, peer);
 		for (int i = 0; i < 500 && !load; i++)
 		{
 			Thread.Sleep(10);

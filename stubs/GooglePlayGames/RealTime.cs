@@ -38,7 +38,8 @@ namespace GooglePlayGames.BasicApi.Multiplayer
 
 	/// <summary>
 	/// Joining a room connects to the port, or listens on it when nobody does; the room is connected when
-	/// the peer is there. Messages go both ways as length-prefixed frames; the listener hears of them on
+	/// the peer is there. The one that connects, whose frames run as the room forms, has the first participant id (the room's
+	/// leader, whose setup counts). Messages go both ways as length-prefixed frames; the listener hears of them on
 	/// the main thread, at the end of a frame.
 	/// </summary>
 	public class RealTimeClient
@@ -70,14 +71,14 @@ namespace GooglePlayGames.BasicApi.Multiplayer
 			try
 			{
 				client.Connect(address, port);
-				Start(() => client, "p_2", "p_1", listener);
+				Start(() => client, "p_1", "p_2", listener);
 			}
 			catch (SocketException)
 			{
 				client.Dispose();
 				var server = mServer = new TcpListener(address, port);
 				server.Start();
-				Start(server.AcceptTcpClient, "p_1", "p_2", listener);
+				Start(server.AcceptTcpClient, "p_2", "p_1", listener);
 			}
 		}
 
