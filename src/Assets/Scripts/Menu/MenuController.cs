@@ -70,6 +70,8 @@ public class MenuController : MonoBehaviour
 		Menu.OnSearchMultiplayerGameEvent += OnSearchMultiplayerGame;
 		Menu.OnCancelMultiplayerSearchEvent += Multiplayer.LeaveRoom;
 		Multiplayer.OnLoadGameEvent += Menu.LoadGame;
+		Multiplayer.OnLeftRoomEvent += OnMultiplayerSearchFailed;
+		Multiplayer.OnPeerDisconntectedEvent += OnMultiplayerSearchFailed;
 		Menu.OnGarageEnter += Garage.OnGarageEnter;
 		Menu.OnGarageExit += OnGarageExit;
 		LoadVehicle(Player.SelectedVehicleName, true);
@@ -179,17 +181,13 @@ public class MenuController : MonoBehaviour
 
 	/// <summary>
 	/// The search's Next (and its retry): a quick match or a friend's invitation, as the race type toggles say;
-	/// the room's setup loads the race (MultiplayerManager.OnLoadGameEvent).
+	/// the room's setup loads the race (MultiplayerManager.OnLoadGameEvent); a room left or a peer gone before it fails.
 	/// </summary>
 	void OnSearchMultiplayerGame(int aType)
 	{
 		int type = Array.FindIndex(Menu.MultiplayerRaceTypes, toggle => toggle.IsChecked);
 		Menu.SetMultiplayerSearching(type == 0 ? DRAVATROSingleManager<LocalizedStringBuilder>.Instance.SearchingOpponent()
 			: DRAVATROSingleManager<LocalizedStringBuilder>.Instance.WaitingOpponent(), true);
-		Multiplayer.OnLeftRoomEvent -= OnMultiplayerSearchFailed;
-		Multiplayer.OnLeftRoomEvent += OnMultiplayerSearchFailed;
-		Multiplayer.OnPeerDisconntectedEvent -= OnMultiplayerSearchFailed;
-		Multiplayer.OnPeerDisconntectedEvent += OnMultiplayerSearchFailed;
 		Multiplayer.CreateRoom(type);
 	}
 
