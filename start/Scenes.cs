@@ -142,6 +142,7 @@ public static partial class Scenes
 		driver.Menu = menu;
 		driver.Settings = settings;
 		driver.Stats = stats;
+		driver.Carrier = BuildCareer(menu);
 		driver.MainCamera = GameObject.Find("Main Camera");
 		foreach (var nitro in new[] { menu.OptionsNitroOnOff, menu.CarrierNitroOnOff })
 			nitro.Button.onClick.Add(new EventDelegate(driver.OnNitroButtonClicked));
@@ -196,6 +197,45 @@ public static partial class Scenes
 		var loading = Add<UILoadingScene>("LoadingScene");
 		Text(loading.RootWidget, "LOADING");
 		menu.LoadingScene = loading;
+	}
+
+	/// <summary>
+	/// The career list: a clipped, scrolling panel whose click-item manager holds one item per career stage, named after the
+	/// stage, with its marks (done, locked, done with bonus); built inactive, so that their Awake finds them wired.
+	/// </summary>
+	static MenuCarrierManager BuildCareer(MenuManager menu)
+	{
+		var carrier = Add<MenuCarrierManager>("MenuCarrierManager", menu.CarrierSelectionMenu.transform);
+		var panel = Add<UIPanel>("CarrierList", menu.CarrierSelectionMenu.transform);
+		panel.clipping = UIDrawCall.Clipping.SoftClip;
+		panel.width = 900f;
+		panel.gameObject.SetActive(false);
+		Also<UIScrollView>(panel);
+		var selector = Add<UIScrollClickItemManager>("CarrierModeSelector", panel.transform);
+		carrier.CarrierModeSelectorObject = selector.transform;
+		for (int i = 1; i <= 80; i++)
+		{
+			var item = Add<MenuCarrierItem>("LEVEL " + i, selector.transform);
+			item.transform.localPosition = new Vector3((i - 1) * 250f, 0f, 0f);
+			item.mManager = carrier;
+			item.ID = i;
+			item.EnabledMarkList = new UIWidget[] { Mark(item, "Done") };
+			item.DisabledMarkList = new UIWidget[] { Mark(item, "Locked") };
+			item.Enabled2MarkList = new UIWidget[] { Mark(item, "Bonus") };
+			var click = Also<UIScrolClickItem>(item);
+			click.mManager = selector;
+			click.ItemName = item.name;
+			click.ID = i;
+		}
+		panel.gameObject.SetActive(true);
+		return carrier;
+	}
+
+	static UISprite Mark(Component item, string sprite)
+	{
+		var mark = Add<UISprite>(sprite, item.transform);
+		mark.spriteName = sprite;
+		return mark;
 	}
 
 	static void BuildGarage(MenuManager menu, UIGarage garage)

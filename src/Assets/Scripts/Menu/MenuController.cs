@@ -14,6 +14,7 @@ public class MenuController : MonoBehaviour
 	public UIGarage Garage;
 	public Transform VehicleSpot;
 	public ReflectionVehicleSetup Reflection;
+	public MenuCarrierManager Carrier;
 
 	// sprite names of MenuManager's mode and level toggles, in GameScenario's order
 	private static readonly string[] msModeSprites = { "CarrierMode", "Enless Mode", "Against Time", "Free Ride", "Multiplayer Mode" };
@@ -62,7 +63,8 @@ public class MenuController : MonoBehaviour
 			(int)Scenario.MultiRaceType - 1, Mathf.Max(0, Array.IndexOf(msLevels, Scenario.Level)), Mathf.InverseLerp(SparseTraffic, DenseTraffic, Player.TrafficDensity));
 
 		Menu.OnLoadGameEvent += OnLoadGame;
-		Menu.OnCarrierModeSelected += () => Scenario.ModeType = GameScenario.EModeType.eCARRIER;
+		Menu.OnCarrierModeSelected += OnCarrierModeSelected;
+		Carrier.CarrierRaceInfoEvent += OnCarrierRaceInfo;
 		Menu.OnModeSelected += () => Scenario.ModeType = (GameScenario.EModeType)(Array.IndexOf(msModeSprites, Menu.SeletedModeSprite.spriteName) + 1);
 		Menu.OnTrackSelected += () => Scenario.Level = msLevels[Array.IndexOf(msLevelSprites, Menu.SeletedLevelSprite.spriteName)];
 		Menu.OnStatsOpened += Stats.Initialize;
@@ -180,8 +182,41 @@ public class MenuController : MonoBehaviour
 		Menu.SetGold(Player.Gold, true, true);
 	}
 
+	/// <summary>The career list: the stages' names and marks, the current stage selected and its info shown.</summary>
+	void OnCarrierModeSelected()
+	{
+		Scenario.ModeType = GameScenario.EModeType.eCARRIER;
+		Carrier.SetLevelNames();
+		Carrier.AdjustCarrierModeUI();
+		Carrier.OnCarrierModeScrollClickedProcess(Player.CurrentCarrierStage);
+	}
+
+	/// <summary>The selected stage's scenario (level, time of day, way) and its mission, prize and bonus, as the race's gauge states them.</summary>
+	void OnCarrierRaceInfo(string aLevel, int aTimeOfDay, int aWayType)
+	{
+		var info = Carrier.SelectedCarrierInfo;
+		var text = DRAVATROSingleManager<LocalizedStringBuilder>.Instance;
+		string progress, progressName, goal, distanceUnit, goalName;
+		Config.GameUtils.GetCarrierModeStrings(info, out progress, out progressName, out goal, out distanceUnit, out goalName);
+		Menu.SetScenarioInfo(aTimeOfDay - 1, aWayType - 1, 0, (int)Scenario.MultiRaceType - 1, Array.IndexOf(msLevels, aLevel));
+		Menu.SetCarrierRaceInfo(progress, text.FinishLevel(), info.Price.ToString(), text.FinishLevelBonus(info.BonusTime), info.Bonus.ToString());
+	}
+
 	void OnLoadGame(Action<float> aOnProgress)
 	{
+		if (Scenario.ModeType == GameScenario.EModeType.eCARRIER && !(Carrier.SelectedCarrierAvailable && Carrier.VehiclePerformanceRatingOK))
+		{
+			// the stage can't start: the career list stays (a stage the car is too weak for offers the garage)
+			Action stay = () => Menu.SetState(MenuManager.EMenuState.eCarrierLevelSelection);
+			var text = DRAVATROSingleManager<LocalizedStringBuilder>.Instance;
+			if (Carrier.VehiclePerformanceRatingOK)
+				new DelayedInvoke(this, 0f, stay);
+			else
+				DRAVATROSingleManager<UIMessageBox>.Instance.ShowWithTwoButton(text.PerformanceRatingRequierd(),
+					text.GetVehiclePerformanceNotEnough(Carrier.SelectedCarrierInfo.PerformanceRating), text.Upgrade(), text.Cancel(),
+					() => { stay(); Menu.OnGarageButtonClicked(); }, stay);
+			return;
+		}
 		if (Scenario.ModeType != GameScenario.EModeType.eCARRIER)
 		{
 			Scenario.TimeOfDayType = (GameScenario.ETimeOfDayType)(Array.FindIndex(Menu.TimeOfDays, toggle => toggle.IsChecked) + 1);
