@@ -147,6 +147,7 @@ public class MultiplayerTests : IDisposable
 	{
 		FreePort();
 		DRAVATROSingletone<GameScenario>.Instance.Init();
+		DRAVATROSingletone<GameScenario>.Instance.ModeType = GameScenario.EModeType.eMULTIPLAYER;
 		var manager = DRAVATROSingleManager<MultiplayerManager>.Instance;
 		bool load = false;
 		manager.OnLoadGameEvent += () => load = true;
