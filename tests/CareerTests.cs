@@ -58,19 +58,13 @@ public class CareerRuleTests : IDisposable
 		mData.Dispose();
 	}
 
-	static string Run(params string[] commands)
-	{
-		var output = new StringWriter();
-		foreach (var command in commands) Game.Execute(command, output);
-		return output.ToString();
-	}
 
 	[Fact]
 	public void FinishingAStageMarksItDoneAndMakesTheNextCurrent()
 	{
 		// LEVEL 1 with its two checkpoints 100 m apart
 		PlayerData.CarrierInfo.GetCarrierInfoByName("LEVEL 1").Distance = 100;
-		var screens = Run("tap MenuManager.OnNextButtonClicked", "tap CarrierMode", "tap MenuManager.OnNextButtonClicked",
+		var screens = GameData.Run("tap MenuManager.OnNextButtonClicked", "tap CarrierMode", "tap MenuManager.OnNextButtonClicked",
 			"tap IOManager.OnThrottlePressed", "wait 12", "show", "tap UIEventForwarder.OnGameOverCarrierContinueButtonClicked", "wait 2", "show", "tap \"LEVEL 1\"", "show").Split('[');
 		Assert.Contains("label: LEVEL 1 COMPLETED", screens[1]);
 		Assert.True(PlayerData.CarrierInfo.GetCarrierInfoByName("LEVEL 1").Done);
@@ -84,7 +78,7 @@ public class CareerRuleTests : IDisposable
 	public void AStageTheCarIsTooWeakForShowsTheRatingItNeeds()
 	{
 		DRAVATROSingletone<PlayerData>.Instance.CurrentCarrierStage = "LEVEL 12";
-		var screen = Run("tap MenuManager.OnNextButtonClicked", "tap CarrierMode", "tap MenuManager.OnNextButtonClicked", "show");
+		var screen = GameData.Run("tap MenuManager.OnNextButtonClicked", "tap CarrierMode", "tap MenuManager.OnNextButtonClicked", "show");
 		Assert.StartsWith("[Menu]", screen);
 		Assert.Contains("THIS LEVEL NEEDS [FF3333]155[-] PERFORMANCE RATING.", screen);
 	}

@@ -48,6 +48,14 @@ public sealed class GameData : IDisposable
 		}
 	}
 
+	/// <summary>Types the commands to the start's game in this process; returns what they printed.</summary>
+	public static string Run(params string[] commands)
+	{
+		var output = new StringWriter();
+		foreach (var command in commands) Game.Execute(command, output);
+		return output.ToString();
+	}
+
 	public void Dispose()
 	{
 		Directory.Delete(Dir, true);

@@ -122,20 +122,14 @@ public class MenuInProcessTests : IDisposable
 
 	public void Dispose() { mData.Dispose(); }
 
-	static string Run(params string[] commands)
-	{
-		var output = new StringWriter();
-		foreach (var command in commands) Game.Execute(command, output);
-		return output.ToString();
-	}
 
 	[Fact]
 	public void ModeTrackAndOptionsStartTheRaceAndBackStepsBack()
 	{
-		Assert.Contains("Against Time", Run("tap MenuManager.OnNextButtonClicked", "show"));
-		Assert.DoesNotContain("Against Time", Run("tap MenuManager.OnBackButtonClicked", "show"));
+		Assert.Contains("Against Time", GameData.Run("tap MenuManager.OnNextButtonClicked", "show"));
+		Assert.DoesNotContain("Against Time", GameData.Run("tap MenuManager.OnBackButtonClicked", "show"));
 
-		Run("tap MenuManager.OnNextButtonClicked", "tap \"Enless Mode\"", "tap HighWay", "tap Midnight", "tap TwoWay", "tap Nitro",
+		GameData.Run("tap MenuManager.OnNextButtonClicked", "tap \"Enless Mode\"", "tap HighWay", "tap Midnight", "tap TwoWay", "tap Nitro",
 			"tap MenuManager.OnNextButtonClicked", "wait 1");
 		var scenario = GameScenario.Instance;
 		Assert.Equal((GameScenario.EModeType.eINFINITE, "Highway"), (scenario.ModeType, scenario.Level));
@@ -151,7 +145,7 @@ public class MenuInProcessTests : IDisposable
 		int cash = PlayerData.Instance.Cash, gold = PlayerData.Instance.Gold, failed = 0;
 		DRAVATROPurchaseManager.Instance.OnProductPurchaseFailedEvent += () => failed++;
 		DRAVATROPurchaseManager.Instance.BuyItem(DRAVATROPurchaseManager._25kItemProductId);
-		Run("tap InAppPurchaseComboMenu.OnBuyButtonClicked");
+		GameData.Run("tap InAppPurchaseComboMenu.OnBuyButtonClicked");
 		Assert.Equal(2, failed);
 		Assert.Equal((cash, gold), (PlayerData.Instance.Cash, PlayerData.Instance.Gold));
 
@@ -159,9 +153,9 @@ public class MenuInProcessTests : IDisposable
 		try
 		{
 			DRAVATROPurchaseManager.Instance.BuyItem(DRAVATROPurchaseManager._25kItemProductId);
-			Run("wait 1.5");
+			GameData.Run("wait 1.5");
 			Assert.Equal(cash + 25000, PlayerData.Instance.Cash);
-			Assert.Contains("label: " + (cash + 25000), Run("show"));
+			Assert.Contains("label: " + (cash + 25000), GameData.Run("show"));
 		}
 		finally { Prime31.GoogleIAB.SetPurchasesPaidForTest(false); }
 	}

@@ -66,12 +66,7 @@ public class UIInProcessTests : IDisposable
 
 	static T Find<T>() { return UnityEngine.Object.FindObjectOfType<T>(); }
 
-	static string Tap(string command)
-	{
-		var output = new StringWriter();
-		Game.Execute("tap " + command, output);
-		return output.ToString();
-	}
+	static string Tap(string command) { return GameData.Run("tap " + command); }
 
 	[Fact]
 	public void PrivacyDialogFadesInAcceptsAndOpensThePolicy()
@@ -126,7 +121,9 @@ public class UIInProcessTests : IDisposable
 		Engine.Run(0.2f);
 		Assert.True(loading.RootWidget.gameObject.activeInHierarchy);
 		Assert.Equal(1f, loading.RootWidget.alpha);
-		Assert.Equal(50f, OutputManager.Instance.GetData(OutputManager.EOutputChannel.TWENTY));
+		var sent = (System.Collections.Generic.Dictionary<OutputManager.EOutputChannel, float>)typeof(OutputManager)
+			.GetField("mData", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(OutputManager.Instance);
+		Assert.Equal(50f, sent[OutputManager.EOutputChannel.TWENTY]);
 	}
 
 	/// <summary>A race on the highway, past its countdown, for a player without gold (no nitro offer): the race's popups are in the levels.</summary>

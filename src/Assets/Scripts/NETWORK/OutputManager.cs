@@ -14,11 +14,4 @@ public class OutputManager : DRAVATROSingleManager<OutputManager>
 	{
 		mData[aChannel] = aValue;
 	}
-
-	public float GetData(EOutputChannel aChannel)
-	{
-		float value;
-		mData.TryGetValue(aChannel, out value);
-		return value;
-	}
 }
