@@ -90,6 +90,17 @@ public class MenuTests : IDisposable
 	}
 
 	[Fact]
+	public void ACloudLoadShowsTheSavedCashAtOnce()
+	{
+		string[] saveLoad = { "tap MenuManager.OnSettingsButtonClicked", "tap SettingsMenuManager.OnSaveLoadButtonClicled" };
+		mData.Start(saveLoad);
+		PlayerData.Instance.Cash = 5;
+		PlayerPrefs.Save();
+		string screen = mData.Start(saveLoad[0], saveLoad[1], "tap LoadButton", "tap ContinueButton", "show");
+		Assert.Contains("label: NEXT\nlabel: 1000\nlabel: 50\n", screen);
+	}
+
+	[Fact]
 	public void TheExitDialogAndThePopupsOpenAndClose()
 	{
 		var screens = mData.Start("key Escape", "show", "tap ExitGameManager.OnCancelButtonClicked", "show",

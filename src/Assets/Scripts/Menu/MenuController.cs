@@ -64,6 +64,7 @@ public class MenuController : MonoBehaviour
 			(int)Scenario.MultiRaceType - 1, Mathf.Max(0, Array.IndexOf(msLevels, Scenario.Level)), Mathf.InverseLerp(SparseTraffic, DenseTraffic, Player.TrafficDensity));
 
 		Menu.OnLoadGameEvent += OnLoadGame;
+		DRAVATROSingleManager<UISaveLoad>.Instance.OnGameLoadedEvent += () => DRAVATROSingleManager<GameLoader>.Instance.LoadMenu(Menu.LoadingScene.LoadingAction);
 		Menu.OnCarrierModeSelected += OnCarrierModeSelected;
 		Carrier.CarrierRaceInfoEvent += OnCarrierRaceInfo;
 		Menu.OnModeSelected += () => Scenario.ModeType = (GameScenario.EModeType)(Array.IndexOf(msModeSprites, Menu.SeletedModeSprite.spriteName) + 1);
