@@ -87,6 +87,17 @@ public class NetTests : IDisposable
 	}
 
 	[Fact]
+	public void ASignOutLastsThroughARaceUntilThePlayerSignsInAgain()
+	{
+		var screens = mData.Start("tap MenuManager.OnGameServicesButtonClicked", "tap MenuGameServices.OnLogInButtonClicked",
+			"tap MenuManager.OnCloseGameServicesButtonClicked", "tap MenuManager.OnNextButtonClicked", "tap \"Free Ride\"", "tap HighWay",
+			"tap MenuManager.OnNextButtonClicked", "key Escape", "tap UIEventForwarder.OnPauseMenuButtonClicked",
+			"tap MenuManager.OnGameServicesButtonClicked", "show", "tap MenuGameServices.OnLogInButtonClicked", "show").Split("[Menu]");
+		Assert.Contains("label: SIGN IN", screens[1]);
+		Assert.Contains("label: SIGN OUT", screens[2]);
+	}
+
+	[Fact]
 	public void TwoClientsOnLoopbackExchangeMessages()
 	{
 		var free = new TcpListener(IPAddress.Loopback, 0);

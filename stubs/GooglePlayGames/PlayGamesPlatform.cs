@@ -20,7 +20,8 @@ namespace GooglePlayGames
 		public string GetUserDisplayName() { return Social.localUser.userName; }
 		public string GetUserId() { return Social.localUser.id; }
 		public bool IsAuthenticated() { return Social.localUser.authenticated; }
-		public void SignOut() { Social.localUser.authenticated = false; }
+		public void Authenticate(System.Action<bool> callback, bool silent) { Social.localUser.Authenticate(callback, silent); }
+		public void SignOut() { Social.localUser.SignOut(); }
 	}
 }
 

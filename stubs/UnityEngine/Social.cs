@@ -1,6 +1,7 @@
-// Stand-in for UnityEngine.Social and UnityEngine.SocialPlatforms: a local player who signs in; scores and achievement progress kept in memory, shown as text.
+// Stand-in for UnityEngine.Social and UnityEngine.SocialPlatforms: a local player who signs in (a sign-out kept under persistentDataPath/Social); scores and achievement progress kept in memory, shown as text.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine.SocialPlatforms
@@ -12,10 +13,21 @@ namespace UnityEngine.SocialPlatforms
 		public string id { get { return "local:" + userName; } }
 		public bool authenticated;
 
-		public void Authenticate(Action<bool> callback)
+		/// <summary>
+		/// Signs in; as on Google Play, a silent sign-in fails after the player signed out (kept in persistentDataPath/Social),
+		/// until the player signs in again; an interactive sign-in always succeeds.
+		/// </summary>
+		public void Authenticate(Action<bool> callback, bool silent = false)
 		{
-			authenticated = true;
-			if (callback != null) callback(true);
+			authenticated = !silent || !File.Exists(Social.PathOf("SignedOut"));
+			if (authenticated) File.Delete(Social.PathOf("SignedOut"));
+			if (callback != null) callback(authenticated);
+		}
+
+		public void SignOut()
+		{
+			authenticated = false;
+			File.WriteAllText(Social.PathOf("SignedOut"), userName);
 		}
 	}
 }
@@ -27,6 +39,12 @@ namespace UnityEngine
 		public static readonly LocalUser localUser = new LocalUser();
 		static readonly SortedDictionary<string, long> sScores = new SortedDictionary<string, long>();
 		static readonly SortedDictionary<string, double> sProgress = new SortedDictionary<string, double>();
+
+		/// <summary>The file of that name where Google Play keeps the player's state: persistentDataPath/Social/NAME.txt.</summary>
+		internal static string PathOf(string name)
+		{
+			return Path.Combine(Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "Social")).FullName, name + ".txt");
+		}
 
 		/// <summary>Keeps the best score of each leaderboard; fails unless signed in.</summary>
 		public static void ReportScore(long score, string board, Action<bool> callback)

@@ -42,7 +42,7 @@ public class RtmGooglePlay : RtmInterface, RealTimeMultiplayerListener
 
     public override void SignIn(Action<bool> connectionState, bool silent)
     {
-        Social.localUser.Authenticate((state) =>
+        PlayGamesPlatform.Instance.Authenticate((state) =>
         {
             if (connectionState != null)
             {
@@ -74,7 +74,7 @@ public class RtmGooglePlay : RtmInterface, RealTimeMultiplayerListener
             {
                 mPlayerAvatarTexture = mGuestAvatarTexture;
             }
-        });
+        }, silent);
     }
 
     public override void SignOut()
