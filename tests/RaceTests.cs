@@ -32,6 +32,8 @@ public class RaceTests : IDisposable
 		Assert.Contains("label: MONEY EARNED\nlabel: 128\nlabel: SCORE\nlabel: 673\n", screens[3]);
 		Assert.Contains("Menu]\nlabel: Player\nlabel: 673\n", screens[4]);
 		Assert.Contains("label: 1128\nlabel: 50", screens[4]);
+		Assert.Contains("YOUR_INFINITE_ONE_LEADERBOARD_ID: " + Social.localUser.userName + " 673",
+			mData.Start("tap MenuManager.OnGameServicesButtonClicked", "tap MenuGameServices.OnLeaderboardsButtonClicked"));
 	}
 
 	[Fact]

@@ -1,7 +1,9 @@
-// Stand-in for UnityEngine.Social and UnityEngine.SocialPlatforms: a local player who signs in (a sign-out kept under persistentDataPath/Social); scores and achievement progress kept in memory, shown as text.
+// Stand-in for UnityEngine.Social and UnityEngine.SocialPlatforms: a local player who signs in; a sign-out, the best scores and achievement progress kept in files under persistentDataPath/Social; scores and progress shown as text.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
+using System.Linq;
 using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine.SocialPlatforms
@@ -37,8 +39,6 @@ namespace UnityEngine
 	public static class Social
 	{
 		public static readonly LocalUser localUser = new LocalUser();
-		static readonly SortedDictionary<string, long> sScores = new SortedDictionary<string, long>();
-		static readonly SortedDictionary<string, double> sProgress = new SortedDictionary<string, double>();
 
 		/// <summary>The file of that name where Google Play keeps the player's state: persistentDataPath/Social/NAME.txt.</summary>
 		internal static string PathOf(string name)
@@ -46,31 +46,50 @@ namespace UnityEngine
 			return Path.Combine(Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "Social")).FullName, name + ".txt");
 		}
 
-		/// <summary>Keeps the best score of each leaderboard; fails unless signed in.</summary>
+		/// <summary>A kept table: a "KEY VALUE" line each.</summary>
+		static SortedDictionary<string, double> Read(string name)
+		{
+			var table = new SortedDictionary<string, double>();
+			if (File.Exists(PathOf(name)))
+				foreach (var line in File.ReadAllLines(PathOf(name)))
+					table[line.Substring(0, line.LastIndexOf(' '))] = double.Parse(line.Substring(line.LastIndexOf(' ') + 1), CultureInfo.InvariantCulture);
+			return table;
+		}
+
+		/// <summary>Keeps the value in the table when it is higher than the kept one; fails unless signed in.</summary>
+		static void Keep(string name, string key, double value, Action<bool> callback)
+		{
+			var table = Read(name);
+			double kept;
+			if (localUser.authenticated && (!table.TryGetValue(key, out kept) || value > kept))
+			{
+				table[key] = value;
+				File.WriteAllLines(PathOf(name), table.Select(e => e.Key + " " + e.Value.ToString(CultureInfo.InvariantCulture)));
+			}
+			if (callback != null) callback(localUser.authenticated);
+		}
+
+		/// <summary>Keeps the best score of each leaderboard.</summary>
 		public static void ReportScore(long score, string board, Action<bool> callback)
 		{
-			long best;
-			if (localUser.authenticated && (!sScores.TryGetValue(board, out best) || score > best)) sScores[board] = score;
-			if (callback != null) callback(localUser.authenticated);
+			Keep("Leaderboards", board, score, callback);
 		}
 
 		public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
 		{
-			double done;
-			if (localUser.authenticated && (!sProgress.TryGetValue(achievementID, out done) || progress > done)) sProgress[achievementID] = progress;
-			if (callback != null) callback(localUser.authenticated);
+			Keep("Achievements", achievementID, progress, callback);
 		}
 
 		public static void ShowLeaderboardUI()
 		{
 			Console.WriteLine("Leaderboards");
-			foreach (var s in sScores) Console.WriteLine(s.Key + ": " + localUser.userName + " " + s.Value);
+			foreach (var s in Read("Leaderboards")) Console.WriteLine(s.Key + ": " + localUser.userName + " " + s.Value);
 		}
 
 		public static void ShowAchievementsUI()
 		{
 			Console.WriteLine("Achievements");
-			foreach (var a in sProgress) Console.WriteLine(a.Key + ": " + a.Value + "%");
+			foreach (var a in Read("Achievements")) Console.WriteLine(a.Key + ": " + a.Value + "%");
 		}
 	}
 }
