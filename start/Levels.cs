@@ -57,6 +57,8 @@ public static partial class Scenes
 		Under(combo.ComboWidget, combo.ComboLabel, combo.ComboSprite);
 		var gauge = Add<UICarrierMultiplayerGauge>("CarrierMultiGauge");
 		gauge.RightGauges = Add<UICarrierMultiplayerGauge2>("RightGauges", gauge.transform);
+		Under(gauge.TimeAdded, gauge.TimeAddedLabel);
+		Under(gauge.RightGauges.TimeAdded, gauge.RightGauges.TimeAddedLabel);
 		var startMenu = Add<UIMultiplayerStartMenu>("MultiplayerStartMenu");
 		foreach (var t in startMenu.transform.Cast<Transform>().Where(t => t != startMenu.MainWidget.transform).ToArray())
 			t.SetParent(startMenu.MainWidget.transform, false);

@@ -135,7 +135,12 @@ public static partial class Scenes
 		Under(box.DoneButton, box.DoneButtonLabel);
 		Under(box.OkButton, box.OkButtonLabel);
 		Under(box.CancelButton, box.CancelButtonLabel);
-		Add<UISaveLoad>("SaveLoad").SoundController = sound.transform;
+		var saveLoad = Add<UISaveLoad>("SaveLoad");
+		saveLoad.SoundController = sound.transform;
+		Under(saveLoad.RootWidget, saveLoad.SaveLoadDialog, saveLoad.ConfirmationDialog, saveLoad.CloseButton);
+		Under(saveLoad.SaveLoadDialog, saveLoad.LocalDate, saveLoad.LocalCash, saveLoad.LocalGold, saveLoad.LocalCars, saveLoad.CloudDate,
+			saveLoad.CloudCash, saveLoad.CloudGold, saveLoad.CloudCars, saveLoad.SaveButton, saveLoad.LoadButton, saveLoad.MessageLabel);
+		Under(saveLoad.ConfirmationDialog, saveLoad.ConfirmationArrowSprite, saveLoad.LoadSaveWarning, saveLoad.ContinueButton, saveLoad.CancelButton);
 		Add<PrivacyDialog>("PrivacyDialog").SoundController = sound.transform;
 
 		var driver = Add<MenuController>("MenuController");

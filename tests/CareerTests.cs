@@ -65,13 +65,15 @@ public class CareerRuleTests : IDisposable
 		// LEVEL 1 with its two checkpoints 100 m apart
 		PlayerData.CarrierInfo.GetCarrierInfoByName("LEVEL 1").Distance = 100;
 		var screens = GameData.Run("tap MenuManager.OnNextButtonClicked", "tap CarrierMode", "tap MenuManager.OnNextButtonClicked",
-			"tap IOManager.OnThrottlePressed", "wait 12", "show", "tap UIEventForwarder.OnGameOverCarrierContinueButtonClicked", "wait 2", "show", "tap \"LEVEL 1\"", "show").Split('[');
-		Assert.Contains("label: LEVEL 1 COMPLETED", screens[1]);
+			"tap IOManager.OnThrottlePressed", "wait 6", "show", "wait 2", "show", "wait 4", "show", "tap UIEventForwarder.OnGameOverCarrierContinueButtonClicked", "wait 2", "show", "tap \"LEVEL 1\"", "show").Split('[');
+		Assert.Contains("label: +35", screens[1]);
+		Assert.DoesNotContain("+35", screens[2]);
+		Assert.Contains("label: LEVEL 1 COMPLETED", screens[3]);
 		Assert.True(PlayerData.CarrierInfo.GetCarrierInfoByName("LEVEL 1").Done);
 		Assert.Equal("LEVEL 2", DRAVATROSingletone<PlayerData>.Instance.CurrentCarrierStage);
-		Assert.Contains("label: LEVEL 2\nlabel: 90\nlabel: PERFORMANCE\nRATING REQUIRED\nlabel: 150\n", screens[2]);
-		Assert.Contains("sprite: CarrierMode\nsprite: Desert\nsprite: Evening\n", screens[2]);
-		Assert.Contains("label: LEVEL 1\nlabel: 151\nlabel: \nHIGH SCORE\nsprite: Done\nsprite: Bonus\n", screens[3]);
+		Assert.Contains("label: LEVEL 2\nlabel: 90\nlabel: PERFORMANCE\nRATING REQUIRED\nlabel: 150\n", screens[4]);
+		Assert.Contains("sprite: CarrierMode\nsprite: Desert\nsprite: Evening\n", screens[4]);
+		Assert.Contains("label: LEVEL 1\nlabel: 151\nlabel: \nHIGH SCORE\nsprite: Done\nsprite: Bonus\n", screens[5]);
 	}
 
 	[Fact]

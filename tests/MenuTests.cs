@@ -90,10 +90,12 @@ public class MenuTests : IDisposable
 	}
 
 	[Fact]
-	public void ACloudLoadShowsTheSavedCashAtOnce()
+	public void TheSaveLoadDialogClosesAndACloudLoadShowsTheSavedCashAtOnce()
 	{
 		string[] saveLoad = { "tap MenuManager.OnSettingsButtonClicked", "tap SettingsMenuManager.OnSaveLoadButtonClicled" };
-		mData.Start(saveLoad);
+		var screens = mData.Start(saveLoad[0], saveLoad[1], "show", "tap CloseButton", "show").Split("[Menu]");
+		Assert.Contains("label: YOUR LOCAL DATA IS SAVED SUCCESSFULLY TO CLOUD.", screens[1]);
+		Assert.DoesNotContain("CLOUD", screens[2]);
 		PlayerData.Instance.Cash = 5;
 		PlayerPrefs.Save();
 		string screen = mData.Start(saveLoad[0], saveLoad[1], "tap LoadButton", "tap ContinueButton", "show");
