@@ -112,9 +112,10 @@ namespace GooglePlayGames.BasicApi.Multiplayer
 		void Close()
 		{
 			if (mServer != null) mServer.Stop();
-			if (mPeer != null) mPeer.Close();
+			var peer = mPeer;
 			mServer = null;
 			mPeer = null;
+			if (peer != null) peer.Close();
 		}
 
 		public void LeaveRoom()
