@@ -13,7 +13,7 @@ namespace GooglePlayGames
 		public readonly RealTimeClient RealTime = new RealTimeClient();
 		public readonly ISavedGameClient SavedGame = new SavedGameClient();
 
-		public static void InitializeInstance(PlayGamesClientConfiguration configuration) { }
+		public static void InitializeInstance(PlayGamesClientConfiguration configuration) { Instance.RealTime.mInvitationDelegate = configuration.InvitationDelegate; }
 		public static PlayGamesPlatform Activate() { return Instance; }
 
 		public string GetUserImageUrl() { return null; }
@@ -30,11 +30,14 @@ namespace GooglePlayGames.BasicApi
 
 	public struct PlayGamesClientConfiguration
 	{
+		internal InvitationReceivedDelegate InvitationDelegate;
+
 		public class Builder
 		{
+			InvitationReceivedDelegate mInvitationDelegate;
 			public Builder EnableSavedGames() { return this; }
-			public Builder WithInvitationDelegate(InvitationReceivedDelegate invitationDelegate) { return this; }
-			public PlayGamesClientConfiguration Build() { return new PlayGamesClientConfiguration(); }
+			public Builder WithInvitationDelegate(InvitationReceivedDelegate invitationDelegate) { mInvitationDelegate = invitationDelegate; return this; }
+			public PlayGamesClientConfiguration Build() { return new PlayGamesClientConfiguration { InvitationDelegate = mInvitationDelegate }; }
 		}
 	}
 }
