@@ -143,6 +143,36 @@ public class MultiplayerTests : IDisposable
 	}
 
 	[Fact]
+	public void AnAcceptedInvitationBringsBothToTheRaceWhereTheOneWhoLeavesLoses()
+	{
+		FreePort();
+		using (var a = new Peer())
+		using (var b = new Peer())
+		{
+			a.Partner = b;
+			b.Partner = a;
+			a.Type("tap MenuManager.OnNextButtonClicked", "tap \"Multiplayer Mode\"", "tap HighWay", "tap InviteUser", "tap MenuManager.OnNextButtonClicked");
+			a.Await("WAITING OPPONENT");
+
+			// the other game, on its menu, shows the invitation with the inviter's name; accepted, both meet in the lobby
+			Assert.Contains("YOU HAVE BEEN INVITED TO RACE WITH USER " + Social.localUser.userName.ToUpper(), b.Await("INVITATION"));
+			b.Type("tap UIMessageBox.OnOkButtonClicked");
+			a.Await("WAITING...");
+			b.Await("WAITING...");
+
+			// the one who leaves mid-race loses and sees only itself gone; the other wins and sees it gone
+			a.Type("tap UIMultiplayerStartMenu.OnReadyButtonClicked");
+			b.Type("tap UIMultiplayerStartMenu.OnReadyButtonClicked");
+			a.Await("DISTANCE");
+			b.Await("DISTANCE");
+			b.Type("key Escape");
+			string lost = b.Await("YOU LOST");
+			Assert.Single(Regex.Matches(lost.Substring(lost.LastIndexOf("[Highway]")), "LEFT RACE"));
+			Assert.Contains("LEFT RACE", a.Await("YOU WIN"));
+		}
+	}
+
+	[Fact]
 	public void TheLeadersRoomSetupGivesTheOpponentsCarAndTheSharedSeedThenLoadsTheRace()
 	{
 		FreePort();

@@ -74,6 +74,7 @@ public class MenuController : MonoBehaviour
 		Multiplayer.OnLoadGameEvent += Menu.LoadGame;
 		Multiplayer.OnLeftRoomEvent += OnMultiplayerSearchFailed;
 		Multiplayer.OnPeerDisconntectedEvent += OnMultiplayerSearchFailed;
+		Multiplayer.OnInvitationReceivedEvent += OnInvitationReceived;
 		Menu.OnGarageEnter += Garage.OnGarageEnter;
 		Menu.OnGarageExit += OnGarageExit;
 		LoadVehicle(Player.SelectedVehicleName, true);
@@ -105,6 +106,7 @@ public class MenuController : MonoBehaviour
 		Multiplayer.OnLoadGameEvent -= Menu.LoadGame;
 		Multiplayer.OnLeftRoomEvent -= OnMultiplayerSearchFailed;
 		Multiplayer.OnPeerDisconntectedEvent -= OnMultiplayerSearchFailed;
+		Multiplayer.OnInvitationReceivedEvent -= OnInvitationReceived;
 	}
 
 	/// <summary>
@@ -197,6 +199,17 @@ public class MenuController : MonoBehaviour
 	{
 		Menu.SetMultiplayerSearching(DRAVATROSingleManager<LocalizedStringBuilder>.Instance.FailedTryAgain(), false);
 		Menu.SetNextButtonState(true);
+	}
+
+	/// <summary>A friend's invitation: accepted, the race is a multiplayer one whose room forms as the search's does; declined, the box closes.</summary>
+	void OnInvitationReceived(string aName, bool aShouldAutoAccept)
+	{
+		var text = DRAVATROSingleManager<LocalizedStringBuilder>.Instance;
+		DRAVATROSingleManager<UIMessageBox>.Instance.ShowWithTwoButton(text.Invitation(), text.YouHaveBeenInvited(aName), text.Accept(), text.Decline(), () =>
+		{
+			Scenario.ModeType = GameScenario.EModeType.eMULTIPLAYER;
+			Multiplayer.AcceptInvitation();
+		});
 	}
 
 	void OnCashChanged()
