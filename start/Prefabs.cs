@@ -31,8 +31,6 @@ public static class Prefabs
 		Car("BMW_M4", 1500f, 7300f, new float[] { 275, 424, 550, 550, 550, 550, 498, 379, 259 }, G6, 3.58f, 0.34f, 0.969f, 240f, 1.15f, "3.0 L", 6, 0, true, "1850", "5500", "RWD", 6000);
 		Car("Porche911", 1440f, 7500f, new float[] { 250, 397, 500, 500, 500, 500, 498, 391, 253 }, G6, 3.84f, 0.34f, 0.679f, 250f, 1.2f, "3.0 L", 6, 2, true, "1700", "6500", "RWD", 8000);
 		Car("Giulia", 1580f, 7000f, new float[] { 300, 420, 540, 600, 600, 600, 600, 447 }, G6, 3.76f, 0.34f, 0.809f, 250f, 1.2f, "2.9 L", 6, 1, true, "2500", "6500", "RWD", 10000);
-		// GameManager's fallback when no car was loaded: the first car.
-		Car("PlayerVehicle", 880f, 6200f, new float[] { 68, 94, 122, 135, 135, 128, 96, 55 }, G5, 4.75f, 0.28f, 0.818f, 180f, 0.8f, "0.9 L", 3, 0, true, "2500", "5500", "RWD", 50);
 
 		// The traffic, VehicleManager's models: body width, height and length.
 		Traffic("TrafficCar", new Vector3(1.9f, 1.5f, 4.5f), false);

@@ -50,7 +50,7 @@ public static class Game
 	public static void Execute(string line, TextWriter output)
 	{
 		var parts = line.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
-		if (parts.Length == 0 || parts[0].StartsWith("#")) return;
+		if (parts.Length == 0) return;
 		string arg = parts.Length > 1 ? parts[1] : string.Empty;
 		switch (parts[0])
 		{

@@ -136,7 +136,6 @@ public static partial class Scenes
 		Under(box.OkButton, box.OkButtonLabel);
 		Under(box.CancelButton, box.CancelButtonLabel);
 		Add<UISaveLoad>("SaveLoad").SoundController = sound.transform;
-		Add<PrivacyDialog>("PrivacyDialog").SoundController = sound.transform;
 
 		var driver = Add<MenuController>("MenuController");
 		driver.Menu = menu;

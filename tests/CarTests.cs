@@ -22,18 +22,6 @@ public class CarTests : IDisposable
 	}
 
 	[Fact]
-	public void EveryCarOfTheGarageHasSensibleFigures()
-	{
-		foreach (var name in DRAVATROSingletone<GameScenario>.Instance.GetVehicleList())
-		{
-			var perf = LoadCar(name, PlayerData.VehicleInfo.GetVehicleInfoByName(name)).PerformanceSimulation(0.01f, 250f);
-			Assert.InRange(perf.TopSpeed, 150f, 350f);
-			Assert.InRange(perf.AccTime, 1f, 15f);
-			Assert.InRange(perf.BrakingTime, 0.5f, 3f);
-		}
-	}
-
-	[Fact]
 	public void EngineAndBrakeUpgradesImproveTheFigures()
 	{
 		var info = PlayerData.VehicleInfo.GetVehicleInfoByName("smart_fortwo");

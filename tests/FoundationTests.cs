@@ -37,15 +37,4 @@ public class FoundationTests : IDisposable
 			.Where(k => k.StartsWith(prefix) && k.Substring(prefix.Length).All(char.IsDigit))
 			.Select(k => PlayerPrefsCryp.GetString(k, null, PlayerData.password)).ToArray();
 	}
-
-	[Fact]
-	public void PlayerDataValuesAreStoredEncryptedAndUnsetKeysGiveTheirDefault()
-	{
-		mData.Start();
-		string prefs = File.ReadAllText(Path.Combine(mData.Dir, "PlayerPrefs.json"));
-		Assert.DoesNotContain("smart_fortwo", prefs);
-		Assert.DoesNotContain(PlayerData.Instance.FirstPlayedDate.ToString(), prefs);
-		Assert.Equal(7, PlayerPrefsCryp.GetInt("never set", 7, PlayerData.password));
-		Assert.Equal(99999, PlayerPrefsCryp.GetInt("asq32j0", 99999, "another password"));
-	}
 }

@@ -42,13 +42,13 @@ public class RecordingTests : IDisposable
 		Assert.Equal(60f, record.mFloatMetaData0);
 		Assert.Equal(16, record.RecordList.Count);
 		foreach (var element in record.RecordList)
-			Assert.InRange(Vector3.Distance(element.mPosition, Track(element.mTime)), 0f, 0.01f);
+			Assert.InRange((element.mPosition - Track(element.mTime)).magnitude, 0f, 0.01f);
 		var ghost = new GameObject("ghost");
 		DRAVATROSingleManager<RecordManager>.Instance.StartPlay(ghost);
 		for (int i = 1; i <= 200; i++)
 		{
 			Engine.Frame();
-			if (i % 25 == 0 && i * 0.02f < record.RecordList[15].mTime) Assert.InRange(Vector3.Distance(ghost.transform.position, Track(i * 0.02f)), 0f, 1f);
+			if (i % 25 == 0 && i * 0.02f < record.RecordList[15].mTime) Assert.InRange((ghost.transform.position - Track(i * 0.02f)).magnitude, 0f, 1f);
 		}
 	}
 

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -10,6 +11,8 @@ public class TrafficTests : IDisposable
 	public TrafficTests() { Game.Boot(); }
 
 	public void Dispose() { mData.Dispose(); }
+
+	static AIVehicle[] Traffic() { return Engine.Roots.SelectMany(root => root.GetComponentsInChildren<AIVehicle>()).ToArray(); }
 
 	[Fact]
 	public void ARoadSegmentGetsTrafficOnEveryLaneAndLosesItWithTheSegment()
@@ -26,14 +29,14 @@ public class TrafficTests : IDisposable
 		Engine.Run(0.5f);
 
 		int perLane = Mathf.Clamp(manager.VehicleCreationCount / 4, 1, manager.VehicleCreationCount);
-		var traffic = UnityEngine.Object.FindObjectsOfType<AIVehicle>();
+		var traffic = Traffic();
 		Assert.Equal(4 * perLane, traffic.Length);
 		Assert.All(road.mVehiclesOnThisByID, lane => Assert.Equal(perLane, lane.Count));
 		Assert.All(traffic, v => Assert.Equal(v.LineIndex < 2, v.IsInverse));
 		Assert.All(traffic, v => Assert.InRange(v.CurrentSpeed, 15f, 30f));
 
 		manager.OnRoadWillDelete(road);
-		Assert.Empty(UnityEngine.Object.FindObjectsOfType<AIVehicle>());
+		Assert.Empty(Traffic());
 		Assert.All(road.mVehiclesOnThisByID, lane => Assert.Empty(lane));
 	}
 }

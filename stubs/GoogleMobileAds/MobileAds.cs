@@ -27,11 +27,7 @@ namespace GoogleMobileAds.Api
 	}
 
 	/// <summary>The reward of a watched video.</summary>
-	public class Reward : EventArgs
-	{
-		public string Type = "coins";
-		public double Amount = 1;
-	}
+	public class Reward : EventArgs { }
 
 	public static class MobileAds
 	{

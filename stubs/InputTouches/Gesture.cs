@@ -15,11 +15,6 @@ public class DragInfo
 
 public static class Gesture
 {
-	public delegate void DraggingHandler(DragInfo dragInfo);
-	public static event DraggingHandler onDraggingE;
-
-	public static void Dragging(DragInfo dragInfo)
-	{
-		if (onDraggingE != null) onDraggingE(dragInfo);
-	}
+	/// <summary>Reports a drag to the plug-in's listeners; the game has none.</summary>
+	public static void Dragging(DragInfo dragInfo) { }
 }

@@ -37,6 +37,7 @@ namespace Prime31
 		internal static void Purchased(GooglePurchase purchase) { if (purchaseSucceededEvent != null) purchaseSucceededEvent(purchase); }
 		internal static void PurchaseFailed(string message, int response) { if (purchaseFailedEvent != null) purchaseFailedEvent(message, response); }
 		internal static void Consumed(GooglePurchase purchase) { if (consumePurchaseSucceededEvent != null) consumePurchaseSucceededEvent(purchase); }
+		internal static void ConsumeFailed(string message) { if (consumePurchaseFailedEvent != null) consumePurchaseFailedEvent(message); }
 	}
 
 	public static class GoogleIAB
@@ -92,8 +93,8 @@ namespace Prime31
 		public static void consumeProduct(string sku)
 		{
 			var purchase = sOwned.FirstOrDefault(p => p.productId == sku);
-			sOwned.Remove(purchase);
-			Later(() => GoogleIABManager.Consumed(purchase ?? new GooglePurchase { productId = sku }));
+			if (sOwned.Remove(purchase)) Later(() => GoogleIABManager.Consumed(purchase));
+			else Later(() => GoogleIABManager.ConsumeFailed("Item not owned: " + sku));
 		}
 	}
 }

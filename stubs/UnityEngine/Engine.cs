@@ -1,4 +1,4 @@
-// Stand-in for the Unity player loop: object registry, messages, frames, coroutines, Invoke and Time (simulated).
+// Stand-in for the Unity player loop: object registry, messages, frames, coroutines and Time (simulated).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,8 +9,6 @@ namespace UnityEngine
 {
 	public class YieldInstruction { }
 	public sealed class WaitForSeconds : YieldInstruction { internal readonly float mSeconds; public WaitForSeconds(float seconds) { mSeconds = seconds; } }
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 	public class WaitForSecondsRealtime : CustomYieldInstruction
 	{
 		readonly float mUntil;
@@ -58,7 +56,6 @@ namespace UnityEngine
 		static readonly List<MonoBehaviour> sBehaviours = new List<MonoBehaviour>();
 		static readonly List<Coroutine> sCoroutines = new List<Coroutine>();
 		static readonly List<(Object obj, float time)> sDestroyQueue = new List<(Object, float)>();
-		static readonly List<Invocation> sInvokes = new List<Invocation>();
 		static readonly Dictionary<string, Action> sScenes = new Dictionary<string, Action>();
 		static readonly Dictionary<string, Func<GameObject>> sPrefabs = new Dictionary<string, Func<GameObject>>();
 		static readonly Dictionary<string, GameObject> sPrefabCache = new Dictionary<string, GameObject>();
@@ -70,7 +67,6 @@ namespace UnityEngine
 		internal static bool BuildingAsset;
 		internal static string ActiveScene = string.Empty;
 
-		class Invocation { public MonoBehaviour owner; public string method; public float time, repeat; }
 
 		public static void RegisterScene(string name, Action build) { sScenes[name] = build; }
 		public static void RegisterPrefab(string name, Func<GameObject> build) { sPrefabs[name] = build; }
@@ -286,7 +282,6 @@ namespace UnityEngine
 				if (mb.mOn) { mb.mOn = false; Send(mb, "OnDisable"); }
 				if (mb.mAwoken) Send(mb, "OnDestroy");
 				StopCoroutines(mb, x => true);
-				CancelInvoke(mb, null);
 				sBehaviours.Remove(mb);
 			}
 			if (c is Collider) Colliders.Remove((Collider)c);
@@ -300,7 +295,7 @@ namespace UnityEngine
 				.Where(c => !c.mDestroyed && type.IsInstanceOfType(c) && c.gameObject.activeInHierarchy).Cast<Object>();
 		}
 
-		// ---- coroutines and Invoke ----
+		// ---- coroutines ----
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			var co = new Coroutine { mOwner = owner, mRoutine = routine };
@@ -350,19 +345,6 @@ namespace UnityEngine
 			if (co.mWait is AsyncOperation) return ((AsyncOperation)co.mWait).isDone;
 			if (co.mWait is WaitForSeconds) return Time.time >= co.mResumeTime;
 			return co.mFrame < Time.frameCount;
-		}
-
-		internal static void Invoke(MonoBehaviour owner, string method, float time, float repeat)
-		{
-			sInvokes.Add(new Invocation { owner = owner, method = method, time = Time.time + time, repeat = repeat });
-		}
-		internal static void CancelInvoke(MonoBehaviour owner, string method)
-		{
-			sInvokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
-		}
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return sInvokes.Any(i => i.owner == (object)owner && i.method == method);
 		}
 
 		// ---- scenes ----
@@ -415,12 +397,6 @@ namespace UnityEngine
 			}
 			Each("Update");
 
-			foreach (var inv in sInvokes.ToArray())
-			{
-				if (inv.time > Time.time || !sInvokes.Contains(inv)) continue;
-				if (inv.repeat >= 0f) inv.time += Mathf.Max(inv.repeat, 0.0001f); else sInvokes.Remove(inv);
-				if (inv.owner) Send(inv.owner, inv.method);
-			}
 			foreach (var co in sCoroutines.ToArray())
 				if (!co.mDone && Ready(co)) Step(co);
 

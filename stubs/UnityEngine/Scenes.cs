@@ -14,7 +14,6 @@ namespace UnityEngine
 
 namespace UnityEngine.Events
 {
-	public delegate void UnityAction();
 	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 }
 
@@ -25,9 +24,7 @@ namespace UnityEngine.SceneManagement
 	public struct Scene
 	{
 		public string name { get; internal set; }
-		public bool isLoaded { get { return name == Engine.ActiveScene; } }
 		public int buildIndex { get { return System.Array.IndexOf(SceneManager.BuildScenes, name); } }
-		public GameObject[] GetRootGameObjects() { return Engine.Roots.ToArray(); }
 	}
 
 	public static class SceneManager

@@ -58,11 +58,10 @@ public interface IVehicleControlInterface
 	Transform GetTrasnform();
 }
 
-/// <summary>What a vehicle in a crash tells the other: its speed and mass.</summary>
+/// <summary>What a vehicle in a crash tells the other: its speed.</summary>
 public interface IVehicleInterface
 {
 	float CurrentSpeedMs { get; set; }
-	float Mass { get; }
 }
 
 /// <summary>Figures of a full-throttle run: times in seconds, speeds in km/h.</summary>

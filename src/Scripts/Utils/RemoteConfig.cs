@@ -26,11 +26,7 @@ public class RemoteConfig : DRAVATROSingleManager<RemoteConfig>
 
 	IEnumerator RetreiveCoroutine(Action<bool> aOnComplete, float aTimeout)
 	{
-#if UNITY_ANDROID
 		WWW www = new WWW(DRAVATROStringKeys.Instance.RmtcfgAndroidLink);
-#else
-		WWW www = new WWW(DRAVATROStringKeys.Instance.RmtcfgIosroidLink);
-#endif
 		float startTime = Time.realtimeSinceStartup;
 		while (!www.isDone && Time.realtimeSinceStartup - startTime < aTimeout)
 		{

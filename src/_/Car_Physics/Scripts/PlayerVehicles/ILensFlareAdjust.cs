@@ -3,6 +3,5 @@
 /// </summary>
 public interface ILensFlareAdjust
 {
-	bool AdjustmentEnabled { get; set; }
 	void AdjustBrightness();
 }
