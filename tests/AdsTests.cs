@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -70,5 +71,28 @@ public class AdsTests : IDisposable
 			Assert.True(watched);
 		}
 		Assert.Equal(3, rewards);
+	}
+}
+
+/// <summary>The ads in a race through the start.</summary>
+public class AdsRaceTests : IDisposable
+{
+	readonly GameData mData = new GameData();
+
+	public void Dispose() { mData.Dispose(); }
+
+	static int MoneyEarned(string screen) { return int.Parse(Regex.Match(screen, "MONEY EARNED\nlabel: (\\d+)").Groups[1].Value); }
+
+	[Fact]
+	public void AGameOverVideoDoublesTheEarnings()
+	{
+		var screens = mData.Start("tap MenuManager.OnNextButtonClicked", "tap \"Enless Mode\"", "tap HighWay", "tap MenuManager.OnNextButtonClicked",
+			"tap IOManager.OnThrottlePressed", "wait 25", "show", "tap UIEventForwarder.OnGameOverWatchVideoButtonClicked", "show",
+			"tap UIEventForwarder.OnGameOverMainMenuButtonClicked", "show").Split('[');
+		int earned = MoneyEarned(screens[1]);
+		Assert.True(earned > 0);
+		Assert.Matches("Ad shown: .* rewarded video\n", screens[1]);
+		Assert.Equal(2 * earned, MoneyEarned(screens[2]));
+		Assert.Contains("label: " + (1000 + 2 * earned) + "\nlabel: 50", screens[3]);
 	}
 }
