@@ -141,7 +141,6 @@ public static partial class Scenes
 		Under(saveLoad.SaveLoadDialog, saveLoad.LocalDate, saveLoad.LocalCash, saveLoad.LocalGold, saveLoad.LocalCars, saveLoad.CloudDate,
 			saveLoad.CloudCash, saveLoad.CloudGold, saveLoad.CloudCars, saveLoad.SaveButton, saveLoad.LoadButton, saveLoad.MessageLabel);
 		Under(saveLoad.ConfirmationDialog, saveLoad.ConfirmationArrowSprite, saveLoad.LoadSaveWarning, saveLoad.ContinueButton, saveLoad.CancelButton);
-		Add<PrivacyDialog>("PrivacyDialog").SoundController = sound.transform;
 
 		var driver = Add<MenuController>("MenuController");
 		driver.Menu = menu;
