@@ -206,10 +206,7 @@ public class MultiplayerTests : IDisposable
 		public bool Connected;
 		public void OnRoomConnected(bool success) { Connected = success; }
 		public void OnRealTimeMessageReceived(bool isReliable, string senderId, byte[] data) { }
-		public void OnRoomSetupProgress(float percent) { }
 		public void OnLeftRoom() { }
-		public void OnParticipantLeft(Participant participant) { }
-		public void OnPeersConnected(string[] participantIds) { }
 		public void OnPeersDisconnected(string[] participantIds) { }
 	}
 }
