@@ -98,7 +98,10 @@ public static class Game
 		if (dot < 0)
 		{
 			if (words.Length == 3) UICamera.lastEventPosition = new Vector2((float)Parse(words[1], typeof(float)), (float)Parse(words[2], typeof(float)));
-			foreach (var c in GameObject.Find(words[0]).GetComponents<MonoBehaviour>())
+			var go = GameObject.Find(words[0]);
+			// NGUI gives the touch to the topmost collider: a shown widget with a button laid over the object (its child) takes it
+			var over = go.GetComponentsInChildren<UIButton>().LastOrDefault(b => b.gameObject != go && b.GetComponent<UIWidget>() != null);
+			foreach (var c in (over != null ? over.gameObject : go).GetComponents<MonoBehaviour>())
 			{
 				Engine.Send(c, "OnPress", true);
 				Engine.Send(c, "OnPress", false);

@@ -173,15 +173,23 @@ public static partial class Scenes
 		menu.RaceModes = Toggles(menu.ModeSelectionMenu, ("CarrierMode", menu.OnCarrierModeClicked), ("Enless Mode", menu.OnInfiniteModeClicked),
 			("Against Time", menu.OnAgainstTimeModeClicked), ("Free Ride", menu.OnFreeDriveModeClicked), ("Multiplayer Mode", menu.OnMultiplayerModeClicked));
 		menu.Levels = Toggles(menu.TrackSelectionMenu, ("HighWay", menu.OnHighwayClicked), ("Desert", menu.OnDesertClicked), ("City", menu.OnCityClicked));
-		Under(menu.TrackSelectionMenu, menu.DesertPurchaseWidget, menu.CityPurchaseWidget);
+		Under(menu.Levels[1], menu.DesertPurchaseWidget);
+		Under(menu.Levels[2], menu.CityPurchaseWidget);
 		Under(menu.DesertPurchaseWidget, menu.DesertPriceLabel);
 		Under(menu.CityPurchaseWidget, menu.CityPriceLabel);
 
 		Under(menu.ScenerioOptionsMenu, menu.TimeOfDayWidget, menu.WayTypeWidget, menu.UseNitroWidget, menu.MultiplayerRaceTypeWidget, menu.TrafficDensityWidget);
 		menu.TimeOfDays = Toggles(menu.TimeOfDayWidget, ("Morning", menu.OnMorningClicked), ("Evening", menu.OnEveningClicked), ("Midnight", menu.OnMidnightClicked));
-		Under(menu.TimeOfDayWidget, menu.EveningPurchaseWidget, menu.NightPurchaseWidget);
+		Under(menu.TimeOfDays[1], menu.EveningPurchaseWidget);
+		Under(menu.TimeOfDays[2], menu.NightPurchaseWidget);
 		Under(menu.EveningPurchaseWidget, menu.EveningPriceLabel);
 		Under(menu.NightPurchaseWidget, menu.NightPriceLabel);
+		// a purchase widget lies over its locked toggle (as its child) and takes its touch: its button buys it
+		var purchase = menu.GetComponent<MenuPurchaseManager>();
+		Also<UIButton>(menu.DesertPurchaseWidget).onClick.Add(new EventDelegate(purchase.OnPurchaseDesertClicked));
+		Also<UIButton>(menu.CityPurchaseWidget).onClick.Add(new EventDelegate(purchase.OnPurchaseCityClicked));
+		Also<UIButton>(menu.EveningPurchaseWidget).onClick.Add(new EventDelegate(purchase.OnPurchaseEvenningClicked));
+		Also<UIButton>(menu.NightPurchaseWidget).onClick.Add(new EventDelegate(purchase.OnPurchaseNightClicked));
 		menu.WayTypes = Toggles(menu.WayTypeWidget, ("OneWay", menu.OnOneWayClicked), ("TwoWay", menu.OnTwoWayClicked));
 		menu.MultiplayerRaceTypes = Toggles(menu.MultiplayerRaceTypeWidget, ("RandomUser", menu.OnRandomMultiplayerRaceClicked), ("InviteUser", menu.OnInviteMultiplayerRaceClicked));
 		menu.OptionsNitroOnOff = NitroOnOff(menu.UseNitroWidget);

@@ -28,8 +28,7 @@ public class MenuTests : IDisposable
 	{
 		PlayerData.Instance.Cash = Config.Game.Prices.DesertTrackPrice;
 		PlayerPrefs.Save();
-		var screens = mData.Start("tap MenuManager.OnNextButtonClicked", "tap \"Enless Mode\"", "tap MenuPurchaseManager.OnPurchaseDesertClicked", "show",
-			"tap MenuPurchaseManager.OnPurchaseCityClicked", "show").Split("[Menu]");
+		var screens = mData.Start("tap MenuManager.OnNextButtonClicked", "tap \"Enless Mode\"", "tap Desert", "show", "tap City", "show").Split("[Menu]");
 		Assert.True(PlayerData.Instance.DesertTrackEnabled);
 		Assert.False(PlayerData.Instance.CityTrackEnabled);
 		Assert.Equal(0, PlayerData.Instance.Cash);
@@ -129,13 +128,15 @@ public class MenuInProcessTests : IDisposable
 		Assert.Contains("Against Time", GameData.Run("tap MenuManager.OnNextButtonClicked", "show"));
 		Assert.DoesNotContain("Against Time", GameData.Run("tap MenuManager.OnBackButtonClicked", "show"));
 
-		GameData.Run("tap MenuManager.OnNextButtonClicked", "tap \"Enless Mode\"", "tap HighWay", "tap Midnight", "tap TwoWay", "tap Nitro",
-			"tap MenuManager.OnNextButtonClicked", "wait 1");
+		// a new player's locked City and Midnight take the touch for their purchase: NOT ENOUGH CASH, and they stay unselected
+		Assert.Contains("NOT ENOUGH CASH", GameData.Run("tap MenuManager.OnNextButtonClicked", "tap \"Enless Mode\"", "tap City", "show"));
+		GameData.Run("tap MenuManager.OnNextButtonClicked", "tap MenuManager.OnCloseNotEnoughCashButtonClicked", "tap HighWay", "tap Midnight",
+			"tap MenuManager.OnCloseNotEnoughCashButtonClicked", "tap TwoWay", "tap Nitro", "tap MenuManager.OnNextButtonClicked", "wait 1");
 		var scenario = GameScenario.Instance;
 		Assert.Equal((GameScenario.EModeType.eINFINITE, "Highway"), (scenario.ModeType, scenario.Level));
-		Assert.Equal((GameScenario.ETimeOfDayType.eMIDNIGHT, GameScenario.EWayType.eTWO_WAY, true), (scenario.TimeOfDayType, scenario.WayType, scenario.UseNitro));
-		Assert.Equal((2, "Highway", 3, 2), (PlayerData.Instance.LastModeType, PlayerData.Instance.LastLevel, PlayerData.Instance.LastTimeOfDay, PlayerData.Instance.LastWayType));
-		Assert.Equal("HighwayNight", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		Assert.Equal((GameScenario.ETimeOfDayType.eMORNING, GameScenario.EWayType.eTWO_WAY, true), (scenario.TimeOfDayType, scenario.WayType, scenario.UseNitro));
+		Assert.Equal((2, "Highway", 1, 2), (PlayerData.Instance.LastModeType, PlayerData.Instance.LastLevel, PlayerData.Instance.LastTimeOfDay, PlayerData.Instance.LastWayType));
+		Assert.Equal("Highway", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 	}
 
 	[Fact]

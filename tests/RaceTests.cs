@@ -45,6 +45,8 @@ public class RaceTests : IDisposable
 	[Fact]
 	public void AFreeRideDrivesWithoutScoreAndPauses()
 	{
+		PlayerData.Instance.DesertTrackEnabled = true;
+		PlayerPrefs.Save();
 		var screens = mData.Start(Race("Free Ride", "Desert", "tap IOManager.OnThrottlePressed", "wait 3", "show", "key Escape", "show", "wait 2", "show",
 			"tap UIEventForwarder.OnPauseContinueButtonClicked", "wait 3", "show")).Split('[');
 		Assert.StartsWith("Desert]", screens[2]);

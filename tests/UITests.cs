@@ -23,6 +23,8 @@ public class UITests : IDisposable
 	[Fact]
 	public void TogglesChangeStateWhenTheirButtonIsClicked()
 	{
+		PlayerData.Instance.HighwayEveningEnabled = true;
+		PlayerPrefs.Save();
 		string output = mData.Start("tap MenuManager.OnNextButtonClicked", "tap \"Enless Mode\"", "tap HighWay",
 			"tap ToggleAnimation.get_IsChecked", "tap Evening", "tap ToggleAnimation.get_IsChecked", "show", "tap Nitro", "show", "tap Nitro", "show");
 		Assert.StartsWith("= True\n= False\n", output);
