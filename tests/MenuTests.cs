@@ -146,7 +146,7 @@ public class MenuInProcessTests : IDisposable
 		int cash = PlayerData.Instance.Cash, gold = PlayerData.Instance.Gold, failed = 0;
 		DRAVATROPurchaseManager.Instance.OnProductPurchaseFailedEvent += () => failed++;
 		DRAVATROPurchaseManager.Instance.BuyItem(DRAVATROPurchaseManager._25kItemProductId);
-		GameData.Run("tap InAppPurchaseComboMenu.OnBuyButtonClicked");
+		Assert.Contains("label: TRANSACTION IS FAILED", GameData.Run("tap InAppPurchaseComboMenu.OnBuyButtonClicked", "show"));
 		Assert.Equal(2, failed);
 		Assert.Equal((cash, gold), (PlayerData.Instance.Cash, PlayerData.Instance.Gold));
 

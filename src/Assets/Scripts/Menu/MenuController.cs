@@ -48,6 +48,7 @@ public class MenuController : MonoBehaviour
 		DRAVATROPurchaseManager.Instance.Initialize(Player);
 		DRAVATROPurchaseManager.Instance.OnCashChangedEvent += OnCashChanged;
 		DRAVATROPurchaseManager.Instance.OnGoldChangedEvent += OnGoldChanged;
+		DRAVATROPurchaseManager.Instance.OnProductPurchaseFailedEvent += OnPurchaseFailed;
 
 		Menu.SetCash(Player.Cash, false, false);
 		Menu.SetGold(Player.Gold, false, false);
@@ -101,6 +102,7 @@ public class MenuController : MonoBehaviour
 	{
 		DRAVATROPurchaseManager.Instance.OnCashChangedEvent -= OnCashChanged;
 		DRAVATROPurchaseManager.Instance.OnGoldChangedEvent -= OnGoldChanged;
+		DRAVATROPurchaseManager.Instance.OnProductPurchaseFailedEvent -= OnPurchaseFailed;
 		NetworkUtils.Rtm.OnAuthenticatedEvent -= OnAuthenticated;
 		Multiplayer.OnLoadGameEvent -= Menu.LoadGame;
 		Multiplayer.OnLeftRoomEvent -= OnMultiplayerSearchFailed;
@@ -207,6 +209,12 @@ public class MenuController : MonoBehaviour
 	void OnGoldChanged()
 	{
 		Menu.SetGold(Player.Gold, true, true);
+	}
+
+	void OnPurchaseFailed()
+	{
+		var text = DRAVATROSingleManager<LocalizedStringBuilder>.Instance;
+		DRAVATROSingleManager<UIMessageBox>.Instance.ShowWithOneButton(text.Purchase(), text.TransactionIsFailed(), text.Ok());
 	}
 
 	/// <summary>The career list: the stages' names and marks, the current stage selected and its info shown.</summary>
