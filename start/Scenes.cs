@@ -121,6 +121,7 @@ public static partial class Scenes
 		Add<UIKMtoMIL>("DistanceUnits", menu.StatsMenu.transform).changeOnEnable = true;
 		Text(menu.GameServicesMenu, "GAME SERVICES");
 		Text(menu.InAppPurchasesMenu, "STORE");
+		BuildStore(menu.InAppPurchasesMenu);
 		Text(menu.GiftsMenu, "GIFTS");
 
 		menu.NotEnoughCash = Add<NotEnoughCashMenu>("NotEnoughCash", menu.NotEnoughCashMenu.transform);
@@ -279,6 +280,21 @@ public static partial class Scenes
 		Text(garage.RimColorChangeButtons, "ACCEPT RIM PAINT");
 		var plate = Add<UIInput>("PlateInput", menu.GarageTuningMainMenu.transform);
 		plate.onChange.Add(new EventDelegate(garage.OnPlateButtonClicked));
+	}
+
+	/// <summary>The store: one item for each product, named after it; its button buys it.</summary>
+	static void BuildStore(UIWidget store)
+	{
+		foreach (var id in new[] { DRAVATROPurchaseManager._25kItemProductId, DRAVATROPurchaseManager._75kItemProductId,
+			DRAVATROPurchaseManager._250kItemProductId, DRAVATROPurchaseManager._750kItemProductId, DRAVATROPurchaseManager._2000kItemProductId,
+			DRAVATROPurchaseManager._25GoldProductId, DRAVATROPurchaseManager._75GoldProductId, DRAVATROPurchaseManager._250GoldProductId,
+			DRAVATROPurchaseManager._750GoldProductId, DRAVATROPurchaseManager._2000GoldProductId, DRAVATROPurchaseManager._keyItemPoductID,
+			DRAVATROPurchaseManager._removeAdsItemProductId, DRAVATROPurchaseManager._cashDoublerItemProductId, DRAVATROPurchaseManager._extraLifeItemProductId })
+		{
+			var item = Add<InAppPurchaseItem>(id, store.transform);
+			item.ProductId = id;
+			Also<UIButton>(item).onClick.Add(new EventDelegate(item.OnBuyButtonClicked));
+		}
 	}
 
 	/// <summary>The nitro on/off button: its sprite shows when nitro is on.</summary>

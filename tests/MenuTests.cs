@@ -145,8 +145,11 @@ public class MenuInProcessTests : IDisposable
 		Assert.True(DRAVATROPurchaseManager.Instance.InventoryLoaded);
 		int cash = PlayerData.Instance.Cash, gold = PlayerData.Instance.Gold, failed = 0;
 		DRAVATROPurchaseManager.Instance.OnProductPurchaseFailedEvent += () => failed++;
-		DRAVATROPurchaseManager.Instance.BuyItem(DRAVATROPurchaseManager._25kItemProductId);
-		Assert.Contains("label: TRANSACTION IS FAILED", GameData.Run("tap InAppPurchaseComboMenu.OnBuyButtonClicked", "show"));
+		string store = GameData.Run("tap MenuManager.OnStoreButtonClicked", "show");
+		Assert.Contains("label: 25K CASH\nlabel: USD 0.99\nlabel: 75K CASH\nlabel: USD 1.99", store);
+		Assert.Contains("label: 2000 GOLD\nlabel: USD 19.99\nlabel: KEY\nlabel: USD 0.99\nlabel: REMOVE ADS", store);
+		Assert.Contains("label: TRANSACTION IS FAILED", GameData.Run("tap get25k", "show"));
+		GameData.Run("tap InAppPurchaseComboMenu.OnBuyButtonClicked");
 		Assert.Equal(2, failed);
 		Assert.Equal((cash, gold), (PlayerData.Instance.Cash, PlayerData.Instance.Gold));
 
