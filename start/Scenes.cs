@@ -170,6 +170,8 @@ public static partial class Scenes
 		Also<UIButton>(menu.NextButton).onClick.Add(new EventDelegate(menu.OnNextButtonClicked));
 		Text(menu.NextButton, "NEXT");
 		Text(menu.BackButton, "BACK");
+		Mark(menu.StarterKitWidget, "StarterKit");
+		Also<UIButton>(menu.StarterKitWidget).onClick.Add(new EventDelegate(menu.OnStarterKitButtonCliced));
 
 		menu.RaceModes = Toggles(menu.ModeSelectionMenu, ("CarrierMode", menu.OnCarrierModeClicked), ("Enless Mode", menu.OnInfiniteModeClicked),
 			("Against Time", menu.OnAgainstTimeModeClicked), ("Free Ride", menu.OnFreeDriveModeClicked), ("Multiplayer Mode", menu.OnMultiplayerModeClicked));

@@ -13,7 +13,7 @@ public class MenuTests : IDisposable
 	static string PlayerName { get { return Environment.GetEnvironmentVariable("USER") is string user && user.Length > 0 ? user : "Player"; } }
 
 	[Fact]
-	public void TheMainMenuShowsCashGoldAndThePlayer()
+	public void TheMainMenuShowsCashGoldThePlayerAndTheStarterKit()
 	{
 		PlayerData.Instance.Cash = 1234;
 		PlayerData.Instance.Gold = 56;
@@ -21,6 +21,7 @@ public class MenuTests : IDisposable
 		string screen = mData.Start("show");
 		Assert.Contains("label: 1234\nlabel: 56", screen);
 		Assert.Contains("label: " + PlayerName, screen);
+		Assert.Contains("sprite: StarterKit", screen);
 	}
 
 	[Fact]

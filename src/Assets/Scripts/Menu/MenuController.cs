@@ -49,9 +49,11 @@ public class MenuController : MonoBehaviour
 		DRAVATROPurchaseManager.Instance.OnCashChangedEvent += OnCashChanged;
 		DRAVATROPurchaseManager.Instance.OnGoldChangedEvent += OnGoldChanged;
 		DRAVATROPurchaseManager.Instance.OnProductPurchaseFailedEvent += OnPurchaseFailed;
+		DRAVATROPurchaseManager.Instance.OnProductPurchasedEvent += OnProductPurchased;
 
 		Menu.SetCash(Player.Cash, false, false);
 		Menu.SetGold(Player.Gold, false, false);
+		Menu.SetStarterKitEnabled(!Player.StarterKitBought);
 		NetworkUtils.Rtm.OnAuthenticatedEvent += OnAuthenticated;
 		NetworkUtils.Rtm.SignIn(null, true);
 		Menu.SetHighScores(Player.MaxInfiniteScoreOneWay, Player.MaxInfiniteScoreTwoWay, Player.MultiplayerRaceWins, Player.FriendMultiplayerRaceWins);
@@ -103,6 +105,7 @@ public class MenuController : MonoBehaviour
 		DRAVATROPurchaseManager.Instance.OnCashChangedEvent -= OnCashChanged;
 		DRAVATROPurchaseManager.Instance.OnGoldChangedEvent -= OnGoldChanged;
 		DRAVATROPurchaseManager.Instance.OnProductPurchaseFailedEvent -= OnPurchaseFailed;
+		DRAVATROPurchaseManager.Instance.OnProductPurchasedEvent -= OnProductPurchased;
 		NetworkUtils.Rtm.OnAuthenticatedEvent -= OnAuthenticated;
 		Multiplayer.OnLoadGameEvent -= Menu.LoadGame;
 		Multiplayer.OnLeftRoomEvent -= OnMultiplayerSearchFailed;
@@ -209,6 +212,11 @@ public class MenuController : MonoBehaviour
 	void OnGoldChanged()
 	{
 		Menu.SetGold(Player.Gold, true, true);
+	}
+
+	void OnProductPurchased(string aProductId, bool aRestored)
+	{
+		Menu.SetStarterKitEnabled(!Player.StarterKitBought);
 	}
 
 	void OnPurchaseFailed()
