@@ -95,6 +95,7 @@ public static partial class Scenes
 		// the popups start before the menu that opens them
 		var rateUs = Popup<RateUsMenuManager>("RateUs", "RATE US", sound);
 		var dailyBonus = Popup<DailyBonusController>("DailyBonus", "DAILY BONUS", sound);
+		Under(dailyBonus.MenuRoot, dailyBonus.RewardLabel);
 		var starterKit = Popup<InAppPurchaseComboMenu>("StarterKit", "STARTER KIT", sound);
 		var exitGame = Popup<ExitGameManager>("ExitGame", "EXIT GAME?", sound);
 

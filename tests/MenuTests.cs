@@ -141,6 +141,23 @@ public class MenuInProcessTests : IDisposable
 	}
 
 	[Fact]
+	public void TheDailyBonusGivesTheDaysRewardOnceADay()
+	{
+		var animation = UnityEngine.Object.FindObjectOfType<MenuManager>().DailyBonusButtonAnimation;
+		int cash = PlayerData.Instance.Cash, reward = Config.Menu.DailyBonusCash[0];
+		Assert.True(animation.enabled);
+		string screen = GameData.Run("tap MenuManager.OnDailyBonusButtonCliced", "show");
+		Assert.Contains("label: DAILY BONUS\nlabel: +" + reward, screen);
+		Assert.Contains("label: " + (cash + reward), screen);
+		Assert.Equal(2, PlayerData.Instance.DailyBonusCurrentDay);
+		Assert.False(animation.enabled);
+
+		screen = GameData.Run("tap DailyBonusController.OnCloseButtonClicked", "tap MenuManager.OnDailyBonusButtonCliced", "show");
+		Assert.Contains("label: COME TOMORROW AGAIN AND GET YOUR REWARD !", screen);
+		Assert.Equal(cash + reward, PlayerData.Instance.Cash);
+	}
+
+	[Fact]
 	public void PurchasesAnswerUnpaidAndCreditOnlyWhenTheStoreTakesThePayment()
 	{
 		Assert.True(DRAVATROPurchaseManager.Instance.InventoryLoaded);

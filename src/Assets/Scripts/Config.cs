@@ -16,6 +16,8 @@ namespace Config
 		public const string YellowColoredTextTag = "[FFE633]";
 
 		public static bool LoadCarrierMenu = false;
+		/// <summary>The daily bonus's cash reward of each day (day 1 first); after the last day the days start again.</summary>
+		public static readonly int[] DailyBonusCash = { 500, 1000, 1500, 2000, 3000, 4000, 5000 };
 	}
 
 	public static partial class Game

@@ -54,6 +54,8 @@ public class MenuController : MonoBehaviour
 		Menu.SetCash(Player.Cash, false, false);
 		Menu.SetGold(Player.Gold, false, false);
 		Menu.SetStarterKitEnabled(!Player.StarterKitBought);
+		Menu.SetDailyBonusAnimationEnabled(Menu.mDailyBonusController.RewardWaits);
+		Menu.mDailyBonusController.OnRewardEvent += () => { OnCashChanged(); Menu.SetDailyBonusAnimationEnabled(false); };
 		NetworkUtils.Rtm.OnAuthenticatedEvent += OnAuthenticated;
 		NetworkUtils.Rtm.SignIn(null, true);
 		Menu.SetHighScores(Player.MaxInfiniteScoreOneWay, Player.MaxInfiniteScoreTwoWay, Player.MultiplayerRaceWins, Player.FriendMultiplayerRaceWins);

@@ -36,7 +36,7 @@ public class MenuPopup : MonoBehaviour
 		HideWidget(mTransititionTime, 0);
 	}
 
-	public void FadeInUI(float time, float delay)
+	public virtual void FadeInUI(float time, float delay)
 	{
 		mTransititionTime = time;
 		mRootWidgetAnimEn.Show(time, delay, null, mEaseType: UITools.AnimateShowEaseType, mInvokeOnlyOnce: true);
