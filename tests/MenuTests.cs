@@ -43,17 +43,17 @@ public class MenuTests : IDisposable
 	public void SettingsAreStoredAndShownAgain()
 	{
 		mData.Start("tap MenuManager.OnSettingsButtonClicked", "set MusicLevelSlider 0.3", "set SoundFxLevelSlider 0.6", "set ControllerSensitivity 0.8",
-			"set Units MILE", "set AutomaticThrottle true", "set ControllerMode TILT", "set ShowBlood false", "set ShowFPS true", "set MirrorsEnabled false",
+			"set Units MILE", "set AutomaticThrottle true", "set ControllerMode TILT", "set ShowBlood false", "set ShowFPS true", "set MirrorsEnabled false", "set LeftSideTraffic true",
 			"tap SettingsMenuManager.OnLanguageChanged", "tilt 0.25 0 -1", "tap SettingsMenuManager.OnCalibrateButtonClicked", "tap UIMessageBox.OnOkButtonClicked");
 		var player = PlayerData.Instance;
 		Assert.Equal((0.3f, 0.6f, 0.8f), (player.MusicLevel, player.SoundLevel, player.ControllerSensitivity));
 		Assert.Equal((1, 1, 3), (player.Units, player.Language, player.ControllerMode));
-		Assert.Equal((false, true, false, true), (player.ShowBlood, player.ShowFPS, player.MirrorsEnabled, player.AutomaticThrottle));
+		Assert.Equal((false, true, false, true, true), (player.ShowBlood, player.ShowFPS, player.MirrorsEnabled, player.AutomaticThrottle, player.DriveOnLeft));
 		Assert.Equal(-0.25f, player.InputCalibration);
 
 		string screen = mData.Start("tap MenuManager.OnSettingsButtonClicked", "show");
 		foreach (var shown in new[] { "slider MusicLevelSlider: 0.3", "sprite: turkish", "toggle ShowBlood: False", "toggle ShowFPS: True",
-			"toggle AutomaticThrottle: True", "popup Units: MILE", "popup ControllerMode: TILT" })
+			"toggle AutomaticThrottle: True", "toggle LeftSideTraffic: True", "popup Units: MILE", "popup ControllerMode: TILT" })
 			Assert.Contains(shown, screen);
 	}
 

@@ -22,8 +22,8 @@ public class MenuController : MonoBehaviour
 	private static readonly string[] msLevels = { "Highway", "Desert", "City" };
 
 	// traffic density of the free ride: sparse at the slider's start, dense at its end
-	private const float SparseTraffic = 15.0f;
-	private const float DenseTraffic = 9.0f;
+	private const float SparseTraffic = 9.0f;
+	private const float DenseTraffic = 15.0f;
 
 	private GameObject mVehicle;
 	private string mVehicleName;
@@ -86,7 +86,7 @@ public class MenuController : MonoBehaviour
 		Menu.OnEnableMainCamera += () => MainCamera.SetActive(true);
 
 		Settings.Initialize(Player.MusicLevel, Player.SoundLevel, Player.ControllerSensitivity, Player.Language, Player.AutomaticTransmission,
-			Player.AutomaticThrottle, Player.ControllerMode, Player.Units, Player.ShowBlood, Player.ShowFPS, false,
+			Player.AutomaticThrottle, Player.ControllerMode, Player.Units, Player.ShowBlood, Player.ShowFPS, Player.DriveOnLeft,
 			Player.MirrorsEnabled, Player.FloatingDashboardEnabled);
 		Settings.OnMusicLevelChangedEvent += (level) => Player.MusicLevel = level;
 		Settings.OnSoundEffectLevelChangedEvent += (level) => Player.SoundLevel = level;
@@ -98,6 +98,7 @@ public class MenuController : MonoBehaviour
 		Settings.OnAutomaticThrottleEnabledEvent += () => Player.AutomaticThrottle = Settings.AutomaticThrottle.value;
 		Settings.OnShowBloodEvent += () => Player.ShowBlood = Settings.ShowBlood.value;
 		Settings.OnShowFPSCounterEvent += () => Player.ShowFPS = Settings.ShowFPS.value;
+		Settings.OnLeftSideTrafficEvent += () => Player.DriveOnLeft = Settings.LeftSideTraffic.value;
 		Settings.OnMirrorsEnabledEvent += () => Player.MirrorsEnabled = Settings.MirrorsEnabled.value;
 		Settings.OnFloatingDahsboardEnabledEvent += () => Player.FloatingDashboardEnabled = Settings.FloatingDashboardEnabled.value;
 	}
