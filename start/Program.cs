@@ -122,7 +122,7 @@ public static class Game
 		if (method.ReturnType != typeof(void)) output.WriteLine("= " + Convert.ToString(result, CultureInfo.InvariantCulture));
 	}
 
-	/// <summary>"ObjectName value": sets the slider, popup list, toggle or input of that object; its onChange fires with it as current.</summary>
+	/// <summary>"ObjectName value": sets the slider, popup list (one of its items), toggle or input of that object; its onChange fires with it as current.</summary>
 	static void Set(string[] words)
 	{
 		var go = GameObject.Find(words[0]);
@@ -130,7 +130,7 @@ public static class Game
 		var popup = go.GetComponent<UIPopupList>();
 		var toggle = go.GetComponent<UIToggle>();
 		if (bar != null) bar.value = (float)Parse(words[1], typeof(float));
-		else if (popup != null) popup.value = words[1];
+		else if (popup != null) popup.value = popup.items.Contains(words[1]) ? words[1] : throw new ArgumentException(words[1] + " is not an item of " + words[0]);
 		else if (toggle != null) toggle.value = bool.Parse(words[1]);
 		else go.GetComponent<UIInput>().value = words[1];
 	}

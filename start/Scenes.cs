@@ -171,6 +171,7 @@ public static partial class Scenes
 		Also<UIButton>(menu.NextButton).onClick.Add(new EventDelegate(menu.OnNextButtonClicked));
 		Text(menu.NextButton, "NEXT");
 		Text(menu.BackButton, "BACK");
+		Also<UIButton>(menu.BackButton).onClick.Add(new EventDelegate(menu.OnBackButtonClicked));
 		Mark(menu.StarterKitWidget, "StarterKit");
 		Also<UIButton>(menu.StarterKitWidget).onClick.Add(new EventDelegate(menu.OnStarterKitButtonCliced));
 
@@ -263,6 +264,7 @@ public static partial class Scenes
 		garage.EngineLevelSlider = Add<UISliderMinMax>("EngineLevelSlider", menu.GarageLeftMenu.transform);
 		garage.BrakeLevelSlider = Add<UISliderMinMax>("BrakeLevelSlider", menu.GarageLeftMenu.transform);
 		garage.HandlingLevelSlider = Add<UISliderMinMax>("HandlingLevelSlider", menu.GarageLeftMenu.transform);
+		garage.HandlingLevelSlider.LabelStringFormat = "0.00";
 		Under(menu.GaragePerformanceRating, garage.PerformanceRatingValueLabel, garage.AccLabel, garage.PerfAccTimeLabel, garage.BrakingLabel,
 			garage.PerfBrakeTimeLabel, garage.PerfHandlingLabel, garage.TopSpeedLabelPF, garage.PerfTopSpeedLabel);
 		Under(menu.GarageTuningMainMenu, garage.EngineUpgradeButton, garage.BrakeUpgradeButton, garage.HandlingUpgradeButton,
@@ -272,6 +274,9 @@ public static partial class Scenes
 		Under(garage.EngineUpgradeButton, garage.EngineUpgradeLevel, garage.EngineUpgradePrice, garage.EngineUpgratedSprite);
 		Under(garage.BrakeUpgradeButton, garage.BrakeUpgradeLevel, garage.BrakeUpgradePrice, garage.BrakeUpgratedSprite);
 		Under(garage.HandlingUpgradeButton, garage.HandlingUpgradeLevel, garage.HandlingUpgradePrice, garage.HandlingUpgratedSprite);
+		garage.EngineUpgradeButton.onClick.Add(new EventDelegate(garage.OnEngineUpgradeButtonClicked));
+		garage.BrakeUpgradeButton.onClick.Add(new EventDelegate(garage.OnBrakeUpgradeButtonClicked));
+		garage.HandlingUpgradeButton.onClick.Add(new EventDelegate(garage.OnHandlingUpgradeButtonClicked));
 		foreach (var upgraded in new[] { garage.EngineUpgratedSprite, garage.BrakeUpgratedSprite, garage.HandlingUpgratedSprite })
 			upgraded.spriteName = "Upgraded";
 		foreach (var picker in new[] { garage.BodyColorPicker, garage.RimColorPicker })

@@ -60,7 +60,7 @@ public class GarageTests : IDisposable
 	{
 		PlayerData.Instance.Cash = 10000;
 		PlayerPrefs.Save();
-		var upgrades = Enumerable.Repeat("tap UIGarage.OnEngineUpgradeButtonClicked", 7);
+		var upgrades = Enumerable.Repeat("tap EngineUpgradeButton", 7);
 		string screen = mData.Start(new[] { "tap MenuManager.OnGarageButtonClicked" }.Concat(upgrades).Concat(new[] { "show" }).ToArray());
 		Assert.Equal(10000 - 50 * (1 + 2 + 3 + 4 + 5 + 6), PlayerData.Instance.Cash);
 		Assert.Equal(30, Car("smart_fortwo", 0).EngineUpgrade);
@@ -74,7 +74,7 @@ public class GarageTests : IDisposable
 		PlayerData.Instance.Cash = 1000;
 		PlayerPrefs.Save();
 		var before = Car("smart_fortwo", 0).BodyColorThumbPos;
-		mData.Start("tap MenuManager.OnGarageButtonClicked", "tap UIGarage.OnBrakeUpgradeButtonClicked", "tap UIGarage.OnHandlingUpgradeButtonClicked",
+		mData.Start("tap MenuManager.OnGarageButtonClicked", "tap BrakeUpgradeButton", "tap HandlingUpgradeButton",
 			"tap UIGarage.OnIncreaseGearRatioButtonClicked", "tap UIGarage.OnDecreaseRideHeightButtonClicked", "tap UIGarage.OnIncreaseFrontCamberButtonClicked",
 			"tap UIGarage.OnDecreaseRearCamberButtonClicked", "set PlateInput RL-2026", "tap BodyColorPicker 700 400", "tap UIGarage.OnAcceptBodyColorButtonClicked",
 			"tap RimColorPicker 600 300", "tap UIGarage.OnRejectRimColorButtonClicked");
@@ -85,7 +85,7 @@ public class GarageTests : IDisposable
 		Assert.Equal(1000 - 3 * 50, PlayerData.Instance.Cash);
 
 		string screen = mData.Start("tap MenuManager.OnGarageButtonClicked", "show");
-		foreach (var shown in new[] { "label: RL-2026", "label: -5 MM", "label: 1.0 °", "label: 2.0 °", "slider GearRatioTuneSlider: 0.6", "label: +5 HP\nlabel: 50\nlabel: +5 KN\nlabel: 100" })
+		foreach (var shown in new[] { "label: RL-2026", "label: -5 MM", "label: 1.0 °", "label: 2.0 °", "slider GearRatioTuneSlider: 0.6", "label: 0.85\nlabel: / 1.10", "label: +5 HP\nlabel: 50\nlabel: +5 KN\nlabel: 100" })
 			Assert.Contains(shown, screen);
 		Assert.DoesNotContain("ACCEPT", screen);
 	}

@@ -58,6 +58,16 @@ public class MenuTests : IDisposable
 	}
 
 	[Fact]
+	public void APopupTakesOnlyOneOfItsItems()
+	{
+		string output = mData.Start("tap MenuManager.OnSettingsButtonClicked", "set ControllerMode \"STEERING WHEEL\"", "show",
+			"set ControllerMode STEERING WHEEL", "show");
+		Assert.Contains("error: \"STEERING WHEEL\" is not an item of ControllerMode\n", output);
+		Assert.Contains("popup ControllerMode: BUTTONS", output.Split("[Menu]")[1]);
+		Assert.Contains("popup ControllerMode: STEERING WHEEL", output.Split("[Menu]")[2]);
+	}
+
+	[Fact]
 	public void StatsShowTheTotalsAndTheDriverPoints()
 	{
 		PlayerData.Instance.GameStat.TotalDistanceTravelled = 12345f;
@@ -127,7 +137,7 @@ public class MenuInProcessTests : IDisposable
 	public void ModeTrackAndOptionsStartTheRaceAndBackStepsBack()
 	{
 		Assert.Contains("Against Time", GameData.Run("tap MenuManager.OnNextButtonClicked", "show"));
-		Assert.DoesNotContain("Against Time", GameData.Run("tap MenuManager.OnBackButtonClicked", "show"));
+		Assert.DoesNotContain("Against Time", GameData.Run("tap BackButton", "show"));
 
 		// a new player's locked City and Midnight take the touch for their purchase: NOT ENOUGH CASH, and they stay unselected
 		Assert.Contains("NOT ENOUGH CASH", GameData.Run("tap MenuManager.OnNextButtonClicked", "tap \"Enless Mode\"", "tap City", "show"));
