@@ -95,6 +95,7 @@ public static partial class Scenes
 		// the popups start before the menu that opens them
 		var rateUs = Popup<RateUsMenuManager>("RateUs", "RATE US", sound);
 		var dailyBonus = Popup<DailyBonusController>("DailyBonus", "DAILY BONUS", sound);
+		Under(dailyBonus.MenuRoot, dailyBonus.RewardLabel);
 		var starterKit = Popup<InAppPurchaseComboMenu>("StarterKit", "STARTER KIT", sound);
 		var exitGame = Popup<ExitGameManager>("ExitGame", "EXIT GAME?", sound);
 
@@ -121,6 +122,7 @@ public static partial class Scenes
 		Add<UIKMtoMIL>("DistanceUnits", menu.StatsMenu.transform).changeOnEnable = true;
 		Text(menu.GameServicesMenu, "GAME SERVICES");
 		Text(menu.InAppPurchasesMenu, "STORE");
+		BuildStore(menu.InAppPurchasesMenu);
 		Text(menu.GiftsMenu, "GIFTS");
 
 		menu.NotEnoughCash = Add<NotEnoughCashMenu>("NotEnoughCash", menu.NotEnoughCashMenu.transform);
@@ -173,19 +175,30 @@ public static partial class Scenes
 		Also<UIButton>(menu.NextButton).onClick.Add(new EventDelegate(menu.OnNextButtonClicked));
 		Text(menu.NextButton, "NEXT");
 		Text(menu.BackButton, "BACK");
+		Also<UIButton>(menu.BackButton).onClick.Add(new EventDelegate(menu.OnBackButtonClicked));
+		Mark(menu.StarterKitWidget, "StarterKit");
+		Also<UIButton>(menu.StarterKitWidget).onClick.Add(new EventDelegate(menu.OnStarterKitButtonCliced));
 
 		menu.RaceModes = Toggles(menu.ModeSelectionMenu, ("CarrierMode", menu.OnCarrierModeClicked), ("Enless Mode", menu.OnInfiniteModeClicked),
 			("Against Time", menu.OnAgainstTimeModeClicked), ("Free Ride", menu.OnFreeDriveModeClicked), ("Multiplayer Mode", menu.OnMultiplayerModeClicked));
 		menu.Levels = Toggles(menu.TrackSelectionMenu, ("HighWay", menu.OnHighwayClicked), ("Desert", menu.OnDesertClicked), ("City", menu.OnCityClicked));
-		Under(menu.TrackSelectionMenu, menu.DesertPurchaseWidget, menu.CityPurchaseWidget);
+		Under(menu.Levels[1], menu.DesertPurchaseWidget);
+		Under(menu.Levels[2], menu.CityPurchaseWidget);
 		Under(menu.DesertPurchaseWidget, menu.DesertPriceLabel);
 		Under(menu.CityPurchaseWidget, menu.CityPriceLabel);
 
 		Under(menu.ScenerioOptionsMenu, menu.TimeOfDayWidget, menu.WayTypeWidget, menu.UseNitroWidget, menu.MultiplayerRaceTypeWidget, menu.TrafficDensityWidget);
 		menu.TimeOfDays = Toggles(menu.TimeOfDayWidget, ("Morning", menu.OnMorningClicked), ("Evening", menu.OnEveningClicked), ("Midnight", menu.OnMidnightClicked));
-		Under(menu.TimeOfDayWidget, menu.EveningPurchaseWidget, menu.NightPurchaseWidget);
+		Under(menu.TimeOfDays[1], menu.EveningPurchaseWidget);
+		Under(menu.TimeOfDays[2], menu.NightPurchaseWidget);
 		Under(menu.EveningPurchaseWidget, menu.EveningPriceLabel);
 		Under(menu.NightPurchaseWidget, menu.NightPriceLabel);
+		// a purchase widget lies over its locked toggle (as its child) and takes its touch: its button buys it
+		var purchase = menu.GetComponent<MenuPurchaseManager>();
+		Also<UIButton>(menu.DesertPurchaseWidget).onClick.Add(new EventDelegate(purchase.OnPurchaseDesertClicked));
+		Also<UIButton>(menu.CityPurchaseWidget).onClick.Add(new EventDelegate(purchase.OnPurchaseCityClicked));
+		Also<UIButton>(menu.EveningPurchaseWidget).onClick.Add(new EventDelegate(purchase.OnPurchaseEvenningClicked));
+		Also<UIButton>(menu.NightPurchaseWidget).onClick.Add(new EventDelegate(purchase.OnPurchaseNightClicked));
 		menu.WayTypes = Toggles(menu.WayTypeWidget, ("OneWay", menu.OnOneWayClicked), ("TwoWay", menu.OnTwoWayClicked));
 		menu.MultiplayerRaceTypes = Toggles(menu.MultiplayerRaceTypeWidget, ("RandomUser", menu.OnRandomMultiplayerRaceClicked), ("InviteUser", menu.OnInviteMultiplayerRaceClicked));
 		menu.OptionsNitroOnOff = NitroOnOff(menu.UseNitroWidget);
@@ -255,6 +268,7 @@ public static partial class Scenes
 		garage.EngineLevelSlider = Add<UISliderMinMax>("EngineLevelSlider", menu.GarageLeftMenu.transform);
 		garage.BrakeLevelSlider = Add<UISliderMinMax>("BrakeLevelSlider", menu.GarageLeftMenu.transform);
 		garage.HandlingLevelSlider = Add<UISliderMinMax>("HandlingLevelSlider", menu.GarageLeftMenu.transform);
+		garage.HandlingLevelSlider.LabelStringFormat = "0.00";
 		Under(menu.GaragePerformanceRating, garage.PerformanceRatingValueLabel, garage.AccLabel, garage.PerfAccTimeLabel, garage.BrakingLabel,
 			garage.PerfBrakeTimeLabel, garage.PerfHandlingLabel, garage.TopSpeedLabelPF, garage.PerfTopSpeedLabel);
 		Under(menu.GarageTuningMainMenu, garage.EngineUpgradeButton, garage.BrakeUpgradeButton, garage.HandlingUpgradeButton,
@@ -264,6 +278,9 @@ public static partial class Scenes
 		Under(garage.EngineUpgradeButton, garage.EngineUpgradeLevel, garage.EngineUpgradePrice, garage.EngineUpgratedSprite);
 		Under(garage.BrakeUpgradeButton, garage.BrakeUpgradeLevel, garage.BrakeUpgradePrice, garage.BrakeUpgratedSprite);
 		Under(garage.HandlingUpgradeButton, garage.HandlingUpgradeLevel, garage.HandlingUpgradePrice, garage.HandlingUpgratedSprite);
+		garage.EngineUpgradeButton.onClick.Add(new EventDelegate(garage.OnEngineUpgradeButtonClicked));
+		garage.BrakeUpgradeButton.onClick.Add(new EventDelegate(garage.OnBrakeUpgradeButtonClicked));
+		garage.HandlingUpgradeButton.onClick.Add(new EventDelegate(garage.OnHandlingUpgradeButtonClicked));
 		foreach (var upgraded in new[] { garage.EngineUpgratedSprite, garage.BrakeUpgratedSprite, garage.HandlingUpgratedSprite })
 			upgraded.spriteName = "Upgraded";
 		foreach (var picker in new[] { garage.BodyColorPicker, garage.RimColorPicker })
@@ -275,6 +292,21 @@ public static partial class Scenes
 		Text(garage.RimColorChangeButtons, "ACCEPT RIM PAINT");
 		var plate = Add<UIInput>("PlateInput", menu.GarageTuningMainMenu.transform);
 		plate.onChange.Add(new EventDelegate(garage.OnPlateButtonClicked));
+	}
+
+	/// <summary>The store: one item for each product, named after it; its button buys it.</summary>
+	static void BuildStore(UIWidget store)
+	{
+		foreach (var id in new[] { DRAVATROPurchaseManager._25kItemProductId, DRAVATROPurchaseManager._75kItemProductId,
+			DRAVATROPurchaseManager._250kItemProductId, DRAVATROPurchaseManager._750kItemProductId, DRAVATROPurchaseManager._2000kItemProductId,
+			DRAVATROPurchaseManager._25GoldProductId, DRAVATROPurchaseManager._75GoldProductId, DRAVATROPurchaseManager._250GoldProductId,
+			DRAVATROPurchaseManager._750GoldProductId, DRAVATROPurchaseManager._2000GoldProductId, DRAVATROPurchaseManager._keyItemPoductID,
+			DRAVATROPurchaseManager._removeAdsItemProductId, DRAVATROPurchaseManager._cashDoublerItemProductId, DRAVATROPurchaseManager._extraLifeItemProductId })
+		{
+			var item = Add<InAppPurchaseItem>(id, store.transform);
+			item.ProductId = id;
+			Also<UIButton>(item).onClick.Add(new EventDelegate(item.OnBuyButtonClicked));
+		}
 	}
 
 	/// <summary>The nitro on/off button: its sprite shows when nitro is on.</summary>

@@ -13,7 +13,7 @@ public class MenuTests : IDisposable
 	static string PlayerName { get { return Environment.GetEnvironmentVariable("USER") is string user && user.Length > 0 ? user : "Player"; } }
 
 	[Fact]
-	public void TheMainMenuShowsCashGoldAndThePlayer()
+	public void TheMainMenuShowsCashGoldThePlayerAndTheStarterKit()
 	{
 		PlayerData.Instance.Cash = 1234;
 		PlayerData.Instance.Gold = 56;
@@ -21,6 +21,7 @@ public class MenuTests : IDisposable
 		string screen = mData.Start("show");
 		Assert.Contains("label: 1234\nlabel: 56", screen);
 		Assert.Contains("label: " + PlayerName, screen);
+		Assert.Contains("sprite: StarterKit", screen);
 	}
 
 	[Fact]
@@ -28,8 +29,7 @@ public class MenuTests : IDisposable
 	{
 		PlayerData.Instance.Cash = Config.Game.Prices.DesertTrackPrice;
 		PlayerPrefs.Save();
-		var screens = mData.Start("tap MenuManager.OnNextButtonClicked", "tap \"Enless Mode\"", "tap MenuPurchaseManager.OnPurchaseDesertClicked", "show",
-			"tap MenuPurchaseManager.OnPurchaseCityClicked", "show").Split("[Menu]");
+		var screens = mData.Start("tap MenuManager.OnNextButtonClicked", "tap \"Enless Mode\"", "tap Desert", "show", "tap City", "show").Split("[Menu]");
 		Assert.True(PlayerData.Instance.DesertTrackEnabled);
 		Assert.False(PlayerData.Instance.CityTrackEnabled);
 		Assert.Equal(0, PlayerData.Instance.Cash);
@@ -43,18 +43,28 @@ public class MenuTests : IDisposable
 	public void SettingsAreStoredAndShownAgain()
 	{
 		mData.Start("tap MenuManager.OnSettingsButtonClicked", "set MusicLevelSlider 0.3", "set SoundFxLevelSlider 0.6", "set ControllerSensitivity 0.8",
-			"set Units MILE", "set AutomaticThrottle true", "set ControllerMode TILT", "set ShowBlood false", "set ShowFPS true", "set MirrorsEnabled false",
+			"set Units MILE", "set AutomaticThrottle true", "set ControllerMode TILT", "set ShowBlood false", "set ShowFPS true", "set MirrorsEnabled false", "set LeftSideTraffic true",
 			"tap SettingsMenuManager.OnLanguageChanged", "tilt 0.25 0 -1", "tap SettingsMenuManager.OnCalibrateButtonClicked", "tap UIMessageBox.OnOkButtonClicked");
 		var player = PlayerData.Instance;
 		Assert.Equal((0.3f, 0.6f, 0.8f), (player.MusicLevel, player.SoundLevel, player.ControllerSensitivity));
 		Assert.Equal((1, 1, 3), (player.Units, player.Language, player.ControllerMode));
-		Assert.Equal((false, true, false, true), (player.ShowBlood, player.ShowFPS, player.MirrorsEnabled, player.AutomaticThrottle));
+		Assert.Equal((false, true, false, true, true), (player.ShowBlood, player.ShowFPS, player.MirrorsEnabled, player.AutomaticThrottle, player.DriveOnLeft));
 		Assert.Equal(-0.25f, player.InputCalibration);
 
 		string screen = mData.Start("tap MenuManager.OnSettingsButtonClicked", "show");
 		foreach (var shown in new[] { "slider MusicLevelSlider: 0.3", "sprite: turkish", "toggle ShowBlood: False", "toggle ShowFPS: True",
-			"toggle AutomaticThrottle: True", "popup Units: MILE", "popup ControllerMode: TILT" })
+			"toggle AutomaticThrottle: True", "toggle LeftSideTraffic: True", "popup Units: MILE", "popup ControllerMode: TILT" })
 			Assert.Contains(shown, screen);
+	}
+
+	[Fact]
+	public void APopupTakesOnlyOneOfItsItems()
+	{
+		string output = mData.Start("tap MenuManager.OnSettingsButtonClicked", "set ControllerMode \"STEERING WHEEL\"", "show",
+			"set ControllerMode STEERING WHEEL", "show");
+		Assert.Contains("error: \"STEERING WHEEL\" is not an item of ControllerMode\n", output);
+		Assert.Contains("popup ControllerMode: BUTTONS", output.Split("[Menu]")[1]);
+		Assert.Contains("popup ControllerMode: STEERING WHEEL", output.Split("[Menu]")[2]);
 	}
 
 	[Fact]
@@ -140,15 +150,34 @@ public class MenuInProcessTests : IDisposable
 	public void ModeTrackAndOptionsStartTheRaceAndBackStepsBack()
 	{
 		Assert.Contains("Against Time", GameData.Run("tap MenuManager.OnNextButtonClicked", "show"));
-		Assert.DoesNotContain("Against Time", GameData.Run("tap MenuManager.OnBackButtonClicked", "show"));
+		Assert.DoesNotContain("Against Time", GameData.Run("tap BackButton", "show"));
 
-		GameData.Run("tap MenuManager.OnNextButtonClicked", "tap \"Enless Mode\"", "tap HighWay", "tap Midnight", "tap TwoWay", "tap Nitro",
-			"tap MenuManager.OnNextButtonClicked", "wait 1");
+		// a new player's locked City and Midnight take the touch for their purchase: NOT ENOUGH CASH, and they stay unselected
+		Assert.Contains("NOT ENOUGH CASH", GameData.Run("tap MenuManager.OnNextButtonClicked", "tap \"Enless Mode\"", "tap City", "show"));
+		GameData.Run("tap MenuManager.OnNextButtonClicked", "tap MenuManager.OnCloseNotEnoughCashButtonClicked", "tap HighWay", "tap Midnight",
+			"tap MenuManager.OnCloseNotEnoughCashButtonClicked", "tap TwoWay", "tap Nitro", "tap MenuManager.OnNextButtonClicked", "wait 1");
 		var scenario = GameScenario.Instance;
 		Assert.Equal((GameScenario.EModeType.eINFINITE, "Highway"), (scenario.ModeType, scenario.Level));
-		Assert.Equal((GameScenario.ETimeOfDayType.eMIDNIGHT, GameScenario.EWayType.eTWO_WAY, true), (scenario.TimeOfDayType, scenario.WayType, scenario.UseNitro));
-		Assert.Equal((2, "Highway", 3, 2), (PlayerData.Instance.LastModeType, PlayerData.Instance.LastLevel, PlayerData.Instance.LastTimeOfDay, PlayerData.Instance.LastWayType));
-		Assert.Equal("HighwayNight", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		Assert.Equal((GameScenario.ETimeOfDayType.eMORNING, GameScenario.EWayType.eTWO_WAY, true), (scenario.TimeOfDayType, scenario.WayType, scenario.UseNitro));
+		Assert.Equal((2, "Highway", 1, 2), (PlayerData.Instance.LastModeType, PlayerData.Instance.LastLevel, PlayerData.Instance.LastTimeOfDay, PlayerData.Instance.LastWayType));
+		Assert.Equal("Highway", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+	}
+
+	[Fact]
+	public void TheDailyBonusGivesTheDaysRewardOnceADay()
+	{
+		var animation = UnityEngine.Object.FindObjectOfType<MenuManager>().DailyBonusButtonAnimation;
+		int cash = PlayerData.Instance.Cash, reward = Config.Menu.DailyBonusCash[0];
+		Assert.True(animation.enabled);
+		string screen = GameData.Run("tap MenuManager.OnDailyBonusButtonCliced", "show");
+		Assert.Contains("label: DAILY BONUS\nlabel: +" + reward, screen);
+		Assert.Contains("label: " + (cash + reward), screen);
+		Assert.Equal(2, PlayerData.Instance.DailyBonusCurrentDay);
+		Assert.False(animation.enabled);
+
+		screen = GameData.Run("tap DailyBonusController.OnCloseButtonClicked", "tap MenuManager.OnDailyBonusButtonCliced", "show");
+		Assert.Contains("label: COME TOMORROW AGAIN AND GET YOUR REWARD !", screen);
+		Assert.Equal(cash + reward, PlayerData.Instance.Cash);
 	}
 
 	[Fact]
@@ -157,7 +186,10 @@ public class MenuInProcessTests : IDisposable
 		Assert.True(DRAVATROPurchaseManager.Instance.InventoryLoaded);
 		int cash = PlayerData.Instance.Cash, gold = PlayerData.Instance.Gold, failed = 0;
 		DRAVATROPurchaseManager.Instance.OnProductPurchaseFailedEvent += () => failed++;
-		DRAVATROPurchaseManager.Instance.BuyItem(DRAVATROPurchaseManager._25kItemProductId);
+		string store = GameData.Run("tap MenuManager.OnStoreButtonClicked", "show");
+		Assert.Contains("label: 25K CASH\nlabel: USD 0.99\nlabel: 75K CASH\nlabel: USD 1.99", store);
+		Assert.Contains("label: 2000 GOLD\nlabel: USD 19.99\nlabel: KEY\nlabel: USD 0.99\nlabel: REMOVE ADS", store);
+		Assert.Contains("label: TRANSACTION IS FAILED", GameData.Run("tap get25k", "show"));
 		GameData.Run("tap InAppPurchaseComboMenu.OnBuyButtonClicked");
 		Assert.Equal(2, failed);
 		Assert.Equal((cash, gold), (PlayerData.Instance.Cash, PlayerData.Instance.Gold));

@@ -22,8 +22,8 @@ public class MenuController : MonoBehaviour
 	private static readonly string[] msLevels = { "Highway", "Desert", "City" };
 
 	// traffic density of the free ride: sparse at the slider's start, dense at its end
-	private const float SparseTraffic = 15.0f;
-	private const float DenseTraffic = 9.0f;
+	private const float SparseTraffic = 9.0f;
+	private const float DenseTraffic = 15.0f;
 
 	private GameObject mVehicle;
 	private string mVehicleName;
@@ -48,9 +48,14 @@ public class MenuController : MonoBehaviour
 		DRAVATROPurchaseManager.Instance.Initialize(Player);
 		DRAVATROPurchaseManager.Instance.OnCashChangedEvent += OnCashChanged;
 		DRAVATROPurchaseManager.Instance.OnGoldChangedEvent += OnGoldChanged;
+		DRAVATROPurchaseManager.Instance.OnProductPurchaseFailedEvent += OnPurchaseFailed;
+		DRAVATROPurchaseManager.Instance.OnProductPurchasedEvent += OnProductPurchased;
 
 		Menu.SetCash(Player.Cash, false, false);
 		Menu.SetGold(Player.Gold, false, false);
+		Menu.SetStarterKitEnabled(!Player.StarterKitBought);
+		Menu.SetDailyBonusAnimationEnabled(Menu.mDailyBonusController.RewardWaits);
+		Menu.mDailyBonusController.OnRewardEvent += () => { OnCashChanged(); Menu.SetDailyBonusAnimationEnabled(false); };
 		NetworkUtils.Rtm.OnAuthenticatedEvent += OnAuthenticated;
 		NetworkUtils.Rtm.SignIn(null, true);
 		Menu.SetHighScores(Player.MaxInfiniteScoreOneWay, Player.MaxInfiniteScoreTwoWay, Player.MultiplayerRaceWins, Player.FriendMultiplayerRaceWins);
@@ -83,7 +88,7 @@ public class MenuController : MonoBehaviour
 		Menu.OnEnableMainCamera += () => MainCamera.SetActive(true);
 
 		Settings.Initialize(Player.MusicLevel, Player.SoundLevel, Player.ControllerSensitivity, Player.Language, Player.AutomaticTransmission,
-			Player.AutomaticThrottle, Player.ControllerMode, Player.Units, Player.ShowBlood, Player.ShowFPS, false,
+			Player.AutomaticThrottle, Player.ControllerMode, Player.Units, Player.ShowBlood, Player.ShowFPS, Player.DriveOnLeft,
 			Player.MirrorsEnabled, Player.FloatingDashboardEnabled);
 		Settings.OnMusicLevelChangedEvent += (level) => Player.MusicLevel = level;
 		Settings.OnSoundEffectLevelChangedEvent += (level) => Player.SoundLevel = level;
@@ -95,6 +100,7 @@ public class MenuController : MonoBehaviour
 		Settings.OnAutomaticThrottleEnabledEvent += () => Player.AutomaticThrottle = Settings.AutomaticThrottle.value;
 		Settings.OnShowBloodEvent += () => Player.ShowBlood = Settings.ShowBlood.value;
 		Settings.OnShowFPSCounterEvent += () => Player.ShowFPS = Settings.ShowFPS.value;
+		Settings.OnLeftSideTrafficEvent += () => Player.DriveOnLeft = Settings.LeftSideTraffic.value;
 		Settings.OnMirrorsEnabledEvent += () => Player.MirrorsEnabled = Settings.MirrorsEnabled.value;
 		Settings.OnFloatingDahsboardEnabledEvent += () => Player.FloatingDashboardEnabled = Settings.FloatingDashboardEnabled.value;
 	}
@@ -103,6 +109,8 @@ public class MenuController : MonoBehaviour
 	{
 		DRAVATROPurchaseManager.Instance.OnCashChangedEvent -= OnCashChanged;
 		DRAVATROPurchaseManager.Instance.OnGoldChangedEvent -= OnGoldChanged;
+		DRAVATROPurchaseManager.Instance.OnProductPurchaseFailedEvent -= OnPurchaseFailed;
+		DRAVATROPurchaseManager.Instance.OnProductPurchasedEvent -= OnProductPurchased;
 		NetworkUtils.Rtm.OnAuthenticatedEvent -= OnAuthenticated;
 		Multiplayer.OnLoadGameEvent -= Menu.LoadGame;
 		Multiplayer.OnLeftRoomEvent -= OnMultiplayerSearchFailed;
@@ -221,6 +229,17 @@ public class MenuController : MonoBehaviour
 	void OnGoldChanged()
 	{
 		Menu.SetGold(Player.Gold, true, true);
+	}
+
+	void OnProductPurchased(string aProductId, bool aRestored)
+	{
+		Menu.SetStarterKitEnabled(!Player.StarterKitBought);
+	}
+
+	void OnPurchaseFailed()
+	{
+		var text = DRAVATROSingleManager<LocalizedStringBuilder>.Instance;
+		DRAVATROSingleManager<UIMessageBox>.Instance.ShowWithOneButton(text.Purchase(), text.TransactionIsFailed(), text.Ok());
 	}
 
 	/// <summary>The career list: the stages' names and marks, the current stage selected and its info shown.</summary>
