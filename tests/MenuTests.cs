@@ -155,7 +155,10 @@ public class MenuInProcessTests : IDisposable
 		// a new player's locked City and Midnight take the touch for their purchase: NOT ENOUGH CASH, and they stay unselected
 		Assert.Contains("NOT ENOUGH CASH", GameData.Run("tap MenuManager.OnNextButtonClicked", "tap \"Enless Mode\"", "tap City", "show"));
 		GameData.Run("tap MenuManager.OnNextButtonClicked", "tap MenuManager.OnCloseNotEnoughCashButtonClicked", "tap HighWay", "tap Midnight",
-			"tap MenuManager.OnCloseNotEnoughCashButtonClicked", "tap TwoWay", "tap Nitro", "tap MenuManager.OnNextButtonClicked", "wait 1");
+			"tap MenuManager.OnCloseNotEnoughCashButtonClicked", "tap TwoWay");
+		Assert.DoesNotContain("nitro_on", GameData.Run("show"));
+		Assert.Contains("sprite: nitro_on", GameData.Run("tap Nitro", "show"));
+		GameData.Run("tap MenuManager.OnNextButtonClicked", "wait 1");
 		var scenario = GameScenario.Instance;
 		Assert.Equal((GameScenario.EModeType.eINFINITE, "Highway"), (scenario.ModeType, scenario.Level));
 		Assert.Equal((GameScenario.ETimeOfDayType.eMORNING, GameScenario.EWayType.eTWO_WAY, true), (scenario.TimeOfDayType, scenario.WayType, scenario.UseNitro));

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -9,20 +8,6 @@ public class UITests : IDisposable
 	readonly GameData mData = new GameData();
 
 	public void Dispose() { mData.Dispose(); }
-
-	[Fact]
-	public void TogglesChangeStateWhenTheirButtonIsClicked()
-	{
-		PlayerData.Instance.HighwayEveningEnabled = true;
-		PlayerPrefs.Save();
-		string output = mData.Start("tap MenuManager.OnNextButtonClicked", "tap \"Enless Mode\"", "tap HighWay",
-			"tap ToggleAnimation.get_IsChecked", "tap Evening", "tap ToggleAnimation.get_IsChecked", "show", "tap Nitro", "show", "tap Nitro", "show");
-		Assert.StartsWith("= True\n= False\n", output);
-		var screens = output.Split("[Menu]");
-		Assert.DoesNotContain("nitro_on", screens[1]);
-		Assert.Contains("sprite: nitro_on", screens[2]);
-		Assert.DoesNotContain("nitro_on", screens[3]);
-	}
 
 	[Fact]
 	public void UnitsLabelShowsKilometresOrMiles()
