@@ -90,6 +90,17 @@ public class RaceRuleTests : IDisposable
 	}
 
 	[Fact]
+	public void HeldNitroRunsOutAndItsBoostEnds()
+	{
+		var car = VehicleManager.PlayerVehicleInterface;
+		Tap("PlayerVehicleController.SetNitroLevel 20");
+		Tap("IOManager.OnNitroButtonPressed");
+		Assert.True(car.UsingNitro());
+		Engine.Run(2f);
+		Assert.Equal((0, false), (Mathf.RoundToInt(car.GetNitroLevel()), car.UsingNitro()));
+	}
+
+	[Fact]
 	public void AGameOverPaysTheEarnedMoneyOnce()
 	{
 		int cash = DRAVATROSingletone<PlayerData>.Instance.Cash;

@@ -18,6 +18,7 @@ public class IOManager : DRAVATROSingleManager<IOManager>
 	private bool mHandBrake;
 	private bool mTurnLeft;
 	private bool mTurnRight;
+	private bool mNitro;
 	private float mSteer;
 	private float mWheelSteer;
 
@@ -70,6 +71,7 @@ public class IOManager : DRAVATROSingleManager<IOManager>
 		mVehicle.SetBrake(mBrake ? 1f : 0f);
 		mVehicle.SetHandBrake(mHandBrake ? 1f : 0f);
 		mVehicle.SetSteer(mSteer);
+		mVehicle.UseNitro(mNitro);
 	}
 
 	public void ChangeNextCamera()
@@ -99,6 +101,6 @@ public class IOManager : DRAVATROSingleManager<IOManager>
 	public void OnShiftDownButtonReleased() { mVehicle.SetDecrementGear(false); }
 	public void OnSelectorButtonPressed() { if (mInputsEnabled) mVehicle.SetSelector(true); }
 	public void OnSelectorButtonReleased() { mVehicle.SetSelector(false); }
-	public void OnNitroButtonPressed() { if (mInputsEnabled) mVehicle.UseNitro(true); }
-	public void OnNitroButtonReleased() { mVehicle.UseNitro(false); }
+	public void OnNitroButtonPressed() { mNitro = true; }
+	public void OnNitroButtonReleased() { mNitro = false; }
 }
