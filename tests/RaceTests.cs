@@ -39,7 +39,9 @@ public class RaceTests : IDisposable
 	{
 		var screens = mData.Start(Race("Against Time", "HighWay", "tap IOManager.OnThrottlePressed", "wait 3", "show", "wait 5", "show")).Split('[');
 		Assert.Contains("label: TIME\nlabel: 99\nlabel: S\nlabel: DISTANCE\nlabel: 39 M\nlabel: SCORE", screens[2]);
+		Assert.Contains("label: 89\nlabel: KM/H\nlabel: S3\n", screens[2]);
 		Assert.Contains("label: TIME\nlabel: 94\nlabel: S\n", screens[3]);
+		Assert.Contains("label: 133\nlabel: KM/H\nlabel: S5\n", screens[3]);
 	}
 
 	[Fact]

@@ -23,8 +23,7 @@ public class RPMMeterCircular : MonoBehaviour
 
 		RPMSprite.fillAmount = vehicle.GetRPM() / maxValue;
 		SpeedLabel.text = Mathf.RoundToInt(vehicle.GetSpeed()).ToString();
-		int gear = vehicle.GetGear();
-		GearLabel.text = gear < 0 ? "R" : gear == 0 ? "N" : gear.ToString();
+		GearLabel.text = vehicle.GetGearStr();
 	}
 
 	/// <summary>The gauge's scale ends at aValue.</summary>
