@@ -63,7 +63,12 @@ public static partial class Scenes
 		var controllers = Add<UIControllerManager>("Controllers");
 		controllers.Controllers = Objects(controllers, "Controller", 6);
 		controllers.ManualGearButtons = Objects(controllers, "GearButton", 2);
-		controllers.SteeringWheels = new UISteeringWheel[0];
+		// the steering wheel modes (4, 5) show a wheel, its centre at 200 200 on the 1280 x 720 screen the UI camera sees
+		controllers.SteeringWheels = controllers.Controllers.Skip(4).Select(c => Add<UISteeringWheel>("SteeringWheel", c.transform)).ToArray();
+		foreach (var wheel in controllers.SteeringWheels) wheel.transform.localPosition = new Vector3(-440f, -160f, 0f);
+		var uiCamera = new GameObject("UI Camera", typeof(Camera)).GetComponent<Camera>();
+		uiCamera.orthographicSize = Screen.height / 2f;
+		UICamera.currentCamera = uiCamera;
 
 		var ui = Add<UIManager>("UIManager");
 		ui.mGameOverManager = gameOver;

@@ -65,6 +65,9 @@ public static class Game
 				Tap(arg, output);
 				Engine.Run(CommandSeconds);
 				break;
+			case "drag":
+				Drag(arg.Split(' '));
+				break;
 			case "set":
 				Set(arg.Split(new[] { ' ' }, 2));
 				Engine.Run(CommandSeconds);
@@ -83,6 +86,23 @@ public static class Game
 				output.WriteLine("unknown command: " + parts[0]);
 				break;
 		}
+	}
+
+	/// <summary>"ObjectName X Y DX DY": a touch pressed on that object at X Y, moved by DX DY over a second of frames and released: OnPress, OnDrag each frame, OnPress(false) to its components, as NGUI sends them.</summary>
+	static void Drag(string[] words)
+	{
+		var v = words.Skip(1).Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray();
+		var components = GameObject.Find(words[0]).GetComponents<MonoBehaviour>();
+		int frames = Mathf.RoundToInt(CommandSeconds / Engine.FrameTime);
+		UICamera.lastEventPosition = new Vector2(v[0], v[1]);
+		foreach (var c in components) Engine.Send(c, "OnPress", true);
+		for (int i = 1; i <= frames; i++)
+		{
+			UICamera.lastEventPosition = new Vector2(v[0] + v[2] * i / frames, v[1] + v[3] * i / frames);
+			foreach (var c in components) Engine.Send(c, "OnDrag", new Vector2(v[2] / frames, v[3] / frames));
+			Engine.Frame();
+		}
+		foreach (var c in components) Engine.Send(c, "OnPress", false);
 	}
 
 	/// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -42,6 +43,15 @@ public class RaceTests : IDisposable
 		Assert.Contains("label: 89\nlabel: KM/H\nlabel: S3\n", screens[2]);
 		Assert.Contains("label: TIME\nlabel: 94\nlabel: S\n", screens[3]);
 		Assert.Contains("label: 133\nlabel: KM/H\nlabel: S5\n", screens[3]);
+	}
+
+	[Fact]
+	public void TheSteeringWheelTurnsTheCarWhileDraggedAndStraightensWhenReleased()
+	{
+		string output = mData.Start(new[] { "tap MenuManager.OnSettingsButtonClicked", "set ControllerMode STEERING WHEEL", "tap MenuManager.OnCloseSettingsButtonClicked" }
+			.Concat(Race("Enless Mode", "HighWay", "tap IOManager.OnThrottlePressed", "wait 2", "drag SteeringWheel 200 300 100 0",
+			"tap PlayerVehicleController.GetSteer", "tap PlayerVehicleController.GetSteer")).ToArray());
+		Assert.EndsWith("= 0.4099353\n= -0\n", output);
 	}
 
 	[Fact]
