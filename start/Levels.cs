@@ -102,6 +102,14 @@ public static partial class Scenes
 			Under(row.widget, row.label);
 		}
 		Under(ui.TimeWidget, ui.TimeLabelPF);
+		// the score's multiplier: x2, then x4 beside it, each scaling in from nothing
+		var multiplier = info.ScoreMultiplier = Add<ScoreMultipliedHandler>("ScoreMultiplier", ui.ScoreWidget.transform);
+		Text(multiplier.MultiplierWidget1, "x2");
+		Text(multiplier.MultiplierWidget2, "x4");
+		multiplier.Widget1PositionTween = multiplier.MultiplierWidget1.gameObject.AddComponent<TweenPosition>();
+		multiplier.Widget1ScaleTween = multiplier.MultiplierWidget1.gameObject.AddComponent<TweenScale>();
+		multiplier.Widget2ScaleTween = multiplier.MultiplierWidget2.gameObject.AddComponent<TweenScale>();
+		multiplier.Widget1ScaleTween.from = multiplier.Widget2ScaleTween.from = Vector3.zero;
 		ui.TimeLabelPF.text = "S";
 		Also<UIEventForwarder>(ui).UIManager = ui;
 

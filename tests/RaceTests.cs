@@ -42,7 +42,7 @@ public class RaceTests : IDisposable
 		Assert.Contains("label: TIME\nlabel: 99\nlabel: S\nlabel: DISTANCE\nlabel: 39 M\nlabel: SCORE", screens[2]);
 		Assert.Contains("label: 89\nlabel: KM/H\nlabel: S3\n", screens[2]);
 		Assert.Contains("label: TIME\nlabel: 94\nlabel: S\n", screens[3]);
-		Assert.Contains("label: 133\nlabel: KM/H\nlabel: S5\n", screens[3]);
+		Assert.Contains("label: SCORE\nlabel: 144\nlabel: x2\nlabel: 133\nlabel: KM/H\nlabel: S5\n", screens[3]);
 	}
 
 	[Fact]
