@@ -65,7 +65,12 @@ public static partial class Scenes
 		var controllers = Add<UIControllerManager>("Controllers");
 		controllers.Controllers = Objects(controllers, "Controller", 6);
 		controllers.ManualGearButtons = Objects(controllers, "GearButton", 2);
-		controllers.SteeringWheels = new UISteeringWheel[0];
+		// the steering wheel modes (4, 5) show a wheel, its centre at 200 200 on the 1280 x 720 screen the UI camera sees
+		controllers.SteeringWheels = controllers.Controllers.Skip(4).Select(c => Add<UISteeringWheel>("SteeringWheel", c.transform)).ToArray();
+		foreach (var wheel in controllers.SteeringWheels) wheel.transform.localPosition = new Vector3(-440f, -160f, 0f);
+		var uiCamera = new GameObject("UI Camera", typeof(Camera)).GetComponent<Camera>();
+		uiCamera.orthographicSize = Screen.height / 2f;
+		UICamera.currentCamera = uiCamera;
 
 		var ui = Add<UIManager>("UIManager");
 		ui.mGameOverManager = gameOver;
@@ -99,6 +104,14 @@ public static partial class Scenes
 			Under(row.widget, row.label);
 		}
 		Under(ui.TimeWidget, ui.TimeLabelPF);
+		// the score's multiplier: x2, then x4 beside it, each scaling in from nothing
+		var multiplier = info.ScoreMultiplier = Add<ScoreMultipliedHandler>("ScoreMultiplier", ui.ScoreWidget.transform);
+		Text(multiplier.MultiplierWidget1, "x2");
+		Text(multiplier.MultiplierWidget2, "x4");
+		multiplier.Widget1PositionTween = multiplier.MultiplierWidget1.gameObject.AddComponent<TweenPosition>();
+		multiplier.Widget1ScaleTween = multiplier.MultiplierWidget1.gameObject.AddComponent<TweenScale>();
+		multiplier.Widget2ScaleTween = multiplier.MultiplierWidget2.gameObject.AddComponent<TweenScale>();
+		multiplier.Widget1ScaleTween.from = multiplier.Widget2ScaleTween.from = Vector3.zero;
 		ui.TimeLabelPF.text = "S";
 		Also<UIEventForwarder>(ui).UIManager = ui;
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -41,7 +42,18 @@ public class RaceTests : IDisposable
 	{
 		var screens = mData.Start(Race("Against Time", "HighWay", "tap IOManager.OnThrottlePressed", "wait 3", "show", "wait 5", "show")).Split('[');
 		Assert.Contains("label: TIME\nlabel: 99\nlabel: S\nlabel: DISTANCE\nlabel: 39 M\nlabel: SCORE", screens[2]);
+		Assert.Contains("label: 89\nlabel: KM/H\nlabel: S3\n", screens[2]);
 		Assert.Contains("label: TIME\nlabel: 94\nlabel: S\n", screens[3]);
+		Assert.Contains("label: SCORE\nlabel: 144\nlabel: x2\nlabel: 133\nlabel: KM/H\nlabel: S5\n", screens[3]);
+	}
+
+	[Fact]
+	public void TheSteeringWheelTurnsTheCarWhileDraggedAndStraightensWhenReleased()
+	{
+		string output = mData.Start(new[] { "tap MenuManager.OnSettingsButtonClicked", "set ControllerMode STEERING WHEEL", "tap MenuManager.OnCloseSettingsButtonClicked" }
+			.Concat(Race("Enless Mode", "HighWay", "tap IOManager.OnThrottlePressed", "wait 2", "drag SteeringWheel 200 300 100 0",
+			"tap PlayerVehicleController.GetSteer", "tap PlayerVehicleController.GetSteer")).ToArray());
+		Assert.EndsWith("= 0.4099353\n= -0\n", output);
 	}
 
 	[Fact]
@@ -91,6 +103,17 @@ public class RaceRuleTests : IDisposable
 		Assert.Equal((2, 300), (Game_.OvertakeCombo, Game_.Score - score));
 		Engine.Run(Config.Game.ComboOverakeInterval);
 		Assert.Equal(0, Game_.OvertakeCombo);
+	}
+
+	[Fact]
+	public void HeldNitroRunsOutAndItsBoostEnds()
+	{
+		var car = VehicleManager.PlayerVehicleInterface;
+		Tap("PlayerVehicleController.SetNitroLevel 20");
+		Tap("IOManager.OnNitroButtonPressed");
+		Assert.True(car.UsingNitro());
+		Engine.Run(2f);
+		Assert.Equal((0, false), (Mathf.RoundToInt(car.GetNitroLevel()), car.UsingNitro()));
 	}
 
 	[Fact]
