@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.SceneManagement and AsyncOperation (Unity scene loading; scenes are built by the start).
-using System;
-using System.Linq;
 
 namespace UnityEngine
 {
