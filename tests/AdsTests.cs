@@ -62,7 +62,7 @@ public class AdsTests : IDisposable
 		{
 			config.AdmobRewarded = admob;
 			config.ChartboostRewarded = chartboost;
-			if (rewards == 0) Engine.Run(0.5f); else videos.LoadVideo();
+			videos.LoadVideo();
 			Engine.Run(0.5f);
 			Assert.True(videos.IsVideoAvaliable());
 			bool watched = false;

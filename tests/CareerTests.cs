@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -57,7 +56,6 @@ public class CareerRuleTests : IDisposable
 		Time.timeScale = 1f;
 		mData.Dispose();
 	}
-
 
 	[Fact]
 	public void FinishingAStageMarksItDoneAndMakesTheNextCurrent()

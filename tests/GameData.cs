@@ -6,8 +6,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// A temporary persistentDataPath for one test class, and the start run on it as its own process
-/// (dotnet run --project start), fed typed commands.
+/// A temporary persistentDataPath for one test class, and the start run on it, as its own process (start.dll)
+/// or in this process (Run), fed typed commands.
 /// </summary>
 public sealed class GameData : IDisposable
 {

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -10,8 +9,6 @@ public class MenuTests : IDisposable
 
 	public void Dispose() { mData.Dispose(); }
 
-	static string PlayerName { get { return Environment.GetEnvironmentVariable("USER") is string user && user.Length > 0 ? user : "Player"; } }
-
 	[Fact]
 	public void TheMainMenuShowsCashGoldThePlayerAndTheStarterKit()
 	{
@@ -20,7 +17,7 @@ public class MenuTests : IDisposable
 		PlayerPrefs.Save();
 		string screen = mData.Start("show");
 		Assert.Contains("label: 1234\nlabel: 56", screen);
-		Assert.Contains("label: " + PlayerName, screen);
+		Assert.Contains("label: " + Social.localUser.userName, screen);
 		Assert.Contains("sprite: StarterKit", screen);
 	}
 
@@ -144,7 +141,6 @@ public class MenuInProcessTests : IDisposable
 	public MenuInProcessTests() { Game.Boot(); }
 
 	public void Dispose() { mData.Dispose(); }
-
 
 	[Fact]
 	public void ModeTrackAndOptionsStartTheRaceAndBackStepsBack()

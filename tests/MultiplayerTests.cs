@@ -10,6 +10,7 @@ using GooglePlayGames.BasicApi.Multiplayer;
 using UnityEngine;
 using Xunit;
 
+/// <summary>Two games through the start, paired on the RTM stand-in's port; the room's setup in this process.</summary>
 public class MultiplayerTests : IDisposable
 {
 	readonly GameData mData = new GameData();
@@ -111,7 +112,7 @@ public class MultiplayerTests : IDisposable
 			Assert.Contains("SEARCHING OPPONENTS", a.Await("SEARCHING OPPONENTS"));
 			b.Type(search);
 
-			// both load the level and wait in the lobby, each with the other's car (its plate) on the road
+			// both load the level and wait in the lobby
 			foreach (var lobby in new[] { a.Await("WAITING..."), b.Await("WAITING...") })
 			{
 				Assert.Contains("[Highway]", lobby);

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -13,11 +12,8 @@ public class RaceTests : IDisposable
 
 	static string[] Race(string mode, string track, params string[] then)
 	{
-		var start = new[] { "tap MenuManager.OnNextButtonClicked", "tap \"" + mode + "\"", "tap " + track, "tap MenuManager.OnNextButtonClicked", "show" };
-		var all = new string[start.Length + then.Length];
-		start.CopyTo(all, 0);
-		then.CopyTo(all, start.Length);
-		return all;
+		return new[] { "tap MenuManager.OnNextButtonClicked", "tap \"" + mode + "\"", "tap " + track, "tap MenuManager.OnNextButtonClicked", "show" }
+			.Concat(then).ToArray();
 	}
 
 	[Fact]
@@ -31,7 +27,7 @@ public class RaceTests : IDisposable
 		Assert.Contains("label: CRASHED !\nlabel: DISTANCE\nlabel: 0.58 KM\nlabel: 43\n", screens[3]);
 		Assert.Contains("label: CLOSE OVERTAKES\nlabel: 2\nlabel: 20\n", screens[3]);
 		Assert.Contains("label: MONEY EARNED\nlabel: 128\nlabel: SCORE\nlabel: 673\n", screens[3]);
-		Assert.Contains("Menu]\nlabel: Player\nlabel: 673\n", screens[4]);
+		Assert.Contains("Menu]\nlabel: " + Social.localUser.userName + "\nlabel: 673\n", screens[4]);
 		Assert.Contains("label: 1128\nlabel: 50", screens[4]);
 		Assert.Contains("YOUR_INFINITE_ONE_LEADERBOARD_ID: " + Social.localUser.userName + " 673",
 			mData.Start("tap MenuManager.OnGameServicesButtonClicked", "tap MenuGameServices.OnLeaderboardsButtonClicked"));
@@ -91,7 +87,7 @@ public class RaceRuleTests : IDisposable
 
 	static GameManager Game_ { get { return DRAVATROSingleManager<GameManager>.Instance; } }
 
-	static void Tap(string command) { Game.Execute("tap " + command, TextWriter.Null); }
+	static void Tap(string command) { GameData.Run("tap " + command); }
 
 	[Fact]
 	public void OvertakesInARowMakeACombo()

@@ -37,8 +37,6 @@ public class UIInProcessTests : IDisposable
 {
 	readonly GameData mData = new GameData();
 
-	public UIInProcessTests() { Game.Boot(); }
-
 	public void Dispose() { mData.Dispose(); }
 
 	static T Find<T>() { return UnityEngine.Object.FindObjectOfType<T>(); }

@@ -20,7 +20,7 @@ namespace Config
 		public static readonly int[] DailyBonusCash = { 500, 1000, 1500, 2000, 3000, 4000, 5000 };
 	}
 
-	public static partial class Game
+	public static class Game
 	{
 		public const int SoftwareVersion = 105;
 		public const long SoftwareVersionBuild = 1050;
@@ -75,6 +75,15 @@ namespace Config
 				Reset();
 				MultiplayerCancelled = QuitPenaltyMultiplayer = false;
 			}
+		}
+
+		/// <summary>What each upgrade level adds, as a share of the car's initial figure (CarController.HandleUpgrades).</summary>
+		public static class Upgrades
+		{
+			public static float TurboUpgradeCoefficient = 0.1f;
+			public static float ExhaustUpgradeCoefficient = 0.05f;
+			public static float BrakeUpgradeCoefficient = 0.1f;
+			public static float SuspensionUpgradeCoefficient = 0.1f;
 		}
 
 		public static class Graphics

@@ -270,11 +270,15 @@ public class MenuController : MonoBehaviour
 			Action stay = () => Menu.SetState(MenuManager.EMenuState.eCarrierLevelSelection);
 			var text = DRAVATROSingleManager<LocalizedStringBuilder>.Instance;
 			if (Carrier.VehiclePerformanceRatingOK)
+			{
 				new DelayedInvoke(this, 0f, stay);
+			}
 			else
+			{
 				DRAVATROSingleManager<UIMessageBox>.Instance.ShowWithTwoButton(text.PerformanceRatingRequierd(),
 					text.GetVehiclePerformanceNotEnough(Carrier.SelectedCarrierInfo.PerformanceRating), text.Upgrade(), text.Cancel(),
 					() => { stay(); Menu.OnGarageButtonClicked(); }, stay);
+			}
 			return;
 		}
 		if (Scenario.ModeType != GameScenario.EModeType.eCARRIER)

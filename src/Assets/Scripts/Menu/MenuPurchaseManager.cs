@@ -67,7 +67,7 @@ public class MenuPurchaseManager : MonoBehaviour
         }
         else
         {
-            MenuManagerInterface.OnNotEnoughCashDialog(string.Empty, false);
+            MenuManagerInterface.OnNotEnoughCashDialog(string.Empty);
         }
     }
     public void OnPurchaseDesertClicked()

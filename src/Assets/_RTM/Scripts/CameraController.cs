@@ -43,22 +43,11 @@ public class CameraController : MonoBehaviour
 		mGameOver = true;
 		mGameOverSpeed = aSpeedMs;
 		mGameOverDeceleration = aSpeedMs / aDuration;
-		new DelayedInvoke(this, aDuration, () =>
-		{
-			if (onComplete != null)
-			{
-				onComplete();
-			}
-		});
+		new DelayedInvoke(this, aDuration, onComplete);
 	}
 
 	private void LateUpdate()
 	{
-		if (mViews == null)
-		{
-			return;
-		}
-
 		if (mGameOver)
 		{
 			mGameOverSpeed = Mathf.MoveTowards(mGameOverSpeed, 0f, mGameOverDeceleration * Time.deltaTime);
@@ -71,9 +60,6 @@ public class CameraController : MonoBehaviour
 		transform.position = view.position + view.up * offsets.CameraHeight + view.right * offsets.CameraStrafe
 			- view.forward * offsets.CameraFar + mFollowData.Shake;
 		transform.rotation = view.rotation * Quaternion.Euler(offsets.CameraTilt, 0f, 0f);
-		if (mCamera != null)
-		{
-			mCamera.fieldOfView = offsets.CameraFOV;
-		}
+		mCamera.fieldOfView = offsets.CameraFOV;
 	}
 }

@@ -34,7 +34,7 @@ public class IOManager : DRAVATROSingleManager<IOManager>
 	public void SetInputsEnabled(bool aEnabled)
 	{
 		mInputsEnabled = aEnabled;
-		if (!aEnabled && mVehicle != null)
+		if (!aEnabled)
 		{
 			mSteer = 0f;
 			mVehicle.SetThrottle(0f);
@@ -47,7 +47,7 @@ public class IOManager : DRAVATROSingleManager<IOManager>
 
 	private void Update()
 	{
-		if (!mInputsEnabled || mVehicle == null)
+		if (!mInputsEnabled)
 		{
 			return;
 		}

@@ -8,7 +8,7 @@ public class SBKFPS : DRAVATROSingletone<SBKFPS>
 
 	public float GetAverageFPS()
 	{
-		float fps = (Time.frameCount - mLastFrame) / Mathf.Max(Time.realtimeSinceStartup - mLastTime, 0.0001f);
+		float fps = (Time.frameCount - mLastFrame) / (Time.realtimeSinceStartup - mLastTime);
 		mLastFrame = Time.frameCount;
 		mLastTime = Time.realtimeSinceStartup;
 		return fps;

@@ -42,15 +42,9 @@ public class DRAVATROAchievementManager : DRAVATROSingleManager<DRAVATROAchievem
 
 	private void Update()
 	{
-		if (mAchievements == null)
-		{
-			return;
-		}
-
 		foreach (DRAVATROAchievement achievement in mAchievements)
 		{
-			if (achievement.CheckForUnlock() &&
-				achievement.CheckAchievement(mVehicle.GetTotalOvertake(), mVehicle.GetSpeed(), mVehicle.GetDistanceMeters(), 0))
+			if (achievement.CheckAchievement(mVehicle.GetTotalOvertake(), mVehicle.GetSpeed(), mVehicle.GetDistanceMeters(), 0))
 			{
 				achievement.Unlock(100f);
 			}

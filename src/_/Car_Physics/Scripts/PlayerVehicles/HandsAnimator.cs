@@ -51,10 +51,6 @@ public class HandsAnimator : MonoBehaviour
 		if (!pull || mHandOnHandbrake)
 		{
 			mHandOnHandbrake = pull;
-			if (pull && onHandOnHandbrake != null)
-			{
-				onHandOnHandbrake();
-			}
 			return;
 		}
 		new DelayedInvoke(this, HandToGearTime, () =>

@@ -9,9 +9,9 @@ public class StackQueue<T>
 
 	public T At(int index) { return mItems[index]; }
 
-	public T Peek_front() { return mItems.Count > 0 ? mItems[0] : default(T); }
+	public T Peek_front() { return mItems[0]; }
 
-	public T Peek_back() { return mItems.Count > 0 ? mItems[mItems.Count - 1] : default(T); }
+	public T Peek_back() { return mItems[mItems.Count - 1]; }
 
 	public void Push_front(T item) { mItems.Insert(0, item); }
 

@@ -16,10 +16,6 @@ public class RPMMeterCircular : MonoBehaviour
 	private void Update()
 	{
 		PlayerVehicleController vehicle = VehicleManager.PlayerVehicleInterface;
-		if (vehicle == null)
-		{
-			return;
-		}
 
 		RPMSprite.fillAmount = vehicle.GetRPM() / maxValue;
 		SpeedLabel.text = Mathf.RoundToInt(vehicle.GetSpeed()).ToString();

@@ -15,11 +15,6 @@ public class UIRaceInfo : MonoBehaviour
 
 	private void Update()
 	{
-		if (VehicleManager.PlayerVehicleInterface == null)
-		{
-			return;
-		}
-
 		GameManager game = DRAVATROSingleManager<GameManager>.Instance;
 		TimeLabel.text = Mathf.CeilToInt(game.RemainingRaceTime).ToString();
 		DistanceLabel.text = VehicleManager.PlayerVehicleInterface.GetDistanceMeters() + " M";
