@@ -20,8 +20,6 @@ public static partial class Scenes
 			Engine.RegisterScene(level.Item1, () => BuildLevel(level.Item2));
 			Engine.RegisterScene(level.Item1 + "Night", () => BuildLevel(level.Item2));
 		}
-		foreach (var name in new[] { "CheckPoint", "FinishCheckPoint", "MultiplayerVehicleArrow" })
-			Engine.RegisterPrefab(name, () => new GameObject(name));
 	}
 
 	static void BuildLevel(string[] roads)
@@ -68,9 +66,7 @@ public static partial class Scenes
 		// the steering wheel modes (4, 5) show a wheel, its centre at 200 200 on the 1280 x 720 screen the UI camera sees
 		controllers.SteeringWheels = controllers.Controllers.Skip(4).Select(c => Add<UISteeringWheel>("SteeringWheel", c.transform)).ToArray();
 		foreach (var wheel in controllers.SteeringWheels) wheel.transform.localPosition = new Vector3(-440f, -160f, 0f);
-		var uiCamera = new GameObject("UI Camera", typeof(Camera)).GetComponent<Camera>();
-		uiCamera.orthographicSize = Screen.height / 2f;
-		UICamera.currentCamera = uiCamera;
+		UICameraOn();
 
 		var ui = Add<UIManager>("UIManager");
 		ui.mGameOverManager = gameOver;

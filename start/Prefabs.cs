@@ -36,6 +36,10 @@ public static class Prefabs
 		Traffic("TrafficCar", new Vector3(1.9f, 1.5f, 4.5f), false);
 		Traffic("TrafficVan", new Vector3(2.1f, 2.4f, 5.4f), false);
 		Traffic("TrafficTruck", new Vector3(2.5f, 3.4f, 10f), true);
+
+		// the race's markers: the checkpoints and the opponent's arrow
+		foreach (var name in new[] { "CheckPoint", "FinishCheckPoint", "MultiplayerVehicleArrow" })
+			Engine.RegisterPrefab(name, () => new GameObject(name));
 	}
 
 	static void Traffic(string name, Vector3 size, bool truck)

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>The game's scenes, built in their plainest form: the components the code uses, wired where it uses them.</summary>
@@ -30,6 +29,14 @@ public static partial class Scenes
 	static void Under(Component root, params Component[] widgets)
 	{
 		foreach (var w in widgets) w.transform.SetParent(root.transform, false);
+	}
+
+	/// <summary>The UI camera NGUI reads touches through, seeing the whole screen.</summary>
+	static void UICameraOn()
+	{
+		var uiCamera = new GameObject("UI Camera", typeof(Camera)).GetComponent<Camera>();
+		uiCamera.orthographicSize = Screen.height / 2f;
+		UICamera.currentCamera = uiCamera;
 	}
 
 	/// <summary>A label with the scene's fixed text (a title) under parent.</summary>
@@ -86,7 +93,8 @@ public static partial class Scenes
 		keys.DRAVATROGamesPageLinkAndroid = "https://play.google.com/store/apps/developer?id=DRAVATRO";
 		Add<LocalizedStringBuilder>("LocalizedStringBuilder");
 		Add<URLLoader>("URLLoader");
-		new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
+		var mainCamera = new GameObject("Main Camera", typeof(Camera));
+		mainCamera.tag = "MainCamera";
 
 		var sound = Add<SoundController>("SoundController");
 		foreach (var f in typeof(SoundController).GetFields())
@@ -130,7 +138,6 @@ public static partial class Scenes
 		Under(menu.NotEnoughCash.NotEnoughCashParent, menu.NotEnoughCash.NotEnoughCashLabel);
 		menu.NotEnoughCash.NotEnoughCashRetreivingStoreItemsLabel.text = "RETRIEVING STORE ITEMS...";
 
-
 		var box = Add<UIMessageBox>("MessageBox");
 		box.SoundController = sound.transform;
 		Under(box.RootWidget, box.HeadingLabel, box.MessageLabel, box.DoneButton, box.OkButton, box.CancelButton);
@@ -149,7 +156,7 @@ public static partial class Scenes
 		driver.Settings = settings;
 		driver.Stats = stats;
 		driver.Carrier = BuildCareer(menu);
-		driver.MainCamera = GameObject.Find("Main Camera");
+		driver.MainCamera = mainCamera;
 		foreach (var nitro in new[] { menu.OptionsNitroOnOff, menu.CarrierNitroOnOff })
 			nitro.Button.onClick.Add(new EventDelegate(driver.OnNitroButtonClicked));
 		driver.Garage = garage;
@@ -257,9 +264,7 @@ public static partial class Scenes
 
 	static void BuildGarage(MenuManager menu, UIGarage garage)
 	{
-		var uiCamera = new GameObject("UI Camera", typeof(Camera)).GetComponent<Camera>();
-		uiCamera.orthographicSize = Screen.height / 2f;
-		UICamera.currentCamera = uiCamera;
+		UICameraOn();
 
 		Under(menu.GarageChangeCarButtons, menu.GarageChangePrevButton, menu.GarageChangeNextButton);
 		Under(menu.GarageUnlockMenu, garage.VehiclePriceLabel);

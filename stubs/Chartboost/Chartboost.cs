@@ -24,15 +24,6 @@ namespace ChartboostSDK
 		public static event Action<CBLocation, CBImpressionError> didFailToLoadInterstitial, didFailToLoadRewardedVideo;
 		public static event Action<CBLocation, int> didCompleteRewardedVideo;
 
-		/// <summary>The SDK answers on the first frame at least seconds later.</summary>
-		static void After(float seconds, Action answer)
-		{
-			float at = Time.realtimeSinceStartup + seconds;
-			Action once = null;
-			once = () => { if (Time.realtimeSinceStartup < at) return; Engine.EndOfFrame -= once; answer(); };
-			Engine.EndOfFrame += once;
-		}
-
 		/// <summary>Ads are cached only when asked for (the game turns auto caching off).</summary>
 		public static void setAutoCacheAds(bool autoCacheAds) { }
 
@@ -41,12 +32,12 @@ namespace ChartboostSDK
 
 		public static void cacheInterstitial(CBLocation location)
 		{
-			After(0f, () => { sInterstitial = true; if (didCacheInterstitial != null) didCacheInterstitial(location); });
+			Engine.Later(() => { sInterstitial = true; if (didCacheInterstitial != null) didCacheInterstitial(location); });
 		}
 
 		public static void cacheRewardedVideo(CBLocation location)
 		{
-			After(0f, () => { sRewardedVideo = true; if (didCacheRewardedVideo != null) didCacheRewardedVideo(location); });
+			Engine.Later(() => { sRewardedVideo = true; if (didCacheRewardedVideo != null) didCacheRewardedVideo(location); });
 		}
 
 		public static void showInterstitial(CBLocation location)
@@ -60,11 +51,11 @@ namespace ChartboostSDK
 		{
 			sRewardedVideo = false;
 			Console.WriteLine("Ad shown: Chartboost rewarded video");
-			After(VideoSeconds, () =>
+			Engine.Later(() =>
 			{
 				if (didCompleteRewardedVideo != null) didCompleteRewardedVideo(location, VideoReward);
 				if (didDismissRewardedVideo != null) didDismissRewardedVideo(location);
-			});
+			}, VideoSeconds);
 		}
 	}
 }

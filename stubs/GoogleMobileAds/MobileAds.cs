@@ -26,20 +26,9 @@ namespace GoogleMobileAds.Api
 		}
 	}
 
-	/// <summary>The reward of a watched video.</summary>
-	public class Reward : EventArgs { }
-
 	public static class MobileAds
 	{
 		public static void Initialize(string appId) { }
-
-		/// <summary>The network answers on a later frame, as the plug-in's native callbacks do.</summary>
-		internal static void Later(Action answer)
-		{
-			Action once = null;
-			once = () => { Engine.EndOfFrame -= once; answer(); };
-			Engine.EndOfFrame += once;
-		}
 
 		internal static void Shown(string ad) { Console.WriteLine("Ad shown: AdMob " + ad); }
 	}
@@ -49,7 +38,7 @@ namespace GoogleMobileAds.Api
 		public event EventHandler<EventArgs> OnAdLoaded;
 
 		public BannerView(string adUnitId, AdSize size, AdPosition position) { }
-		public void LoadAd(AdRequest request) { MobileAds.Later(() => { if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty); }); }
+		public void LoadAd(AdRequest request) { Engine.Later(() => { if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty); }); }
 		public void Show() { MobileAds.Shown("banner"); }
 		public void Hide() { }
 		public void Destroy() { }
@@ -66,7 +55,7 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request)
 		{
-			MobileAds.Later(() => { mLoaded = true; if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty); });
+			Engine.Later(() => { mLoaded = true; if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty); });
 		}
 
 		public void Show()
@@ -83,20 +72,20 @@ namespace GoogleMobileAds.Api
 		bool mLoaded;
 		public static readonly RewardBasedVideoAd Instance = new RewardBasedVideoAd();
 		public event EventHandler<EventArgs> OnAdLoaded, OnAdFailedToLoad, OnAdClosed;
-		public event EventHandler<Reward> OnAdRewarded;
+		public event EventHandler<EventArgs> OnAdRewarded;
 
 		public bool IsLoaded() { return mLoaded; }
 
 		public void LoadAd(AdRequest request, string adUnitId)
 		{
-			MobileAds.Later(() => { mLoaded = true; if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty); });
+			Engine.Later(() => { mLoaded = true; if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty); });
 		}
 
 		public void Show()
 		{
 			mLoaded = false;
 			MobileAds.Shown("rewarded video");
-			if (OnAdRewarded != null) OnAdRewarded(this, new Reward());
+			if (OnAdRewarded != null) OnAdRewarded(this, EventArgs.Empty);
 			if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
 		}
 	}

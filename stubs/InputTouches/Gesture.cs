@@ -3,14 +3,7 @@ using UnityEngine;
 
 public class DragInfo
 {
-	public Vector2 pos, delta;
-	public int fingerCount, index;
-	public bool isMouse;
-
-	public DragInfo(Vector2 p, Vector2 dir, int count, int ind, bool im)
-	{
-		pos = p; delta = dir; fingerCount = count; index = ind; isMouse = im;
-	}
+	public DragInfo(Vector2 p, Vector2 dir, int count, int ind, bool im) { }
 }
 
 public static class Gesture

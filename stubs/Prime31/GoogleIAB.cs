@@ -49,52 +49,44 @@ namespace Prime31
 		/// <summary>Tests only: whether the store takes the payment for the next purchases.</summary>
 		public static void SetPurchasesPaidForTest(bool paid) { sPaid = paid; }
 
-		/// <summary>The store answers on a later frame, as the plug-in's native callbacks do.</summary>
-		static void Later(Action answer)
-		{
-			Action once = null;
-			once = () => { Engine.EndOfFrame -= once; answer(); };
-			Engine.EndOfFrame += once;
-		}
-
 		static IEnumerable<GoogleSkuInfo> Catalog()
 		{
 			foreach (var line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Prime31", "catalog.txt")))
 			{
 				var f = line.Split('|');
-				if (f.Length < 5 || line.StartsWith("#")) continue;
+				if (line.StartsWith("#")) continue;
 				long micros = long.Parse(f[3]);
 				yield return new GoogleSkuInfo { productId = f[0], title = f[1], description = f[2], priceAmountMicros = micros,
 					priceCurrencyCode = f[4], price = f[4] + " " + (micros / 1000000f).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) };
 			}
 		}
 
-		public static void init(string publicKey) { Later(GoogleIABManager.BillingSupported); }
+		public static void init(string publicKey) { Engine.Later(GoogleIABManager.BillingSupported); }
 
 		public static void queryInventory(string[] skus)
 		{
 			var found = Catalog().Where(s => skus.Contains(s.productId)).ToList();
 			var owned = sOwned.Where(p => skus.Contains(p.productId)).ToList();
-			Later(() => GoogleIABManager.InventoryQueried(owned, found));
+			Engine.Later(() => GoogleIABManager.InventoryQueried(owned, found));
 		}
 
 		public static void purchaseProduct(string sku)
 		{
 			if (!sPaid)
 			{
-				Later(() => GoogleIABManager.PurchaseFailed("User canceled: payment not made", BillingResponseUserCanceled));
+				Engine.Later(() => GoogleIABManager.PurchaseFailed("User canceled: payment not made", BillingResponseUserCanceled));
 				return;
 			}
 			var purchase = new GooglePurchase { productId = sku };
 			sOwned.Add(purchase);
-			Later(() => GoogleIABManager.Purchased(purchase));
+			Engine.Later(() => GoogleIABManager.Purchased(purchase));
 		}
 
 		public static void consumeProduct(string sku)
 		{
 			var purchase = sOwned.FirstOrDefault(p => p.productId == sku);
-			if (sOwned.Remove(purchase)) Later(() => GoogleIABManager.Consumed(purchase));
-			else Later(() => GoogleIABManager.ConsumeFailed("Item not owned: " + sku));
+			if (sOwned.Remove(purchase)) Engine.Later(() => GoogleIABManager.Consumed(purchase));
+			else Engine.Later(() => GoogleIABManager.ConsumeFailed("Item not owned: " + sku));
 		}
 	}
 }

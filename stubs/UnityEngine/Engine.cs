@@ -51,6 +51,15 @@ namespace UnityEngine
 		public static bool QuitRequested;
 		public static event Action EndOfFrame;
 
+		/// <summary>Runs answer at the end of the first frame at least seconds later, as an SDK's native callback arrives.</summary>
+		internal static void Later(Action answer, float seconds = 0f)
+		{
+			float at = Time.realtimeSinceStartup + seconds;
+			Action once = null;
+			once = () => { if (Time.realtimeSinceStartup < at) return; EndOfFrame -= once; answer(); };
+			EndOfFrame += once;
+		}
+
 		internal static readonly List<GameObject> Objects = new List<GameObject>();
 		internal static readonly List<Collider> Colliders = new List<Collider>();
 		static readonly List<MonoBehaviour> sBehaviours = new List<MonoBehaviour>();

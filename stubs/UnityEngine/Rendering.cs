@@ -18,17 +18,8 @@ namespace UnityEngine
 		/// <summary>The first enabled camera tagged MainCamera, as Unity finds it.</summary>
 		public static Camera main
 		{
-			get
-			{
-				sCameras.RemoveAll(c => !c);
-				return sCameras.FirstOrDefault(c => !c.gameObject.mAsset && c.isActiveAndEnabled && c.CompareTag("MainCamera"));
-			}
+			get { return Engine.FindObjects(typeof(Camera)).Cast<Camera>().FirstOrDefault(c => !c.gameObject.mAsset && c.isActiveAndEnabled && c.CompareTag("MainCamera")); }
 		}
-
-		// every camera made, so that main needs no search of the scene
-		static readonly System.Collections.Generic.List<Camera> sCameras = new System.Collections.Generic.List<Camera>();
-
-		public Camera() { sCameras.Add(this); }
 
 		/// <summary>Half the view's height in world units (an orthographic camera).</summary>
 		public float orthographicSize = 5f;

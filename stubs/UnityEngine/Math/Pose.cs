@@ -1,9 +1,8 @@
-// Stand-in for UnityEngine.Pose (Unity engine math type): a position and a rotation.
+// Stand-in for UnityEngine.Pose (Unity engine math type): a position.
 namespace UnityEngine
 {
     public struct Pose
     {
         public Vector3 position;
-        public Quaternion rotation;
     }
 }
