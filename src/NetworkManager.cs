@@ -62,7 +62,7 @@ public static class NetworkUtils
         message.RimColorGreen = aColor1.g;
         message.RandomSeed = randomSeed;
         DRAVATROSingletone<DRAVATROUtils>.Instance.Log("DBG NetworkUtils SendRoomSetup Send To All Will Call");
-        Rtm.SendToAll(true, message, (byte)RtmView.EnViewId.NoViews);
+        Rtm.SendToAll(true, message);
     }
 
     public static void SendReady()
@@ -76,7 +76,7 @@ public static class NetworkUtils
 
         RtmMessages.ReadyInfo message = new RtmMessages.ReadyInfo();
         message.Ready = 1;
-        Rtm.SendToAll(true, message, (byte)RtmView.EnViewId.NoViews);
+        Rtm.SendToAll(true, message);
     }
 
     public static void SendRaceAgain()
@@ -88,7 +88,7 @@ public static class NetworkUtils
 
         Rtm.ParticipantSelf.RaceAgain = true;
 
-        Rtm.SendToAll(true, default(RtmMessages.RaceAgain), (byte)RtmView.EnViewId.NoViews);
+        Rtm.SendToAll(true, default(RtmMessages.RaceAgain));
     }
 
     public static void SendFinishInfo(float time)
@@ -102,7 +102,7 @@ public static class NetworkUtils
 
         RtmMessages.FinishInfo message = new RtmMessages.FinishInfo();
         message.Time = time;
-        Rtm.SendToAll(true, message, (byte)RtmView.EnViewId.NoViews);
+        Rtm.SendToAll(true, message);
     }
 
     public static void SendStartInfo()
@@ -114,7 +114,7 @@ public static class NetworkUtils
 
         Rtm.ParticipantSelf.StartedToRace = true;
 
-        Rtm.SendToAll(true, default(RtmMessages.StartInfo), (byte)RtmView.EnViewId.NoViews);
+        Rtm.SendToAll(true, default(RtmMessages.StartInfo));
     }
 
     public static void SendVersionInfo(int version)
@@ -126,7 +126,7 @@ public static class NetworkUtils
 
         RtmMessages.VersionInfo message = new RtmMessages.VersionInfo();
         message.Version = version;
-        Rtm.SendToAll(true, message, (byte)RtmView.EnViewId.NoViews);
+        Rtm.SendToAll(true, message);
     }
 
     private static void mRtm_NoViewMessageReceivedEvent(bool isReliable, string senderId, RtmMessages.Message message)

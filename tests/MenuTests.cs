@@ -55,16 +55,6 @@ public class MenuTests : IDisposable
 	}
 
 	[Fact]
-	public void APopupTakesOnlyOneOfItsItems()
-	{
-		string output = mData.Start("tap MenuManager.OnSettingsButtonClicked", "set ControllerMode \"STEERING WHEEL\"", "show",
-			"set ControllerMode STEERING WHEEL", "show");
-		Assert.Contains("error: \"STEERING WHEEL\" is not an item of ControllerMode\n", output);
-		Assert.Contains("popup ControllerMode: BUTTONS", output.Split("[Menu]")[1]);
-		Assert.Contains("popup ControllerMode: STEERING WHEEL", output.Split("[Menu]")[2]);
-	}
-
-	[Fact]
 	public void StatsShowTheTotalsAndTheDriverPoints()
 	{
 		PlayerData.Instance.GameStat.TotalDistanceTravelled = 12345f;

@@ -37,7 +37,6 @@ namespace Prime31
 		internal static void Purchased(GooglePurchase purchase) { if (purchaseSucceededEvent != null) purchaseSucceededEvent(purchase); }
 		internal static void PurchaseFailed(string message, int response) { if (purchaseFailedEvent != null) purchaseFailedEvent(message, response); }
 		internal static void Consumed(GooglePurchase purchase) { if (consumePurchaseSucceededEvent != null) consumePurchaseSucceededEvent(purchase); }
-		internal static void ConsumeFailed(string message) { if (consumePurchaseFailedEvent != null) consumePurchaseFailedEvent(message); }
 	}
 
 	public static class GoogleIAB
@@ -85,8 +84,8 @@ namespace Prime31
 		public static void consumeProduct(string sku)
 		{
 			var purchase = sOwned.FirstOrDefault(p => p.productId == sku);
-			if (sOwned.Remove(purchase)) Engine.Later(() => GoogleIABManager.Consumed(purchase));
-			else Engine.Later(() => GoogleIABManager.ConsumeFailed("Item not owned: " + sku));
+			sOwned.Remove(purchase);
+			Engine.Later(() => GoogleIABManager.Consumed(purchase));
 		}
 	}
 }

@@ -58,7 +58,7 @@ public abstract class RtmInterface
 
     public abstract void AcceptInvitation();
     
-    public abstract void SendToAll(bool reliable, RtmMessages.Message message, byte targetViewId);
+    public abstract void SendToAll(bool reliable, RtmMessages.Message message, byte targetViewId = (byte)RtmView.EnViewId.NoViews);
 
     public abstract void SendToParticipant(bool reliable, string participantId, RtmMessages.Message message, byte targetViewId);
 
