@@ -76,7 +76,6 @@ namespace UnityEngine
 		internal static bool BuildingAsset;
 		internal static string ActiveScene = string.Empty;
 
-
 		public static void RegisterScene(string name, Action build) { sScenes[name] = build; }
 		public static void RegisterPrefab(string name, Func<GameObject> build) { sPrefabs[name] = build; }
 		public static IEnumerable<GameObject> Roots { get { return Objects.Where(g => g.transform.parent == null).ToArray(); } }
