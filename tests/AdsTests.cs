@@ -91,7 +91,7 @@ public class AdsRaceTests : IDisposable
 			"tap UIEventForwarder.OnGameOverMainMenuButtonClicked", "show").Split('[');
 		int earned = MoneyEarned(screens[1]);
 		Assert.True(earned > 0);
-		Assert.Matches("Ad shown: .* rewarded video\n", screens[1]);
+		Assert.Matches("Ad shown: .* rewardedVideo\n", screens[1]);
 		Assert.Equal(2 * earned, MoneyEarned(screens[2]));
 		Assert.Contains("label: " + (1000 + 2 * earned) + "\nlabel: 50", screens[3]);
 	}

@@ -24,12 +24,12 @@ public class RaceTests : IDisposable
 			"tap UIEventForwarder.OnGameOverMainMenuButtonClicked", "show")).Split('[');
 		Assert.Contains("Highway]\nlabel: BUY NITRO?\nlabel: 3\n", screens[1]);
 		Assert.Contains("label: DISTANCE\nlabel: 16 M\nlabel: SCORE\nlabel: 0\nlabel: 75\nlabel: KM/H", screens[2]);
-		Assert.Contains("label: CRASHED !\nlabel: DISTANCE\nlabel: 0.58 KM\nlabel: 43\n", screens[3]);
+		Assert.Contains("label: CRASHED !\nlabel: DISTANCE\nlabel: 0.59 KM\nlabel: 43\n", screens[3]);
 		Assert.Contains("label: CLOSE OVERTAKES\nlabel: 2\nlabel: 20\n", screens[3]);
-		Assert.Contains("label: MONEY EARNED\nlabel: 128\nlabel: SCORE\nlabel: 673\n", screens[3]);
-		Assert.Contains("Menu]\nlabel: " + Social.localUser.userName + "\nlabel: 673\n", screens[4]);
-		Assert.Contains("label: 1128\nlabel: 50", screens[4]);
-		Assert.Contains("YOUR_INFINITE_ONE_LEADERBOARD_ID: " + Social.localUser.userName + " 673",
+		Assert.Contains("label: MONEY EARNED\nlabel: 129\nlabel: SCORE\nlabel: 678\n", screens[3]);
+		Assert.Contains("Menu]\nlabel: " + Social.localUser.userName + "\nlabel: 678\n", screens[4]);
+		Assert.Contains("label: 1129\nlabel: 50", screens[4]);
+		Assert.Contains("YOUR_INFINITE_ONE_LEADERBOARD_ID: " + Social.localUser.userName + " 678",
 			mData.Start("tap MenuManager.OnGameServicesButtonClicked", "tap MenuGameServices.OnLeaderboardsButtonClicked"));
 	}
 

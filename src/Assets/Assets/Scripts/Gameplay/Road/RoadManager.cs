@@ -556,7 +556,7 @@ public class RoadManager : MonoBehaviour {
             
             if(poppedRoad != null) {
                 RoadInfo   peekFront = mSceneRoads.Peek_front();
-                poppedRoad.gameObject.transform.position = peekFront.gameObject.transform.position - peekFront.OffsetPose.position;
+                poppedRoad.gameObject.transform.position = peekFront.gameObject.transform.position - peekFront.OnsetPose.position - poppedRoad.OffsetPose.position;
                 poppedRoad.gameObject.transform.parent = SceneObjects;
 
                 mSceneRoads.Push_front(poppedRoad);
