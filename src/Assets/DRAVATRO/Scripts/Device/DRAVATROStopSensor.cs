@@ -52,7 +52,7 @@ public class StopSensor
 
 	IEnumerator Tick()
 	{
-		while(Time.timeScale > 0)
+		while(true)
 		{
 			mMaxTime -= Time.deltaTime;
 			if(mMaxTime < 0f || mCancel)
