@@ -38,6 +38,8 @@ public class DRAVATROTimer
 	/// <summary>Starts from Interval, or goes on from where Pause left it.</summary>
 	public void Start(MonoBehaviour aHost)
 	{
+		if (mRoutine != null)
+			mHost.StopCoroutine(mRoutine);
 		if (!IsPaused)
 		{
 			Value = Interval;
