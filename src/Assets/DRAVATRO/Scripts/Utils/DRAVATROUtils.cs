@@ -414,12 +414,9 @@ public class DRAVATROUtils : DRAVATROSingletone<DRAVATROUtils>
 	/// <param name="matrix">Matrix.</param>
 	public Quaternion GetRotation(Matrix4x4 matrix)
 	{
-		float w = Mathf.Sqrt(1f + matrix.m00 + matrix.m11 + matrix.m22) / 2f;
-		float w4 = (4f * w);
-		float x = (matrix.m21 - matrix.m12) / w4;
-		float y = (matrix.m02 - matrix.m20) / w4;
-		float z = (matrix.m10 - matrix.m01) / w4;
-		return new Quaternion(x, y, z, w);
+		Vector3 forward = matrix.GetColumn(2);
+		Vector3 upwards = matrix.GetColumn(1);
+		return Quaternion.LookRotation(forward, upwards);
 	}
 	
 	/// <summary>
