@@ -577,7 +577,7 @@ public class EngineSimulator : MonoBehaviour {
 
 	private void HandleAutomaticGearMaxPowerMode()
 	{
-		if(!mAutomaticTransmission)
+		if(!mAutomaticTransmission || mCurrentGear <= 1)
 			return;
 
 		if(mCurrentEngineRPM > MaxEngineRPM - 50.0f)
@@ -587,7 +587,7 @@ public class EngineSimulator : MonoBehaviour {
 		}
 		else
 		{
-			float aCurrentGearWheelRpm = mGearboxRpm * GetFinalRatio(); //rpm of wheels
+			float aCurrentGearWheelRpm = Mathf.Max(0.0f, mGearboxRpm) * GetFinalRatio(); //rpm of wheels
 			float aCurrentGearPower = (mCurrentEnginePureTorque + AdditionalTorque) * mCurrentEngineRPM / 7120.4785f;
 			//check power if we were to shift up
 			if(mCurrentGear < GearRatio.Length - 1)
