@@ -79,8 +79,9 @@ public class DRAVATROInterstitialAdManager : DRAVATROSingleManager<DRAVATROInter
                     DRAVATROAdsInterface service = AdsServiceList[i];
                     service.LoadInterstitialAd((ok) =>
                     {
-                        if (ok)
+                        if (ok && !found)
                         {
+                            found = true;
                             Config.Game.Ads.LastInterstitialShownTime = Time.realtimeSinceStartup;
                             service.ShowInterstitialAd();
                             i = AdsServiceList.Count;
