@@ -115,7 +115,9 @@ public class UIExtraLife : MonoBehaviour
 		
 		if (mOnAccept != null)
 		{
-			mOnAccept();
+			Action onAccept = mOnAccept;
+			mOnAccept = null;
+			onAccept();
 		}
 		new DelayedInvoke(this, 0.2f, () => {HideExtraLifeMenu();});
 	}
