@@ -141,7 +141,9 @@ public class UIGameOverContinue : MonoBehaviour
 		
 		if (mOnAccept != null)
 		{
-			mOnAccept();
+			Action onAccept = mOnAccept;
+			mOnAccept = null;
+			onAccept();
 		}
 		new DelayedInvoke(this, 0.2f, () => {HideGameOverContinueMenu();});
 	}
