@@ -434,7 +434,7 @@ public class AIVehicleBackLights : MonoBehaviour, ILensFlareAdjust
 				for (int i = 0; i < HeadLamps.Length; i++)
 				{
 					float v = mDistanceMultiplier * headLightBrightnessReal * mHeadLampsInitial[i] * mult;
-					if(!(Mathf.Abs(v - HeadLamps[i].brightness) > 0.5F))
+					if(Mathf.Abs(v - HeadLamps[i].brightness) > 0.5F)
 						HeadLamps[i].brightness = mDistanceMultiplier * headLightBrightnessReal * mHeadLampsInitial[i] * mult;
 				}
 			}
