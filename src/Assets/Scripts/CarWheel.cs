@@ -258,6 +258,7 @@ public class CarWheel : MonoBehaviour
 
 			mVehicleVelocity = mVehicleBody.velocity;
 			sidewaysFriction.stiffness = mInitialLatStiffness * wheelHitInfo.LatFrictionMultiplier * AdditionalLatStiffness;
+			mWheelCollider.sidewaysFriction = sidewaysFriction;
 			
 			// Handle wheel particles
 			HandleParticleEmissions (wheelHitInfo.ID, mLatSlipAbs + (mLonSlipAbs * 3), false);
