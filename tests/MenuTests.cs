@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -97,6 +98,16 @@ public class MenuTests : IDisposable
 		PlayerPrefs.Save();
 		string screen = mData.Start(saveLoad[0], saveLoad[1], "tap LoadButton", "tap ContinueButton", "show");
 		Assert.Contains("label: NEXT\nlabel: 1000\nlabel: 50\n", screen);
+
+		// a save made where the decimal separator is a comma loads with the same values elsewhere
+		var comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		CultureInfo.CurrentCulture = comma;
+		PlayerData.SerializableDictionary.Serialize("MusicLevel", 0.3f);
+		byte[] saved = PlayerData.SerializableDictionary.GetByteArray();
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		PlayerData.SerializableDictionary.Deserialize(saved);
+		Assert.Equal(0.3f, PlayerData.SerializableDictionary.GetValue("MusicLevel"));
 	}
 
 	[Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class PlayerData : DRAVATROSingletone<PlayerData>, IPlayerPurchaseData
 {
@@ -15,7 +16,7 @@ public class PlayerData : DRAVATROSingletone<PlayerData>, IPlayerPurchaseData
     public static void Serialize(string key, object value)
     {
       bool error = false;
-      string text = value.ToString();
+      string text = value is float ? ((float)value).ToString(CultureInfo.InvariantCulture) : value.ToString();
             
       error = text.Contains("%");
       error = text.Contains("@") || error;
@@ -95,7 +96,8 @@ public class PlayerData : DRAVATROSingletone<PlayerData>, IPlayerPurchaseData
               else if (values[2] == "f")
               {
                 float i;
-                float.TryParse(values[1], out i);
+                if (!float.TryParse(values[1], NumberStyles.Float, CultureInfo.InvariantCulture, out i))
+                  float.TryParse(values[1], out i);
                 o = i;
               }
               else if (values[2] == "b")
