@@ -27,7 +27,8 @@ public class MenuTests : IDisposable
 	{
 		PlayerData.Instance.Cash = Config.Game.Prices.DesertTrackPrice;
 		PlayerPrefs.Save();
-		var screens = mData.Start("tap MenuManager.OnNextButtonClicked", "tap \"Enless Mode\"", "tap Desert", "show", "tap City", "show").Split("[Menu]");
+		var screens = mData.Start("tap MenuManager.OnNextButtonClicked", "tap \"Enless Mode\"", "tap Desert", "show", "tap City", "show",
+			"tap City", "tap MenuManager.OnCloseNotEnoughCashButtonClicked", "tap MenuManager.OnNextButtonClicked", "show").Split("[Menu]");
 		Assert.True(PlayerData.Instance.DesertTrackEnabled);
 		Assert.False(PlayerData.Instance.CityTrackEnabled);
 		Assert.Equal(0, PlayerData.Instance.Cash);
@@ -35,6 +36,8 @@ public class MenuTests : IDisposable
 		Assert.DoesNotContain("NOT ENOUGH CASH", screens[1]);
 		Assert.Contains("NOT ENOUGH CASH", screens[2]);
 		Assert.Contains("YOU NEED [4CFF4C]30000 CASH[-] FOR THIS PROPERTY !\n\n DO YOU WANT TO BUY [4CFF4C]75K CASH[-]", screens[2]);
+		// the dialog asked for again while it is open closes back to the menu, whose Next goes on to the time of day
+		Assert.Contains("sprite: Evening", screens[3]);
 	}
 
 	[Fact]

@@ -1459,7 +1459,7 @@ public class MenuManager : MonoBehaviour, IMenuManager
     /// <param name="isGold">Specifies if transaction currency is gold of cash</param>
     public void OnNotEnoughCashDialog(string text, bool inventoryloaded, bool isGold = false)
     {
-        if (mMenuState != EMenuState.eMenuTranstiton)
+        if ((mMenuState != EMenuState.eMenuTranstiton)&&(mMenuState != EMenuState.eNotEnoughCash))
         {
             NotEnoughCash.SetText(text, inventoryloaded, isGold);
             ShowNotEnoughCashMenu(MenuManager.Config.MenuTranstitionTime, 0.0f,
