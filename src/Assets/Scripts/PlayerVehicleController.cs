@@ -1461,6 +1461,7 @@ public class PlayerVehicleController : MonoBehaviour, IVehicleControlInterface, 
 					{
 						mOldLateralPos = mTransform.position.x;
 					}
+					mOldLateralPos = mTransform.position.x;
 				}
 			}
 
