@@ -166,6 +166,10 @@ public class UIMessageBox : DRAVATROSingleManager<UIMessageBox>
 						mOnCancelAction();
 					}
 				}
+				
+				if (mOnCloseAction != null) {
+					mOnCloseAction();
+				}
 			}
 			
 			mOnAcceptAction = null;
