@@ -224,6 +224,7 @@ public class UIMultiplayerStartMenu : MonoBehaviour
 		mTickWhileOpen = null;
 
 		mMainWidgetAE.Hide(duration: duration, delay: delay);
+		mShowed = false;
 	}
 	
 	public void Hide()
