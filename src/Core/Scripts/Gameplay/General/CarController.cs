@@ -84,6 +84,7 @@ public class CarController : MonoBehaviour
     private bool mDecGearReq2 = false;
 
     private Vector3 mVelocity;
+    private Vector3 mAcceleration;
 
     private float mInputHandbrake = 0.0f;
     private float mInputBrake = 0.0f;
@@ -346,8 +347,8 @@ public class CarController : MonoBehaviour
     public Vector3 GetLocalAcceleration()
     {
         if (mNonPhysicalVehicle)
-            return GetNonPhysicalLocalVelociy();
-        return mVelocity;
+            return GetNonPhysicalLocalAcceleration();
+        return mAcceleration;
     }
 
     public Vector3 GetLocalVelocity()
@@ -850,7 +851,9 @@ public class CarController : MonoBehaviour
         {
             mCarWheelController.DiffType = 2; // AWD
         }
+        Vector3 previousVelocity = mVelocity;
         mVelocity = transform.InverseTransformDirection(GetComponent<Rigidbody>().velocity) * 1.2f;
+        mAcceleration = (mVelocity - previousVelocity) / Time.fixedDeltaTime;
         mSpeed = mVelocity.magnitude * 3.6f;
         mSignedSpeed = mSpeed * Mathf.Sign(mVelocity.z);
         mDistanceMeters += (mSpeed * Time.fixedDeltaTime) / 3.6f;
@@ -1340,7 +1343,7 @@ public class CarController : MonoBehaviour
     {
         if (mSpeed > 50f)
         {
-            mSteerReducement = 1f - ((mSpeed - 50f) * SteerSpeedReducement * 0.01f);
+            mSteerReducement = Mathf.Clamp01(1f - ((mSpeed - 50f) * SteerSpeedReducement * 0.01f));
         }
 
         mCarWheelController.SetSteer(SteerAngle * mInputSteer * mSteerReducement);
