@@ -310,7 +310,7 @@ public class UIManager : MonoBehaviour
         const int lDirection = -1;
 
         mLeftGaugesAE.Hide(aDuration, aDelay, null, null, lDirection, true);
-        mRightGaugesAE.Hide(aDuration, aDelay, null, null, lDirection, true);
+        mRightGaugesAE.Hide(aDuration, aDelay, aIncludeDownButtons ? null : onComplete, null, lDirection, true);
         CarrierMultiGauge.Hide(aDuration, aDelay);
 
         if (aIncludeDownButtons)
@@ -538,7 +538,7 @@ public class UIManager : MonoBehaviour
         }
         if (DRAVATROSingletone<PlayerData>.Instance.ShowBlood && mBloodScreenTextureFadeAnimatedEnable != null)
         {
-            mBloodScreenTextureFadeAnimatedEnable.Show(aDuration, aDelay, onComplete);
+            mBloodScreenTextureFadeAnimatedEnable.Show(aDuration, aDelay, mCrackedTextureFadeAnimatedEnable != null ? null : onComplete);
         }
     }
 
@@ -550,7 +550,7 @@ public class UIManager : MonoBehaviour
     public void HideCrackedScreen(float aDuration, float aDelay, System.Action onComplete = null)
     {
         mCrackedTextureFadeAnimatedEnable.Hide(aDuration, aDelay, onComplete);
-        mBloodScreenTextureFadeAnimatedEnable.Hide(aDuration, aDelay, onComplete);
+        mBloodScreenTextureFadeAnimatedEnable.Hide(aDuration, aDelay);
     }
 
     public void ShowBackGround(System.Action onComplete = null)
