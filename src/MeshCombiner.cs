@@ -20,7 +20,7 @@ public class MeshCombiner : MonoBehaviour
         for (int i = 0; i < meshFilters.Length; i++)
         {
             MeshRenderer mr = meshFilters[i].GetComponent<MeshRenderer>();
-            if (mr.enabled)
+            if (mr != null && mr.enabled)
             {
                 Material[] meshMaterials = mr.sharedMaterials;
                 if (meshMaterials != null && meshMaterials.Length > 0)
@@ -51,9 +51,9 @@ public class MeshCombiner : MonoBehaviour
             {
                 cis[i].mesh = pair.Value[i].sharedMesh;
                 cis[i].transform = pair.Value[i].transform.localToWorldMatrix;
-                pair.Value[i].gameObject.GetComponent<Renderer>().enabled = false;
             }
 
+            if (idx >= MergedObjects.Length) break;
             GameObject goCombine = MergedObjects[idx];
             if (goCombine == null)
             {
@@ -71,6 +71,9 @@ public class MeshCombiner : MonoBehaviour
                 ++idx;
                 continue;
             }
+
+            for (int i = 0; i < pair.Value.Count; i++)
+                pair.Value[i].gameObject.GetComponent<Renderer>().enabled = false;
 
             meshRenderer.receiveShadows = false;
             meshRenderer.shadowCastingMode = ShadowCastingMode.Off;
@@ -122,7 +125,7 @@ public class MeshCombiner : MonoBehaviour
 
             for (int i = 0; i < obj.Length; ++i)
             {
-                hash = hash * 23 + obj[i].GetHashCode();
+                hash = hash * 23 + (obj[i] == null ? 0 : obj[i].GetHashCode());
             }
 
             return hash;
