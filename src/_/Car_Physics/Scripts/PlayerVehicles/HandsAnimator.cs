@@ -12,6 +12,7 @@ public class HandsAnimator : MonoBehaviour
 
 	private bool mHandOnGear;
 	private bool mHandOnHandbrake;
+	private int mHandbrakeRequest;
 
 	public bool IsHandOnGear()
 	{
@@ -50,11 +51,17 @@ public class HandsAnimator : MonoBehaviour
 	{
 		if (!pull || mHandOnHandbrake)
 		{
+			mHandbrakeRequest++;
 			mHandOnHandbrake = pull;
 			return;
 		}
+		int request = mHandbrakeRequest;
 		new DelayedInvoke(this, HandToGearTime, () =>
 		{
+			if (request != mHandbrakeRequest)
+			{
+				return;
+			}
 			mHandOnHandbrake = true;
 			if (onHandOnHandbrake != null)
 			{
