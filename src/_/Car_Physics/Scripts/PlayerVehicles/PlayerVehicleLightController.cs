@@ -232,12 +232,16 @@ public class PlayerVehicleLightController : MonoBehaviour, ILensFlareAdjust
 
         if (!on && mParkLightsState)
         {
-            HeadLightSource.enabled                             = false;
-            FrontLightsMaterial.SetFloat("_Intensity", 0f);
-            BackLightsMaterial.SetFloat("_Intensity", 0f);
+            if (!mHeadlightState) {
+                HeadLightSource.enabled                         = false;
+                FrontLightsMaterial.SetFloat("_Intensity", 0f);
+                SetFrontLightFlares(false);
+            }
+            if (!mBackLightState && !mBrakeLightState) {
+                BackLightsMaterial.SetFloat("_Intensity", 0f);
+                SetBackLightFlares(false);
+            }
             setLightPlanes                                      = true;
-            SetFrontLightFlares(false);
-            SetBackLightFlares(false);
         }
 
         mParkLightsState                                        = on;
@@ -307,7 +311,7 @@ public class PlayerVehicleLightController : MonoBehaviour, ILensFlareAdjust
 
         if (!on && mBrakeLightState)
         {
-            if (mBackLightState)
+            if (mBackLightState || mParkLightsState)
             {
                 BackLightsMaterial.SetFloat("_Intensity", BackLightIntensity);
             }
@@ -315,7 +319,7 @@ public class PlayerVehicleLightController : MonoBehaviour, ILensFlareAdjust
             {
                 BackLightsMaterial.SetFloat("_Intensity", 0F);
             }
-            if (!mBackLightState) {
+            if (!mBackLightState && !mParkLightsState) {
                 SetBackLightFlares(false);
             }
         }
@@ -341,7 +345,7 @@ public class PlayerVehicleLightController : MonoBehaviour, ILensFlareAdjust
             multiplier                                          = BrakeLightLensFlareMultiplier;
         }
         if (mBackLightFlareAdjustmentEnabled) {
-            if (mBackLightState || mBrakeLightState) {
+            if (mBackLightState || mBrakeLightState || mParkLightsState) {
                 for (int i = 0; i < BackLightsLensFlare.Length; i++) {
                     BackLightsLensFlare[i].brightness           = mDistanceMultiplier * multiplier * mBackLightsFlareInitial[i];
                 }
