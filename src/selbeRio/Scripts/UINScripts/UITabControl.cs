@@ -129,7 +129,7 @@ public class UITabControl : MonoBehaviour
                 return;
         }
 
-        int completeCount = 0;
+        int completeCount = (CurrentActiveSprite != null && !mCurrentActiveSpriteAE.IsHiding) ? 0 : 1;
         mWidgetsAEs[index].Hide(aDuration, aDelay, () =>
     {
         mActiveWidgets[index] = false;
