@@ -28,9 +28,9 @@ public class TrafficTests : IDisposable
 		manager.OnRoadCreated(road);
 		Engine.Run(0.5f);
 
-		int perLane = Mathf.Clamp(manager.VehicleCreationCount / 4, 1, manager.VehicleCreationCount);
+		int perLane = Mathf.Clamp(manager.VehicleCreationCount / Config.Game.Lines.Length, 1, manager.VehicleCreationCount);
 		var traffic = Traffic();
-		Assert.Equal(4 * perLane, traffic.Length);
+		Assert.Equal(Config.Game.Lines.Length * perLane, traffic.Length);
 		Assert.All(road.mVehiclesOnThisByID, lane => Assert.Equal(perLane, lane.Count));
 		Assert.All(traffic, v => Assert.Equal(v.LineIndex < 2, v.IsInverse));
 		Assert.All(traffic, v => Assert.InRange(v.CurrentSpeed, 15f, 30f));

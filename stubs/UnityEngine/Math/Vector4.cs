@@ -19,7 +19,7 @@ namespace UnityEngine
             get
             {
                 float mag = magnitude;
-                return mag > 1e-5f ? new Vector4(x / mag, y / mag, z / mag, w / mag) : new Vector4(0f, 0f, 0f, 0f);
+                return mag > Vector3.kEpsilon ? new Vector4(x / mag, y / mag, z / mag, w / mag) : new Vector4(0f, 0f, 0f, 0f);
             }
         }
 

@@ -11,7 +11,7 @@ public class CameraController : MonoBehaviour
 	private Transform[] mViews;
 	private CameraFollowData mFollowData = new CameraFollowData();
 	private Camera mCamera;
-	private int mCameraMode = 1;
+	private int mCameraMode = eCarCameraModes.ABOVE;
 	private bool mGameOver;
 	private float mGameOverSpeed;
 	private float mGameOverDeceleration;

@@ -92,7 +92,7 @@ public class VehicleManager : MonoBehaviour
 	public void OnRoadCreated(RoadInfo road)
 	{
 		int count = VehicleCreationCount;
-		CreateVehicle(road, Mathf.Clamp(count / 4, 1, count), true, 0, 0f);
+		CreateVehicle(road, Mathf.Clamp(count / Config.Game.Lines.Length, 1, count), true, 0, 0f);
 	}
 
 	public void OnRoadWillDelete(RoadInfo road)
