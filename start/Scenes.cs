@@ -295,8 +295,7 @@ public static partial class Scenes
 		}
 		Text(garage.BodyColorChangeButtons, "ACCEPT BODY PAINT");
 		Text(garage.RimColorChangeButtons, "ACCEPT RIM PAINT");
-		var plate = Add<UIInput>("PlateInput", menu.GarageTuningMainMenu.transform);
-		plate.onChange.Add(new EventDelegate(garage.OnPlateButtonClicked));
+		Add<UIInput>("PlateInput", menu.GarageTuningMainMenu.transform).onChange.Add(new EventDelegate(garage.OnPlateButtonClicked));
 	}
 
 	/// <summary>The store: one item for each product, named after it; its button buys it.</summary>

@@ -77,8 +77,7 @@ public class MenuTests : IDisposable
 		Assert.DoesNotContain("RATE US", mData.Start("wait 2", "show"));
 		PlayerData.Instance.GameStat.NumberOfGamesPlayed = 11;
 		PlayerPrefs.Save();
-		string output = mData.Start("wait 2", "show", "tap RateUsMenuManager.OnLaterButtonClicked", "show");
-		var screens = output.Split("[Menu]");
+		var screens = mData.Start("wait 2", "show", "tap RateUsMenuManager.OnLaterButtonClicked", "show").Split("[Menu]");
 		Assert.Contains("RATE US", screens[1]);
 		Assert.DoesNotContain("RATE US", screens[2]);
 		Assert.Equal(1, PlayerData.Instance.RateUsStatus);

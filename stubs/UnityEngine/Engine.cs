@@ -120,8 +120,7 @@ namespace UnityEngine
 			if (m == null) return;
 			try
 			{
-				var result = m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { arg });
-				var routine = result as IEnumerator;
+				var routine = m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { arg }) as IEnumerator;
 				if (routine != null && target is MonoBehaviour) StartCoroutine((MonoBehaviour)target, routine);
 			}
 			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
