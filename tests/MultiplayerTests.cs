@@ -80,8 +80,7 @@ public class MultiplayerTests : IDisposable
 		public float Value(string method)
 		{
 			Type("tap " + method);
-			string news = Await("= ");
-			return float.Parse(Regex.Match(news, "= (\\S+)").Groups[1].Value, CultureInfo.InvariantCulture);
+			return float.Parse(Regex.Match(Await("= "), "= (\\S+)").Groups[1].Value, CultureInfo.InvariantCulture);
 		}
 
 		int Screens()
@@ -185,14 +184,14 @@ public class MultiplayerTests : IDisposable
 		NetworkUtils.Rtm.SignIn(null, false);
 		manager.CreateRoom(0);
 		var leader = new RealTimeClient();
-		var peer = new Listener();
-		leader.CreateQuickGame(1, 1, 1, peer);
+		var listener = new Listener();
+		leader.CreateQuickGame(1, 1, 1, listener);
 		for (int i = 0; i < 500 && !load; i++)
 		{
 			Thread.Sleep(10);
 			Engine.Frame();
-			if (peer.Connected && i % 50 == 0)
-				leader.SendMessageToAll(true, RtmDataManipulator.SerializeMessage(new RtmMessages.RoomSetup { CarSelection = "bmw_1", RandomSeed = 17 }, 255));
+			if (listener.Connected && i % 50 == 0)
+				leader.SendMessageToAll(true, RtmDataManipulator.SerializeMessage(new RtmMessages.RoomSetup { CarSelection = "bmw_1", RandomSeed = 17 }, (byte)RtmView.EnViewId.NoViews));
 		}
 		Assert.True(load);
 		Assert.Equal("bmw_1", DRAVATROSingletone<GameScenario>.Instance.OpponentVehicle);
