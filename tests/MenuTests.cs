@@ -1,5 +1,8 @@
 using System;
 using System.Globalization;
+using System.IO;
+using System.Text;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -98,6 +101,9 @@ public class MenuTests : IDisposable
 		Assert.DoesNotContain("CLOUD", screens[2]);
 		PlayerData.Instance.Cash = 5;
 		PlayerPrefs.Save();
+		// a save of an older version, without the mirrors setting, still loads the settings after it
+		string save = Directory.GetFiles(Path.Combine(mData.Dir, "SavedGames"), "*.sav")[0];
+		File.WriteAllBytes(save, Encoding.Unicode.GetBytes(Regex.Replace(File.ReadAllText(save, Encoding.Unicode), "75hn1262@[^;]*;", "")));
 		string screen = mData.Start(saveLoad[0], saveLoad[1], "tap LoadButton", "tap ContinueButton", "show");
 		Assert.Contains("label: NEXT\nlabel: 1000\nlabel: 50\n", screen);
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 
 public class PlayerData : DRAVATROSingletone<PlayerData>, IPlayerPurchaseData
 {
@@ -1435,7 +1436,8 @@ public class PlayerData : DRAVATROSingletone<PlayerData>, IPlayerPurchaseData
 	{
 		try
 		{
-      SerializableDictionary.Deserialize(data);
+      // a key missing from the loaded data, as in an older version's save, keeps its current value: the first entry of a key wins
+      SerializableDictionary.Deserialize(data.Concat(GetSaveGameData()).ToArray());
     }
     catch(Exception e)
     {
